@@ -1,0 +1,10 @@
+/// <summary>
+/// Book views; none is zero and means no book is shown.
+/// </summary>
+public enum pBookShowType{
+	
+	none,
+	monsterBook,
+	bossBook,
+	fairyBook
+}
