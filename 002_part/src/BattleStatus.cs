@@ -2,91 +2,6 @@ using UnityEngine;
 using System;
 
 [Serializable]
-public class Skill
-{
-    public int id;          //技能ID
-    public string name;     //技能名稱
-    public string description;  //技能敍述
-
-    public int activeType;  //消耗的類型
-    public int activeCost;  //消耗數值
-    public int useType;     //行動方式 0 =不明  1 = courage 2 =all party 3 = no conditions  4 = defense 5 =  eScape
-    public int targetType;  //目標 0 =不明 1 = self  2 = single 3 = group 4 = twins 5 = triplets
-
-    public string image;
-
-    public int effectType;
-    public float probability;
-    public float effect;
-
-    public int show;
-
-    public float effectTime;    //特效時間
-    public int effectIcon;
-    
-    public Skill()
-    {
-        name = "NoName";
-        description = "NoDescription";
-    }
-    
-    /// <summary>
-    /// Field-by-field copy used by GetSkillData. A new field added to Skill must also be copied
-    /// here, or copies will lose it.
-    /// </summary>
-    public Skill(Skill _skill)
-    {
-        name = "NoName";
-        description = "NoDescription";
-                
-        id = _skill.id;
-        name = _skill.name;
-
-        description = _skill.description;
-
-        activeType = _skill.activeType;
-
-        activeCost = _skill.activeCost;
-
-        useType = _skill.useType;
-
-        targetType = _skill.targetType;
-
-        image = _skill.image;
-
-        effectType = _skill.effectType;
-
-        probability = _skill.probability;
-
-        effect = _skill.effect;
-
-        show = _skill.show;
-
-        effectTime = _skill.effectTime;
-
-        effectIcon = _skill.effectIcon;
-    }
-}
-
-[Serializable]
-public class Armor
-{
-    public int id;
-    public string name;
-	public int att;
-    public int def;
-    public int lu;
-}
-
-[Serializable]
-public class Ring
-{
-    public int id;
-    public string name;
-    public float buff;
-}
-
-[Serializable]
 public class pMotion
 {
     public combine combine_Type= combine.none;
@@ -102,7 +17,7 @@ public class pMotion
 
     /// <summary>
     /// Builds the motion from a table skill. effectType is cast straight to skillType, so the table
-    /// must hold one of the skillType flag values.
+    /// must hold one of the skillType values of Enum.cs.
     /// </summary>
     public pMotion(elements _element, Skill _skill)
     {
@@ -145,7 +60,7 @@ public class pMotion
         show = (int)getEffect[2];
 
         // A same-element combo replaces the effect with el_Atk_L and shifts the display code by
-        // 14, whatever the skill type. Example: 3004 becomes 3018.
+        // 14, whatever the skill type. Example: 3002 becomes 3016.
         if (_sameElement)
         {
             actionEffect = BattleVariables.el_Atk_L;
@@ -170,8 +85,8 @@ public class pMotion
                 e = _twins ?
                     _element != elements.none ?BattleVariables.el_Atk_S : BattleVariables.n_Atk_S
                     : _element != elements.none ? BattleVariables.el_Atk_M : BattleVariables.n_Atk_M;
-                // An elemental attack adds the element's flag value to the base code. Example:
-                // water (4) gives 2004 when _twins is true and 3004 otherwise. With no element the
+                // An elemental attack adds the element's value to the base code. Example:
+                // water (2) gives 2002 when _twins is true and 3002 otherwise. With no element the
                 // code is 2007 or 3007.
                 s =_twins?_element!=elements.none? 2000+(int)_element: 2007: _element != elements.none ? 3000 + (int)_element : 3007;
 
@@ -213,52 +128,6 @@ public class pMotion
 
         return new[] { prob, e, s };
     }
-}
-
-/// <summary>
-/// These are bit values, so several skill types can be combined in one value. Display codes and
-/// table effectType values use these same numbers.
-/// </summary>
-[Flags]
-public enum skillType
-{
-    none                = 0x000000,
-    normalAtk           = 0x000002,
-    HpRevert            = 0x000008,
-    Stone               = 0x000100,
-    Poison              = 0x000200,
-    Blindness           = 0x000400,
-    Death               = 0x000800,
-    Atk_Up              = 0x001000,
-    Def_Up              = 0x002000,
-    Win                 = 0x010000,
-    Lose                = 0x020000,
-    Blessing            = 0x100000,
-};
-
-/// <summary>
-/// Element flag values are also added to display codes in pMotion.getEffect.
-/// </summary>
-[Flags]
-public enum elements
-{
-    none        = 0x000000,
-    metal       = 0x000001,
-    wood        = 0x000002,
-    water       = 0x000004,
-    fire        = 0x000008,
-    earth       = 0x000010
-};
-
-[Flags]
-public enum combine
-{
-    none    = 0x000000,
-    presto  = 0x000001,
-    overkill= 0x000002,
-    normal  = 0x000004,
-    twins   = 0x000008,
-    triplets= 0x000010
 }
 
 [Flags]
@@ -720,12 +589,6 @@ public class BattleVariables : MonoBehaviour
     }
 }
 
-[Serializable]
-public enum Sex
-{
-    male=0,
-    female=1
-}
 /// <summary>
 /// Hero stats. hp, hpMax, anger, totalExp, money and the state turns each have an encoded string
 /// copy, kept in step by the Set methods.
@@ -735,7 +598,7 @@ public class CharacterData                                   //角色數值*****
 //人物資料
 {
     public string name;     //名字
-    public Sex sex;       //性別  0=男性 1=女性
+    public Sex sex;       //性別  0=女性 1=男性 (Enum.cs Sex)
     public int level;       //等級
     public int levelMax;    //等級上限
     public int hp;          //血量

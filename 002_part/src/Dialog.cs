@@ -71,4 +71,11 @@ public class Dialog : MonoBehaviour {
 		return _back ;
 	}
 
+	/// <summary>
+	/// Wraps a sentence for the dialog board, as StringProcess.composing does.
+	/// </summary>
+	public static string composing ( string data, int count ) {
+		return StringProcess.composing ( data, count ) ;
+	}
+
 } //Class End~

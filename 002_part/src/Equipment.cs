@@ -160,6 +160,14 @@ public class Equipment
 		
 	}
 	
+	/// <summary>
+	/// No ring or armor here: nr 0, the blank default of the ring and armor tables.
+	/// </summary>
+	public virtual bool isEmpty()
+	{
+		return nr == 0;
+	}
+	
 	public virtual string showVariable()
 	{
 		

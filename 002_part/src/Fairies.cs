@@ -66,6 +66,8 @@ public class Fairies
 	public string bookShow = "N";
 	public Vector2 bookPos;
 	public int picNr;
+	//no fairy: a blank one; Equals compares references, so none of the player's fairies equals it
+	public static Fairies nullFairy = new Fairies();
 	
 	//initial
 	public Fairies()

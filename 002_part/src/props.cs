@@ -141,6 +141,14 @@ public class props
 	{
 		this.addCount(addCount);
 	}
+	
+	/// <summary>
+	/// A slot with no item: nr 0, the blank default of propsDatabase.
+	/// </summary>
+	virtual public bool isEmpty()
+	{
+		return nr == 0;
+	}
 	#endregion
 	
 	#region functionEffect

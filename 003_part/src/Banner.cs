@@ -92,7 +92,7 @@ public class Banner : MonoBehaviour {
 		}
 
 		button.canPress = this.exist;
-		button.callFunction = openURL;
+		button.callFunction = () => { openURL(); return null; };
 
 		button.soundEffect = (AudioClip)Resources.Load("Audio/SoundEffect/Button_Confirm", typeof(AudioClip));
 	}

@@ -112,7 +112,7 @@ public class BattleController : MonoBehaviour
 		resolution = GlobalVariable.nativeResolution;
 		// Waits one step so Screen.width and Screen.height are read after the first frame, not
 		// during scene setup.
-		yield return typeof(WaitForEndOfFrame);
+		yield return new WaitForEndOfFrame();
 		
 		// Scale factors from base layout to the real screen, e.g. a 1920x1280 screen over 960x640
 		// gives (2, 2), so the rect (243,185,180,180) becomes (486,370,360,360).

@@ -119,7 +119,7 @@ public class BattleData_Player: MonoBehaviour
 	
 	public virtual int  GetPlayer_Sex ()
 	{
-		return UnityBuiltins.parseInt(mPlayer.sex) ;
+		return (int)mPlayer.sex ;
 	}
 	
 	public virtual int  GetPlayer_Lv ()

@@ -119,6 +119,29 @@ public partial class BattleFinish : MonoBehaviour {
 		// Set after the finish screen is started, whatever the outcome.
 		battleFinishCheckEnd = true;
 	}//--
+	/// <summary>
+	/// Display name of a drop code: a letter for the kind and the database number, e.g. "f12"
+	/// (or "F12") is fairy 12; "a" armor, "i" item and "r" ring, the kinds of EventVariables'
+	/// drop rates. No drop ("") gives "".
+	/// </summary>
+	public virtual string getName(string _dropNr)
+	{
+		if(_dropNr == "") return "";
+		int _nr = int.Parse(_dropNr.Substring(1));
+		switch(_dropNr.Substring(0,1))
+		{
+			case "f":
+			case "F":
+				return GlobalVariable.fairyDatabase[_nr].name;
+			case "a":
+				return GlobalVariable.armorDatabase[_nr].name;
+			case "i":
+				return GlobalVariable.propsDatabase[_nr].name;
+			case "r":
+				return GlobalVariable.ringDatabase[_nr].name;
+		}
+		return "";
+	}//--
 	public virtual bool GetBattleFinishCheckEnd() { return battleFinishCheckEnd; }//--
 	public virtual string GetDropNr() { return dropNr; }//--
 	//----------------------------------------

@@ -30,7 +30,7 @@ public class BattleGUI_BuffManager : MonoBehaviour
 	/// Indexed by the buff value cast to int, so entries must stay in the same order as the buff
 	/// values they stand for. Slot 0 is never looked up here.
 	/// </summary>
-	private string[] pGainBuffName = new string[] {string.Empty,
+	private string[] pGainBuffName = new string[] {string.Empty, string.Empty, string.Empty, string.Empty,
 										"gui_pBuff_AtkUp",
 										"gui_pBuff_DefUp",
 										"gui_pBuff_CriticalUp"};

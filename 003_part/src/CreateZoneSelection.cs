@@ -175,5 +175,36 @@ public partial class CreateZoneSelection : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// Position of area index's zone. From startPoint (area 0) each layer steps along the map's
+	/// middle line: d_1_1 between two single areas, d_1_3 from a single area into a branch layer,
+	/// d_3_1 out of it; the branches of one layer (the same digit in phpArea) share the step.
+	/// Branch A then lies off the line by d_L and C by d_R, B on it. E.g. "1", "2A", "2B", "2C",
+	/// "3": "2A" is startPoint + d_1_3 + d_L, "3" is startPoint + d_1_3 + d_3_1.
+	/// </summary>
+	public virtual Vector2 calculatePos (int index) {
+		Vector2 pos = startPoint;
+		string pre = null;
+		string now = null;
+		for(int i=1;i<=index;i++){
+			pre = stage.areas[i-1].phpArea;
+			now = stage.areas[i].phpArea;
+			if(now[0] == pre[0])
+				continue;
+			if(pre.Length == 1 && now.Length == 1)
+				pos += d_1_1;
+			else if(pre.Length == 1)
+				pos += d_1_3;
+			else
+				pos += d_3_1;
+		}
+		now = stage.areas[index].phpArea;
+		if(now.EndsWith("A"))
+			pos += d_L;
+		else if(now.EndsWith("C"))
+			pos += d_R;
+		return pos;
+	}
+	
 	public virtual void Main () {} // for UnityScript
 }

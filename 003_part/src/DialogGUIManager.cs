@@ -185,6 +185,39 @@ public partial class DialogGUIManager : MonoBehaviour {
 			tm[k].text = _string;
 	}
 	
+	/// <summary>
+	/// Puts the speaker's name on the plate of its side and its portrait on that side, index 0
+	/// being the left as in nameText. "N1" is the player, drawn by sex from the player table;
+	/// another "N" speaker is the NPC table entry of its number; any other speaker ("T0", a
+	/// monster) has no picture, and the empty entry hides that side's portrait. The portrait sits
+	/// on layer 1, between the background and the board, at the speaker's side position and scale.
+	/// </summary>
+	private void updateSpeaker(DSpeaker _Dsp, bool _side){
+		var k = (_side) ? 0 : 1 ;
+		var _position = (_side) ? _Dsp.sideL : _Dsp.sideR ;
+		var _table = guiTable.plane_NPC ;
+		var _id = 0 ;
+		
+		changeTextWithShadow(nameText[k], _Dsp.displayName);
+		
+		if( _Dsp.nr == "N1" ){
+			_table = guiTable.plane_Player ;
+			_id = (playerSex == Sex.male) ? 101 : 1 ;
+		}else if( _Dsp.nr.StartsWith("N") )
+			_id = int.Parse(_Dsp.nr.Substring(1));
+		
+		if(speakerObject[k] == null){
+			speakerObject[k] = createGUI_Plane((_side) ? "speaker_L" : "speaker_R", 1, _position, _table, _id, 24);
+			speakerObject[k].transform.parent = parentObject.transform ;
+			speakerObject[k].AddComponent(typeof(DialogObject));
+		}else
+			changeTexture(speakerObject[k], _table, _id, 1, _position);
+		
+		adjustObjectScale(speakerObject[k], _Dsp.scale);
+		// "!" speakers are drawn black.
+		speakerObject[k].GetComponent<DialogObject>().SetInfo(_Dsp.isUnkonow, _side);
+	}
+	
 	private void speakerColor(bool _focusSide)
 	{
 		for(var k =0 ; k < 2 ; k++ )

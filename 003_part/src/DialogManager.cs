@@ -236,6 +236,24 @@ public partial class DialogManager : MonoBehaviour {
 		
 	}
 	
+	/// <summary>
+	/// Name of a speaker with no entry in the character table, from the game's own tables by its
+	/// code: "M" and an index is a monster, "B" a boss, "F" or "f" a fairy. Any other code keeps the
+	/// unknown name "？？？".
+	/// </summary>
+	public virtual string getName_GlobalVariable(string _nr){
+		switch(_nr[0]){
+			case 'M':
+				return GlobalVariable.monsterDatabase[int.Parse(_nr.Substring(1))].name ;
+			case 'B':
+				return GlobalVariable.bossDatabase[int.Parse(_nr.Substring(1))].name ;
+			case 'F':
+			case 'f':
+				return GlobalVariable.fairyDatabase[int.Parse(_nr.Substring(1))].name ;
+		}
+		return "？？？" ;
+	}
+	
 	public virtual bool loadDScript (){
 			
 		var _succeed = false ;

@@ -77,4 +77,13 @@ public partial class Get_Staff : MonoBehaviour {
 
         ts.setBound(top, startPoint.y, startPoint.x, startPoint.x);
     }
+
+    /// <summary>
+    /// The height of the composed text in lines, which setSliderBound multiplies by interval:
+    /// one line more than the "\n" in it.
+    /// </summary>
+    public virtual int getHeight(string text)
+    {
+        return text.Split('\n').Length;
+    }
 } //the end of Get_Staff 

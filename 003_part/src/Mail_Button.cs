@@ -32,15 +32,15 @@ public class Mail_Button : MonoBehaviour
             //看郵件時用的功能//
             case MailButtonType.mailGet:
                 button.condition = stateType.detail;
-                button.callFunction = mailBoxGet;
+                button.callFunction = () => { mailBoxGet(); return null; };
             break;
             case MailButtonType.mailDelete:
                 button.condition = stateType.detail;
-                button.callFunction = mailBoxDelete;
+                button.callFunction = () => { mailBoxDelete(); return null; };
             break;
             case MailButtonType.detailOpen:
                 button.condition = stateType.mailBox;
-                button.callFunction = construction;
+                button.callFunction = () => { construction(); return null; };
             break;
             case MailButtonType.detailClose:
                 button.condition = stateType.detail;
@@ -50,7 +50,7 @@ public class Mail_Button : MonoBehaviour
             //使用查詢功能時用的功能//
             case MailButtonType.filterOpen:
                 button.condition = stateType.mailBox;
-                button.callFunction = openMailFilter;
+                button.callFunction = () => { openMailFilter(); return null; };
             break;
             case MailButtonType.filterCheck:
                 button.condition = stateType.filter;
@@ -77,7 +77,7 @@ public class Mail_Button : MonoBehaviour
                 // The storage-full warning is bound in the detail state, where the gift claim
                 // happens, and not in the list view.
                 button.condition = stateType.detail;
-                button.callFunction = callWarmingWindow;
+                button.callFunction = () => { callWarmingWindow(); return null; };
             break;
             case MailButtonType.backTown:
                 button.condition = stateType.mailBox;

@@ -1263,6 +1263,43 @@ public partial class Map : MonoBehaviour
 		}
 	}
 
+	public virtual IEnumerator dialogEndToFight(string dialogID)
+	{
+		string enemyCode = null;
+		int index = default(int);
+		if (dialogID != string.Empty)
+		{
+			yield return StartCoroutine(updateData.updateDialogRecord(dialogID, GlobalVariable.state));
+			updateData.writeDialogEvent(dialogID);
+		}
+		Object.Destroy(GameObject.Find("Dialog"));
+		// At the stage end the stage's boss is fought; otherwise field 1 of the grid's event
+		// parameter names the enemy as enemyInfo does: "M", "B" or "f" and its index ("M12").
+		if (isStageEnd())
+		{
+			enemyCode = "B" + stage.boss;
+		}
+		else
+		{
+			enemyCode = stage.areas[nowArea].eventValue[nowGrid].Split(new char[1] { '@' })[1];
+		}
+		index = strProcess.stringToInt(enemyCode.Substring(1), true);
+		switch (enemyCode[0])
+		{
+		case 'M':
+			StartCoroutine(fightingEnemy(index, 1));
+			break;
+		case 'f':
+			StartCoroutine(fightingFairy(index));
+			break;
+		case 'B':
+			Object.Instantiate(Resources.Load("Prefab/Events/Encounter")).name = "Encounter";
+			yield return new WaitForSeconds(1f);
+			StartCoroutine(fightingBoss(index));
+			break;
+		}
+	}
+
 	public virtual IEnumerator fightEndToDialog()
 	{
 		bool flag = true;
@@ -1333,6 +1370,12 @@ public partial class Map : MonoBehaviour
 		{
 			StartCoroutine(cycleDialogEndToFight(string.Empty));
 		}
+	}
+
+	public virtual IEnumerator cycleDialogEndToFight(string dialogID)
+	{
+		// A cycle dialog is shown every time, so it is not recorded.
+		yield return StartCoroutine(dialogEndToFight(string.Empty));
 	}
 
 	public virtual void cycleFightEndToDialog()

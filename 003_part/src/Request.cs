@@ -94,7 +94,7 @@ public class Request : MonoBehaviour
 		button = part.gameObject.GetComponent<Button>();
 		button.condition = stateType.disable;
 		button.soundEffect = (((AudioClip) Resources.Load("Audio/SoundEffect/Button_Confirm", typeof(AudioClip))) as AudioClip);
-		button.callFunction = confirm;
+		button.callFunction = () => { confirm(); return null; };
 		RequestType stringSwitchTemp0 = requestType;
 		if (stringSwitchTemp0 == RequestType.none)
 			return ;
@@ -127,7 +127,7 @@ public class Request : MonoBehaviour
 		button = part.gameObject.GetComponent<Button>();
 		button.condition = stateType.disable;
 		button.soundEffect = (((AudioClip) Resources.Load("Audio/SoundEffect/Button_Confirm", typeof(AudioClip))) as AudioClip);
-		button.callFunction = cancel;
+		button.callFunction = () => { cancel(); return null; };
 	}
 	
 	public virtual void setRequestText(Transform part)

@@ -246,6 +246,29 @@ public partial class RoadMap : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Position of area index's point. The current area's layer (the digit of phpArea) sits at
+	/// headPos and every layer lies d_p_p above the one before; branch A lies d_L to the left of
+	/// its layer and C d_R to the right, B on it. E.g. with the player on "2B", "1" is
+	/// headPos - d_p_p and "3" headPos + d_p_p.
+	/// </summary>
+	public virtual Vector3 calculatePos(int index)
+	{
+		Vector3 result = default(Vector3);
+		string phpArea = stage.areas[index].phpArea;
+		int layer = int.Parse(phpArea.Substring(0, 1)) - int.Parse(stage.areas[nowZone].phpArea.Substring(0, 1));
+		result = headPos + d_p_p * layer;
+		if (phpArea.EndsWith("A"))
+		{
+			result += d_L;
+		}
+		else if (phpArea.EndsWith("C"))
+		{
+			result += d_R;
+		}
+		return result;
+	}
+	
 	public virtual void Main()
 	{
 	}

@@ -241,7 +241,7 @@ public class Slider_Classification : MonoBehaviour
 			result = target;
 		else
 		{
-			for (int i = 0; i < UnityScript.Lang.Extensions.get_length((point as Array)); i++)
+			for (int i = 0; i < UnityScript.Lang.Extensions.get_length((point as System.Array)); i++)
 			{
 				// The step of 22.175 is added to the distance of anchors behind the drag direction
 				// and taken off for those ahead, favouring the side being dragged toward. For

@@ -3,5 +3,9 @@
 /// </summary>
 public enum SoundEffectClip{
 	Confirm,	// 決定
-	Cancel		// 取消
+	Cancel,		// 取消
+	confirm = Confirm,
+	cancel = Cancel,
+	pBookSE_OK = Confirm,
+	pBookSE_Cansel = Cancel
 }

@@ -191,4 +191,34 @@ public class StringProcess : MonoBehaviour
 		}
 		return Return;
 	}
+	//字串排版
+	/// <summary>
+	/// Breaks the text into lines of at most count units for a TextMesh, joined with "\n". As in
+	/// utf32Length a character above 255 (Chinese) takes 2 units and any other 1, so count 38
+	/// holds 19 Chinese characters. A "\n" already in the text starts a new line and a new count.
+	/// </summary>
+	public static string composing(string data, int count)
+	{
+		StringBuilder result = new StringBuilder();
+		int length = 0;
+		int width = 0;
+		for(int i = 0; i < data.Length; i++)
+		{
+			if(data[i] == '\n')
+			{
+				result.Append(data[i]);
+				length = 0;
+				continue;
+			}
+			width = (data[i] > 255) ? 2 : 1;
+			if(length + width > count)
+			{
+				result.Append("\n");
+				length = 0;
+			}
+			result.Append(data[i]);
+			length += width;
+		}
+		return result.ToString();
+	}
 }

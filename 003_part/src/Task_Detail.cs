@@ -152,6 +152,50 @@ public partial class Task_Detail : MonoBehaviour
     }
 
 
+    public virtual void setDemandItem( Transform part )
+    {
+        string  content = null;
+
+        // A task that asks for no material hides the line, as setRewardExp does for a zero
+        // reward. material is the item's number in propsDatabase.
+        if (this.tasks.tasks[this.index].materialCount == 0)
+            part.renderer.enabled = false;
+        else
+        {
+            content = GlobalVariable.propsDatabase[int.Parse(this.tasks.tasks[this.index].material)].name + "X" + this.tasks.tasks[this.index].materialCount;
+            part.GetComponent<TextMesh>().text = content;
+        }
+    }
+
+
+    public virtual void setRewardItem( Transform part )
+    {
+        string  content = null;
+
+        // reward is an item number in propsDatabase, like material.
+        if (this.tasks.tasks[this.index].rewardCount == 0)
+            part.renderer.enabled = false;
+        else
+        {
+            content = GlobalVariable.propsDatabase[int.Parse(this.tasks.tasks[this.index].reward)].name + "X" + this.tasks.tasks[this.index].rewardCount;
+            part.GetComponent<TextMesh>().text = content;
+        }
+    }
+
+
+    /// <summary>
+    /// True when the backpack holds at least materialCount of the task's material; a task that
+    /// asks for no material can always be completed.
+    /// </summary>
+    public virtual bool taskVerification()
+    {
+        if (this.tasks.tasks[this.index].materialCount == 0)
+            return true;
+
+        return GlobalVariable.player.getPropsStock(int.Parse(this.tasks.tasks[this.index].material)) >= this.tasks.tasks[this.index].materialCount;
+    }
+
+
     public virtual void setTitle( Transform part )
     {
         string  content = null;

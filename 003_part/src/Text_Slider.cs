@@ -101,8 +101,3 @@ public class Text_Slider : MonoBehaviour{
 	}
 	private bool startFlag = false;
 }
-
-public enum SliderType{
-	upToDown,
-	downToUp,
-}

@@ -57,72 +57,72 @@ public partial class TownButton_Hatcher : MonoBehaviour
 		if (townHatcherButtonType == TownHatcherButtonType.backTown)
 		{
 			button.condition = (stateType)13;
-			button.callFunction = backTown;
+			button.callFunction = () => { backTown(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.choseEgg)
 		{
 			button.condition = (stateType)13;
-			button.callFunction = choseEgg;
+			button.callFunction = () => { choseEgg(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.purchaseEgg)
 		{
 			button.condition = (stateType)13;
-			button.callFunction = purchaseEgg;
+			button.callFunction = () => { purchaseEgg(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.generalBackChose)
 		{
 			button.condition = (stateType)14;
-			button.callFunction = backChose;
+			button.callFunction = () => { backChose(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.chargeBackChose)
 		{
 			button.condition = (stateType)15;
-			button.callFunction = backChose;
+			button.callFunction = () => { backChose(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.goldenHatcher)
 		{
 			update = gameObject.AddComponent<UpdateData>();
 			button.condition = (stateType)14;
-			button.callFunction = goldenHatcher;
+			button.callFunction = () => { goldenHatcher(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.advancedGoldenHatcher)
 		{
 			update = gameObject.AddComponent<UpdateData>();
 			button.condition = (stateType)14;
-			button.callFunction = advancedGoldenHatcher;
+			button.callFunction = () => { advancedGoldenHatcher(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.sliverHatcher)
 		{
 			update = gameObject.AddComponent<UpdateData>();
 			button.condition = (stateType)14;
-			button.callFunction = sliverHatcher;
+			button.callFunction = () => { sliverHatcher(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.advancedSliveHatcher)
 		{
 			update = gameObject.AddComponent<UpdateData>();
 			button.condition = (stateType)14;
-			button.callFunction = advancedSliverHatcher;
+			button.callFunction = () => { advancedSliverHatcher(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.chargeHatcher)
 		{
 			update = gameObject.AddComponent<UpdateData>();
 			button.condition = (stateType)15;
-			button.callFunction = chargeHatcher;
+			button.callFunction = () => { chargeHatcher(); return null; };
 			return;
 		}
 		if (townHatcherButtonType == TownHatcherButtonType.purchaseCoin)
 		{
 			button.condition = (stateType)15;
-			button.callFunction = purchaseCoin;
+			button.callFunction = () => { purchaseCoin(); return null; };
 			button.canPress = false;
 			button.canPress = true;
 			return;
@@ -130,7 +130,7 @@ public partial class TownButton_Hatcher : MonoBehaviour
 		if (townHatcherButtonType == TownHatcherButtonType.confirm)
 		{
 			button.condition = (stateType)17;
-			button.callFunction = turneggConfirm;
+			button.callFunction = () => { turneggConfirm(); return null; };
 		}
 		else
 		{
@@ -254,6 +254,27 @@ public partial class TownButton_Hatcher : MonoBehaviour
 		}
 		message = update.serverMessage;
 		splitTurnString(message);
+	}
+
+	/// <summary>
+	/// set_gacha.php answers with one fairy number for each egg drawn, separated by ",": "12" for
+	/// one egg, "3,0,17,5,0,8,21,2,9,14" for ten. 0 is an egg that gave nothing, and so is a field
+	/// that is not a number. The last draw's numbers are dropped first.
+	/// </summary>
+	public virtual void splitTurnString(string message)
+	{
+		string[] result = null;
+		int nr = 0;
+		gain.Clear();
+		result = message.Split(new char[1] { ',' });
+		for (int i = 0; i < result.Length; i++)
+		{
+			if (!int.TryParse(result[i], out nr))
+			{
+				nr = 0;
+			}
+			gain.Add(nr);
+		}
 	}
 
 	public virtual IEnumerator showPhase_1(string eggType)

@@ -31,7 +31,7 @@ var _switch1 = type;
 switch(_switch1){
   case TutorialButtonType.forward:
 	map = (Tutorial_Map) GameObject.FindObjectOfType(typeof(Tutorial_Map));
-    button.callFunction = forward;
+    button.callFunction = () => { forward(); return null; };
     break;
   default:
   Debug.Log("no the type : " + type);

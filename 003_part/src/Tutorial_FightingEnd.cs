@@ -76,6 +76,7 @@ AudioSource mapAudio;
 mapAudio = GameObject.Find("Tutorial Map").GetComponent<AudioSource>();
 mapAudio.enabled = audioEnabled = true;
 }
+#if false // nothing calls getItem, and the firebase, MailBox.rMessage, toStringHex and itemNoAdd it uses exist nowhere in the game
 	public virtual  IEnumerator  getItem (string item){
 MailBox.rMessage = null;
 char item1;
@@ -104,4 +105,5 @@ break ;
 }
 GlobalVariable.state = stateType.mapEvent;
 }
+#endif
 	public virtual void  Main (){}}

@@ -757,6 +757,16 @@ public partial class Tutorial_Map : MonoBehaviour {
 		}
 	}
 
+	// 對話結束後開始對戰
+	public virtual void cycleDialogEndToFight( string dialogID ) {
+		string[] valueGroup = null;
+		
+		Destroy (GameObject.Find ("Dialog"));
+		// Field 1 of the grid's parameter is the enemy, "M" and the monster index ("M12").
+		valueGroup = stage.areas[nowArea].eventValue [nowGrid].Split ("@"[0]);
+		StartCoroutine( fightingEnemyTutorial( strProcess.stringToInt( valueGroup[1].Substring(1), true ) ) );
+	}
+
 	// 對戰後的對話
 	public virtual void cycleFightEndToDialog( ) {
 		string[] valueGroup = null;

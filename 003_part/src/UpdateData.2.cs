@@ -6,67 +6,6 @@ using Bitfire.Common;
 
 public partial class UpdateData : MonoBehaviour {
 
-	public virtual IEnumerator UpdatePhpPOST( string phpPage, string updateData, System.Action backupFunction, int errorCount )
-	{
-		while( true )
-		{
-			using (var loadingPhp = POST( phpPage, updateData ))
-			{
-				yield return loadingPhp;
-
-				if( loadingPhp.error != null )
-				{
-					switch( errorCount )
-					{
-					case -1:
-						if( loadingPhp.error == "Cannot connect to destination host" )
-						{
-							if (debugMode)
-							Debug.Log( "Reload!" );
-							break;
-						}
-
-						creatNetworkErrorMessage( GlobalVariable.state );
-						StopAllCoroutines();
-						failToLinkServer();
-						yield break;
-
-					case 0:
-						creatNetworkErrorMessage( GlobalVariable.state );
-						yield break;
-
-					default:
-						if( loadingPhp.error == "Cannot connect to destination host" )
-						{
-							if (debugMode)
-							Debug.Log( "Reload!" );
-							break;
-						}
-
-						creatNetworkErrorMessage( GlobalVariable.state );
-						StopAllCoroutines();
-						failToLinkServer();
-						yield break;
-					}
-				}
-				else
-				{
-					serverMessage = loadingPhp.text;
-					if (debugMode)
-					Debug.Log( "Receive data : " + serverMessage );
-				}
-
-				if( string.CompareOrdinal( serverMessage, "kick" ) == 0 )
-				{
-					kickPlayer();
-					yield break;
-				}
-				else
-					break;
-			}
-		}
-	}
-
 	public virtual IEnumerator UpdatePhpWithResult( string phpPage, string updateData )
 	{
 		bool b = true;
@@ -129,11 +68,13 @@ public partial class UpdateData : MonoBehaviour {
 
 		string time = null;
 		WWW php = null;
+		string token = null;
 		time = "&time=" + GlobalVariable.localTime.ToString( dateTimeFormat );
+		token = "&token=" + GlobalVariable.token;
 
 		if( !string.IsNullOrEmpty( updateData ) )
 		{
-			sendMessage = Triple_DES.EncodeFunction( updateData + time );
+			sendMessage = Triple_DES.EncodeFunction( updateData + time + token );
 		}
 		else
 			sendMessage = string.Empty;
@@ -155,6 +96,17 @@ public partial class UpdateData : MonoBehaviour {
 			serverMessage = php.text;
 			if (debugMode)
 			Debug.Log( "Receive data : " + serverMessage );
+
+			switch (serverMessage)
+			{
+			case "kick":
+				kickPlayer();
+				break;
+
+			default:
+
+				break;
+			}
 		}
 	}
 
@@ -173,6 +125,12 @@ public partial class UpdateData : MonoBehaviour {
 		errorObject.GetComponent<errorMessage>().message = "連線發生錯誤，請至網路訊號良好的地方再試一次。" + "\n" + "Connection error occurred." + "\n" + "Try again where signal is strong.";
 
 		GlobalVariable.state = stateBuffer;
+	}
+
+	// UpdatePhp passes the retry it has already started; the message only tells of the error.
+	public virtual void creatNetworkErrorMessage( stateType stateBuffer, Coroutine retry )
+	{
+		creatNetworkErrorMessage( stateBuffer );
 	}
 
 	public virtual IEnumerator adventureActionUpdate( int map, string area, int block, stateType stateBuffer )
@@ -273,6 +231,50 @@ public partial class UpdateData : MonoBehaviour {
 		Debug.Log( "[New Mail For MegaP] : " + stateBuffer );
 		yield return StartCoroutine( UpdatePhp( newMailPage, sendData ) );
 		GlobalVariable.state = stateBuffer;
+	}
+
+	// Sends a battle drop to the mailbox: a kind letter and a database number, as BattleFinish
+	// codes it ("i3" item, "r7" ring, "a5" armor, "f12"/"F12" fairy; "" no drop).
+	public virtual IEnumerator getItem( string item )
+	{
+		MailBox dropMail = null;
+		int nr = default(int);
+
+		if( string.IsNullOrEmpty( item ) )
+			yield break;
+
+		nr = int.Parse( item.Substring( 1 ) );
+		dropMail = new MailBox();
+		dropMail.attachment = nr;
+		dropMail.count = 1;
+
+		switch (item.Substring( 0, 1 ))
+		{
+		case "i":
+			dropMail.type = MailType.prop;
+			dropMail.title = GlobalVariable.propsDatabase[ nr ].name;
+			break;
+
+		case "r":
+			dropMail.type = MailType.ring;
+			dropMail.title = GlobalVariable.ringDatabase[ nr ].name;
+			break;
+
+		case "a":
+			dropMail.type = MailType.armor;
+			dropMail.title = GlobalVariable.armorDatabase[ nr ].name;
+			break;
+
+		case "f":
+		case "F":
+			dropMail.type = MailType.fairy;
+			dropMail.title = GlobalVariable.fairyDatabase[ nr ].name;
+			break;
+		}
+
+		if (debugMode)
+		Debug.Log( "[Get Item] : " + item );
+		yield return StartCoroutine( newMail( dropMail, GlobalVariable.state ) );
 	}
 
 	public virtual IEnumerator checkMail()
@@ -611,7 +613,7 @@ public partial class UpdateData : MonoBehaviour {
 			break;
 
 		default:
-			switch (getText.Substring( 0, 2 ))
+			switch (getText.Length >= 2 ? getText.Substring( 0, 2 ) : getText)
 			{
 			case "A2":
 				Debug.Log( "未傳入user_id" );
@@ -708,13 +710,13 @@ public partial class UpdateData : MonoBehaviour {
 		GlobalVariable.timeSetting( tempAPTime );
 	}
 
+	// The inventory replies are parsed by the Query setters (updateData.3), which fill the lists
+	// the game reads; a reply starting with 'A' means none, and leaves the list empty.
 	// Get Backpack Data by using php
 	public virtual IEnumerator getBackpackData()
 	{
 		string sendData = null;
 		sendData = "user_id=" + GlobalVariable.id;
-
-		for( int i = 0; i < GlobalVariable.player.itemStack.Length; i++ ) GlobalVariable.player.itemStack[ i ] = new Item();
 
 		yield return StartCoroutine( UpdatePhpWithResult( savePage + "item" , Triple_DES.EncodeFunction( sendData ) ) );
 
@@ -724,27 +726,10 @@ public partial class UpdateData : MonoBehaviour {
 			Debug.Log( "sendData:::::" + sendData );
 			if (debugMode)
 			Debug.Log( "serverMessage:::::" + serverMessage );
-			GlobalVariable.player.setFinalBackpackCapacity( 100 );
+			backpackSetting( string.Empty );
 		}
 		else
-		{
-			string[] strArr = serverMessage.Split( new char[]{ ';' } );
-
-			if( strArr.Length <= 0 || string.IsNullOrEmpty( serverMessage ) )
-				GlobalVariable.player.setFinalBackpackCapacity( 100 );
-			else
-			{
-				GlobalVariable.player.setFinalBackpackCapacity( 100 - strArr.Length );
-				for( int i = 0; i < strArr.Length; i++ )
-				{
-					string[] itemInfo = strArr[ i ].Split( new char[]{ ',' } );
-
-					GlobalVariable.player.itemStack[ i ] = new Item( ( !string.IsNullOrEmpty( itemInfo[ 0 ] ) && !string.IsNullOrEmpty( itemInfo[ 1 ] ) ) ? int.Parse( itemInfo[ 0 ] ) : 0, ( !string.IsNullOrEmpty( itemInfo[ 1 ] ) ) ? int.Parse( itemInfo[ 1 ] ) : 0 );
-				}
-			}
-
-			GlobalVariable.player.actualCarringPocketItem( true );
-		}
+			backpackSetting( serverMessage );
 	}
 
 	// Get Fairy Data by using php
@@ -761,28 +746,10 @@ public partial class UpdateData : MonoBehaviour {
 			Debug.Log( "sendData:::::" + sendData );
 			if (debugMode)
 			Debug.Log( "serverMessage:::::" + serverMessage );
-			GlobalVariable.player.setFinalFairyCapacity( 20 );
+			fairySetting( string.Empty );
 		}
 		else
-		{
-			string[] strArr = serverMessage.Split( new char[]{ ';' } );
-
-			if( strArr.Length <= 0 || !string.IsNullOrEmpty( serverMessage ) )
-				GlobalVariable.player.setFinalFairyCapacity( 20 );
-			else
-			{
-				for( int i = 0; i < strArr.Length; i++ )
-				{
-					GlobalVariable.player.fairy[ i ].fairyDuplicationSetting( strArr[ i ], 0 );
-					GlobalVariable.player.fairy[ i ].itemEquip = strArr[ i + 1 ];
-				}
-
-				GlobalVariable.player.clearFairyCount = strArr.Length;
-				GlobalVariable.player.setFinalFairyCapacity( 20 - strArr.Length );
-			}
-
-			GlobalVariable.player.setFairyOld();
-		}
+			fairySetting( serverMessage );
 	}
 
 	// Get Armor Data by using php
@@ -793,7 +760,6 @@ public partial class UpdateData : MonoBehaviour {
 
 		sendData = "user_id=" + GlobalVariable.id;
 		url = savePage + "equip";
-		for( int i = 0; i < GlobalVariable.player.equipStack.Length; i++ ) GlobalVariable.player.equipStack[ i ] = new Equip();
 
 		yield return StartCoroutine( UpdatePhpWithResult( url, Triple_DES.EncodeFunction( sendData ) ) );
 
@@ -804,30 +770,10 @@ public partial class UpdateData : MonoBehaviour {
 			if (debugMode)
 			Debug.Log( "serverMessage:::::" + serverMessage );
 
-			GlobalVariable.player.setFinalArmorCapacity( 100 );
+			armorSetting( string.Empty );
 		}
 		else
-		{
-			string[] strArr = serverMessage.Split( new char[]{ ';' } );
-
-			if( strArr.Length <= 0 || string.IsNullOrEmpty( serverMessage ) )
-				GlobalVariable.player.setFinalArmorCapacity( 100 );
-			else
-			{
-				GlobalVariable.player.setFinalArmorCapacity( 100 - strArr.Length );
-				for( int i = 0; i < strArr.Length; i++ )
-				{
-					string[] armorInfo = strArr[ i ].Split( new char[]{ ',' } );
-					
-					int tempUniqueID = 0;
-					if (armorInfo.Length > 6)
-						tempUniqueID = int.Parse(armorInfo[ 6 ]);
-
-					GlobalVariable.player.equipStack[ i ] = new Equip( ( !string.IsNullOrEmpty( armorInfo[ 0 ] ) ) ? int.Parse( armorInfo[ 0 ] ) : 0, ( !string.IsNullOrEmpty( armorInfo[ 1 ] ) && armorInfo[ 1 ] == "1" ) ? true : false, ( !string.IsNullOrEmpty( armorInfo[ 3 ] ) ) ? int.Parse( armorInfo[ 3 ] ) : 0, ( !string.IsNullOrEmpty( armorInfo[ 4 ] ) ) ? int.Parse( armorInfo[ 4 ] ) : 0, ( !string.IsNullOrEmpty( armorInfo[ 5 ] ) ) ? int.Parse( armorInfo[ 5 ] ) : 0, tempUniqueID );
-					GlobalVariable.player.equipStack[ i ].monopolist = ( !string.IsNullOrEmpty( armorInfo[ 2 ] ) ) ? int.Parse( armorInfo[ 2 ] ) : 0;
-				}
-			}
-		}
+			armorSetting( serverMessage );
 	}
 
 	// Get Ring Data by using php
@@ -844,32 +790,16 @@ public partial class UpdateData : MonoBehaviour {
 			Debug.Log( "sendData:::::" + sendData );
 			if (debugMode)
 			Debug.Log( "serverMessage:::::" + serverMessage );
-			GlobalVariable.player.setFinalRingCapacity( 100 );
+			ringSetting( string.Empty );
 		}
 		else
-		{
-			string[] strArr = serverMessage.Split( new char[]{ ';' } );
-
-			if( strArr.Length <= 0 || string.IsNullOrEmpty( serverMessage ) )
-				GlobalVariable.player.setFinalRingCapacity( 100 );
-			else
-			{
-				GlobalVariable.player.setFinalRingCapacity( 100 - strArr.Length );
-				for( int i = 0; i < strArr.Length; i++ )
-				{
-					string[] ringInfo = ( ( string.IsNullOrEmpty( strArr[ i ] ) ) ? new string[]{ "0", "1", "", "0" } : strArr[ i ].Split( new char[]{ ',' } ) );
-
-					GlobalVariable.player.spiritRing[ i ].spiritRingSetting( ringInfo[ 0 ], ( ringInfo[ 1 ] == "1" ) ? true : false, ringInfo[ 2 ], ( !string.IsNullOrEmpty( ringInfo[ 3 ] ) ) ? int.Parse( ringInfo[ 3 ] ) : 0 );
-				}
-			}
-		}
+			ringSetting( serverMessage );
 	}
 
 	// Get Record Data by using php
 	public virtual IEnumerator getRecordData()
 	{
 		string[] eventRecord = new string[ 0 ];
-		string playerPrefsName = "dialog_record";
 		string sendData = null;
 
 		sendData = "user_id=" + GlobalVariable.id + "&script=" + string.Join( ",", eventRecord );
@@ -885,7 +815,7 @@ public partial class UpdateData : MonoBehaviour {
 		else
 		{
 			eventRecord = serverMessage.Split( new char[]{ ',' } );
-			PlayerPrefs.SetString( playerPrefsName, serverMessage );
+			recordSetting( serverMessage );
 		}
 	}
 

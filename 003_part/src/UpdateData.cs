@@ -460,12 +460,18 @@ public partial class UpdateData : MonoBehaviour {
 
 	public virtual IEnumerator UpdateAllArmors(stateType stateBuffer) {
 		GlobalVariable.state = updateState;
+		if(debugMode) Debug.Log("[Update All Armors] : " + stateBuffer);
+		if(GlobalVariable.player.armors.Length == 0) {
+			GlobalVariable.state = stateBuffer;
+			yield break;
+		}
 		for(int i = 0; i < Player.totalArmor; i++) {
 			if(!GlobalVariable.player.armors[i].isEmpty()) {
 				GlobalVariable.state = stateType.resetArmorState;
 				yield return StartCoroutine(this.UpdateArmor(i));
 			}
 		}
+		yield return StartCoroutine(this.getArmorData());
 		GlobalVariable.state = stateBuffer;
 	}
 
@@ -512,70 +518,5 @@ public partial class UpdateData : MonoBehaviour {
 		yield return StartCoroutine(this.UpdatePhp(cashPage, updateData));
 		GlobalVariable.player.setCashBuffer(GlobalVariable.player.getCash());
 		GlobalVariable.state = stateBuffer;
-	}
-
-
-	// ---------
-	/*
-	 * Update PHP
-	 */
-	public virtual IEnumerator UpdatePhp(string phpPage, string updateData){
-		yield return StartCoroutine(this.UpdatePhp(phpPage, updateData, 0));
-	}
-
-
-	public virtual IEnumerator UpdatePhp(string phpPage, string updateData, int errorCount){
-		string sendMessage;
-		string getMessage;
-		WWW phpFile; 
-		GameObject obj;			
-		sendMessage = Triple_DES.EncodeFunction(updateData);
-		phpFile = new WWW(phpPage + sendMessage);
-		yield return phpFile;
-		if(phpFile.error != null)
-			this.creatNetworkErrorMessage(GlobalVariable.state, StartCoroutine(this.UpdatePhp(phpPage, updateData, errorCount + 1)));
-		getMessage = phpFile.text;
-
-		switch(getMessage) {
-            case "OK":
-                break;
-            case "A2":
-				if(GameObject.Find("ErrorMessage")) {
-					obj = GameObject.Find("ErrorMessage");
-					obj.GetComponent<errorMessage>().message = "連線發生錯誤";
-				}
-				else {
-                	obj = Instantiate(Resources.Load("Prefab/Common/ErrorMessage", typeof(GameObject))) as GameObject;
-					obj.GetComponent<errorMessage>().message = "連線發生錯誤";
-				}
-				yield return new WaitForSeconds(5f);
-				Application.Quit();
-                break;
-            case "kick":
-				this.kickPlayer();
-                break;                
-            default:
-				if(getMessage.Length >= 2 && getMessage.Substring(0, 2) == "OK") {
-				}
-				else {
-					if(GameObject.Find("ErrorMessage")) {                	
-						obj = GameObject.Find("ErrorMessage");
-						obj.GetComponent<errorMessage>().message = "錯誤代碼 : " + getMessage + ", 資料重新發送中";
-					}
-					else {
-                    	obj = Instantiate(Resources.Load("Prefab/Common/ErrorMessage", typeof(GameObject))) as GameObject;
-						obj.GetComponent<errorMessage>().message = "錯誤代碼 : " + getMessage + ", 資料重新發送中";
-					}
-					Destroy(obj, 3);
-					yield return new WaitForSeconds(3f);
-					yield return StartCoroutine(this.UpdatePhp(phpPage, updateData));
-					} 
-                break;
-		}
-	}
-
-
-	public virtual IEnumerator UpdatePhpPOST(string phpPage, string updateData, backupFunction backupFunction){
-		yield return StartCoroutine(this.UpdatePhpPOST(phpPage, updateData, backupFunction, 0));
 	}
 }

@@ -24,7 +24,7 @@ public class ZoneButton : MonoBehaviour
 		private ZoneIntroduction zoneIntroduction;
 		private TextMesh[] nameText;
 		private bool clickCheck ;
-		private stateType condition = stateType.adventure;
+		private stateType condition = stateType.worldMap;
 		private AudioSource audioController;
 		private AudioClip soundEffect;
 		

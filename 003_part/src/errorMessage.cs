@@ -12,7 +12,7 @@ public class errorMessage : MonoBehaviour
 	
 	public bool canPress;
 	
-	public CompilerGenerated.ajg doSomething;
+	public System.Action doSomething;
 	
 	TextMesh mesh = null;
 	
@@ -35,7 +35,7 @@ public class errorMessage : MonoBehaviour
 		canPress = true;
 		
 		if (doSomething == null) {
-			doSomething = new CompilerGenerated.ajg (nothing);
+			doSomething = new System.Action (nothing);
 		}
 	}
 	

@@ -332,7 +332,7 @@ public partial class pBookGUI_Info : MonoBehaviour
 		object_Artist = init_photoArtist(get.artist, get.copyright);
 		init_NameAndElementsInfo(get.atkElement, get.name);
 		init_ReceInfo(get.race);
-		init_Data(get.hpMax.ToString(), get.dropEXP.ToString(), get.attack.ToString(), get.defense.ToString(), composing(get.description, 32));
+		init_Data(get.hpMax.ToString(), get.dropEXP.ToString(), get.attack.ToString(), get.defense.ToString(), StringProcess.composing(get.description, 32));
 	}
 
 	private void init_Info_Boss(int _index) {
@@ -342,7 +342,7 @@ public partial class pBookGUI_Info : MonoBehaviour
 		object_Artist = init_photoArtist(get.artist, get.copyright);
 		init_NameAndElementsInfo(get.atkElement, get.name);
 		init_ReceInfo(get.race);
-		init_Data(get.hpMax.ToString(), get.dropEXP.ToString(), get.attack.ToString(), get.defense.ToString(), composing(get.description, 32));
+		init_Data(get.hpMax.ToString(), get.dropEXP.ToString(), get.attack.ToString(), get.defense.ToString(), StringProcess.composing(get.description, 32));
 	}
 
 	private void init_Info_Fairy(int _index) {
@@ -538,7 +538,7 @@ public partial class pBookGUI_Info : MonoBehaviour
 		object_FourValue[3] = init_TextWithClipper(object_Parent, "value_def", new Vector2(43, 13.1f), _fairyData.def.ToString(), false, 28, tempClipper);
 		object_Skill = init_FairySkillData(_fairyData, tempClipper);
 		object_Skill.transform.parent = object_Parent.transform;
-		object_Description = init_TextWithClipper(object_Parent, "description", new Vector2(-1, -18.65f), composing(_fairyData.description, 32), true, 28, tempClipper);
+		object_Description = init_TextWithClipper(object_Parent, "description", new Vector2(-1, -18.65f), StringProcess.composing(_fairyData.description, 32), true, 28, tempClipper);
 		Destroy(tempClipper);
 	}
 
@@ -765,7 +765,7 @@ public partial class pBookGUI_Info : MonoBehaviour
 		for (int _i = 0; _i < object_FourValue.Length; _i++) {
 			(object_FourValue[_i].GetComponent(typeof(TextMesh)) as TextMesh).text = showString[_i];
 		}
-		(object_Description.GetComponent(typeof(TextMesh)) as TextMesh).text = composing(showString[4], 32);
+		(object_Description.GetComponent(typeof(TextMesh)) as TextMesh).text = StringProcess.composing(showString[4], 32);
 	}
 
 	private void reshow_FairySkill(int _index) {

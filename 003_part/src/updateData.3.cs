@@ -95,8 +95,8 @@ public partial class UpdateData : MonoBehaviour{
 			// The item id indexes propsDatabase directly, so an id outside its range throws and
 			// stops the rebuild partway, leaving later slots null.
 			GlobalVariable.player.backpack[ i ] = new props( GlobalVariable.propsDatabase[ itemId ] );
-			// The key ",item_id=" includes the comma, so the identifier is the text before the
-			// first ',' of the record.
+			// getStringData gives the text after the key, so the identifier is the record's
+			// ",item_id=" value, the item id itself (the key needs a field before it).
 			GlobalVariable.player.backpack[ i ].databaseIdentifier = strPro.getStringData( splitedMeta[ i ] , ",item_id=", splitWord.ToString() );
 			GlobalVariable.player.backpack[ i ].index = i ;
 			GlobalVariable.player.backpack[ i ].setCount( strPro.getValueData( splitedMeta[ i ], ",count=", splitWord.ToString(), true ) );
