@@ -137,7 +137,9 @@ namespace UnityEngine {
 		public int renderQueue = 2000;
 		public Shader shader;
 
+		// A blank material, as Resources.Load makes for art: it has a default shader.
 		public Material() {
+			shader = Shader.Find("Diffuse");
 		}
 
 		public Material(Shader shader) {

@@ -253,6 +253,7 @@ namespace UnityEngine {
 			behaviour.awoken = true;
 			Call(behaviour, "Awake");
 			Call(behaviour, "Main");
+			Call(behaviour, "OnEnable");
 		}
 
 		internal static void AwakeTree(GameObject go) {
@@ -410,8 +411,10 @@ namespace UnityEngine {
 			MonoBehaviour behaviour = component as MonoBehaviour;
 			if (behaviour != null) {
 				StopCoroutines(behaviour, null);
-				if (behaviour.awoken)
+				if (behaviour.awoken) {
+					Call(behaviour, "OnDisable");
 					Call(behaviour, "OnDestroy");
+				}
 			}
 			component.destroyed = true;
 		}

@@ -46,6 +46,19 @@ namespace UnityEngine {
 			return asset;
 		}
 
+		// The prefab template that Load(path) returns, for a test to give it the objects and
+		// scripts that the real prefab holds; Instantiate copies them.
+		public static GameObject Prefab(string path) {
+			return (GameObject)Load(path, typeof(GameObject));
+		}
+
+		// A child object of a prefab template, kept out of the scene like the template.
+		public static GameObject PrefabChild(GameObject template, string name) {
+			GameObject child = new GameObject(name, false);
+			child.transform.parent = template.transform;
+			return child;
+		}
+
 		public static T Load<T>(string path) where T : Object {
 			return (T)Load(path, typeof(T));
 		}
