@@ -11,9 +11,74 @@ public static class Levels {
 			Make("Pre OP", typeof(GlobalVariable), typeof(GetHost));
 			break;
 		case "OP":
-			Camera();
+			Camera().AddComponent<AudioListener>();
 			Make("OP", typeof(MeshRenderer), typeof(OP)).GetComponent<OP>().background = Blank<Texture>(3);
 			Make("Initialization", typeof(StringProcess), typeof(Initialization), typeof(GlobalVariable));
+			Network();
+			break;
+		case "Town":
+			var townCamera = Camera().GetComponent<Camera>();
+			townCamera.gameObject.AddComponent<AudioListener>();
+			townCamera.orthographic = true;
+			townCamera.orthographicSize = 64;
+			Make("Town", typeof(AudioSource), typeof(Town), typeof(TownButtonControl)).tag = "TownUI";
+			Building("Town_Home", TownButtonType.home);
+			Building("Town_MainGate", TownButtonType.mainGate).AddComponent<noneFairy>();
+			Building("Town_Shop", TownButtonType.shop);
+			Building("Town_Fountain", TownButtonType.fountain);
+			Building("Town_Library", TownButtonType.library);
+			Building("Town_Pub", TownButtonType.pub);
+			foreach (var panel in new[] { "Character UI", "Fairy UI", "ActionPoint UI" })
+				Make(panel).tag = "MainUI";
+			Make("CallUI", typeof(CallUI));
+			Make("SoundEffect", typeof(SoundEffectManager));
+			Make("GlobalVariable", typeof(GlobalVariable));
+			Network();
+			break;
+		case "World Map":
+			Camera().AddComponent<AudioListener>();
+			Make("Second Camera", typeof(Camera)).GetComponent<Camera>().orthographic = true;
+			Make("World Map", typeof(WorldMap));
+			Make("World Map Slider", typeof(Slider), typeof(WorldMapSlider));
+			Make("CallUI", typeof(CallUI));
+			Network();
+			break;
+		case "Adventure Map":
+			Camera().AddComponent<AudioListener>();
+			Make("Map", typeof(Map), typeof(AudioSource)).GetComponent<Map>().groundGrid = Ground();
+			Make("OpenBackpack", typeof(ButtonFunction)).GetComponent<ButtonFunction>().buttonType = ButtonType.openBackpack;
+			Make("BackTown", typeof(ButtonFunction)).GetComponent<ButtonFunction>().buttonType = ButtonType.zoneToTown;
+			Make("Forward", typeof(ButtonFunction)).GetComponent<ButtonFunction>().buttonType = ButtonType.forward;
+			Make("Character", typeof(MeshRenderer), typeof(CharacterGIF));
+			foreach (var text in new[] { "ZoneName_Black", "ZoneName_White", "ZoneProgress_Black", "ZoneProgress_White" })
+				Make(text, typeof(MeshRenderer), typeof(TextMesh));
+			Make("BackGround", typeof(MeshRenderer), typeof(AdventureBackground));
+			Make("Directional light", typeof(Light));
+			Make("Road Map", typeof(RoadMap)).transform.localPosition = new Vector3(-82, 0, 0);
+			Make("CallUI", typeof(CallUI));
+			Network();
+			break;
+		case "BattleSystem":
+			Make("BattleCamera", typeof(Camera));
+			Make("BattleAudio", typeof(AudioSource), typeof(BattleAudio_BGM_Manager));
+			Make("SoundEffect", typeof(SoundEffectManager));
+			Make("BattleGUIController", typeof(galvorixTextureData), typeof(BattleGUI_BuffManager), typeof(BattleGUI_Controller));
+			Make("BattleSystem", typeof(BattleController));
+			break;
+		case "Dialog":
+			// Loaded additively; the caller destroys "Dialog", so its camera is a child.
+			Make("DialogCamera", typeof(Camera)).transform.parent = Make("Dialog", typeof(DialogManager), typeof(SoundEffectManager)).transform;
+			break;
+		case "Tutorial":
+			Camera().AddComponent<AudioListener>();
+			Make("Tutorial Map", typeof(Tutorial_Map), typeof(AudioSource)).GetComponent<Tutorial_Map>().groundGrid = Ground();
+			Make("Forward", typeof(Tutorial_Button)).GetComponent<Tutorial_Button>().type = TutorialButtonType.forward;
+			Make("Character", typeof(MeshRenderer), typeof(CharacterGIF)).GetComponent<CharacterGIF>().tutorialFlag = true;
+			Make("ZoneName_Black", typeof(MeshRenderer), typeof(TextMesh));
+			Make("ZoneName_White", typeof(MeshRenderer), typeof(TextMesh));
+			Make("Tutorial Adventure BackGround", typeof(MeshRenderer));
+			Make("Directional light", typeof(Light));
+			Make("CallUI", typeof(CallUI));
 			Network();
 			break;
 		}
@@ -36,6 +101,24 @@ public static class Levels {
 		var obj = Make("Main Camera", typeof(Camera), typeof(AudioSource));
 		obj.tag = "MainCamera";
 		return obj;
+	}
+
+	// A town building of the "Town" object: its TownButton and the type its clicks open.
+	static GameObject Building(string name, TownButtonType type) {
+		var obj = Make(name, typeof(TownButton));
+		obj.GetComponent<TownButton>().buttonType = type;
+		obj.transform.parent = GameObject.Find("Town").transform;
+		return obj;
+	}
+
+	// The adventure map's six ground tiles, one a step from two behind to three ahead (z marks each).
+	static GameObject[] Ground() {
+		var grid = new GameObject[6];
+		for (int i = 0; i < 6; i++) {
+			grid[i] = Make("Ground " + i, typeof(MeshRenderer));
+			grid[i].transform.localPosition = new Vector3(25 * (i - 2), 12 * (i - 2), (i - 4) / 10f);
+		}
+		return grid;
 	}
 
 	static GameObject Network() {

@@ -14,7 +14,7 @@ public static class Program {
 			Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "game-prefs"));
 		int frames = args.Length > 0 ? int.Parse(args[0]) : 3000;
 
-		Engine.LevelLoader = Levels.Build;
+		Engine.LevelLoader = level => { Console.WriteLine("Level \"" + level + "\""); Levels.Build(level); };
 		Engine.OpenLevel("Pre OP");
 		Engine.RunFrames(frames);
 		Console.WriteLine(Engine.Quitting ? "The game quit." : "Stopped after " + frames + " frames in level \"" + Application.loadedLevelName + "\".");

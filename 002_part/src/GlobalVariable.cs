@@ -90,9 +90,9 @@ public class GlobalVariable : MonoBehaviour {
       state = stateType.OP;
       PlayerPrefs.DeleteKey(musicTimeKey);
       PlayerPrefs.DeleteKey(newsKey);
-      PlayerPrefs.DeleteKey("monster_version");
-      PlayerPrefs.DeleteKey("boss_version");
-      PlayerPrefs.DeleteKey("fairy_version");
+      PlayerPrefs.DeleteKey(Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes("monster_version")));
+      PlayerPrefs.DeleteKey(Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes("boss_version")));
+      PlayerPrefs.DeleteKey(Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes("fairy_version")));
     }
     yield return new WaitForEndOfFrame();
     // Recovery stays off on an object that has an Initialization component. Otherwise it starts

@@ -349,7 +349,7 @@ public class Bazaar_Button : MonoBehaviour
 		else
 		{
 			info = ((GameObject)Instantiate((GameObject)Resources.Load("Prefab/Town/Bazaar Item Information", typeof(GameObject)))).GetComponent<Bazaar_Item_Information>();
-			info.gameObject.name = "Bazaar Item Information";
+			info.gameObject.name = "Bazaar_Item_Information";
 		}
 		info.unitIndex = index;
 		GlobalVariable.state = stateType.bazaarItemInformationOn;

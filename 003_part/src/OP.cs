@@ -45,7 +45,7 @@ public class OP : MonoBehaviour{
 	/// </summary>
 	void Start () {
 		index = "Start"; //set start index 
-		if(GlobalVariable.serverDomainName=="http://www.game-server.example/fairy_test/mobile/")
+		if(GlobalVariable.serverDomainName=="http://www.studio.example/fairy_test/mobile/")
 			renderer.material.mainTexture = background[2];
 		else
 			renderer.material.mainTexture = background[0];

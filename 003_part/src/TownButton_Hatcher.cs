@@ -556,6 +556,7 @@ public partial class TownButton_Hatcher : MonoBehaviour
 			color = light_2.renderer.material.color;
 			color.a = Move.easeInOutCubic(1f, 0f, percent);
 			light_2.renderer.material.color = color;
+			yield return null;
 		}
 		Destroy(light_1);
 		Destroy(light_2);

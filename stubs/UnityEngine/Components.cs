@@ -84,6 +84,11 @@ namespace UnityEngine {
 				return true;
 			}
 			hitInfo = new RaycastHit();
+			if (enabled && owner.activeInHierarchy && Array.IndexOf(Input.behind, owner) >= 0) {
+				hitInfo.collider = this;
+				hitInfo.point = owner.transform.position;
+				return true;
+			}
 			return false;
 		}
 	}

@@ -166,6 +166,13 @@ namespace UnityEngine {
 			set { Input.under = value; }
 		}
 
+		// Objects whose colliders lie behind the one under the pointer (a panel behind its
+		// buttons): their own Collider.Raycast hits them too; Physics.Raycast hits the front one.
+		public static GameObject[] PointerBehind {
+			get { return Input.behind; }
+			set { Input.behind = value ?? new GameObject[0]; }
+		}
+
 		// The button (finger) goes down, from the next frame on.
 		public static void Press() {
 			Input.pressed = true;
@@ -329,11 +336,15 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		// Copies the fields the component's own classes declare; references to objects of the
-		// copied tree point to their copies, as in Unity.
+		// Copies the fields the component's own classes declare (of a script, only the public
+		// ones that Unity serializes; the rest start fresh); references to objects of the copied
+		// tree point to their copies, as in Unity.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> copies) {
+			bool script = from is MonoBehaviour;
 			for (Type type = from.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType) {
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (script && (!field.IsPublic || field.IsNotSerialized || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType)))
+						continue;
 					object value = field.GetValue(from);
 					Object reference = value as Object;
 					Object mapped;

@@ -10,6 +10,7 @@ namespace UnityEngine {
 	public static class Input {
 		internal static Vector2 pointer;
 		internal static GameObject under;
+		internal static GameObject[] behind = new GameObject[0];
 		internal static bool pressed;
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> tapped = new HashSet<KeyCode>();
@@ -38,6 +39,7 @@ namespace UnityEngine {
 		internal static void Clear() {
 			pointer = lastPointer = moved = new Vector2(0, 0);
 			under = null;
+			behind = new GameObject[0];
 			pressed = down = wasDown = wentDown = wentUp = false;
 			held.Clear();
 			tapped.Clear();
