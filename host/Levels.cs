@@ -59,11 +59,14 @@ public static class Levels {
 			Network();
 			break;
 		case "BattleSystem":
-			Make("BattleCamera", typeof(Camera));
-			Make("BattleAudio", typeof(AudioSource), typeof(BattleAudio_BGM_Manager));
-			Make("SoundEffect", typeof(SoundEffectManager));
-			Make("BattleGUIController", typeof(galvorixTextureData), typeof(BattleGUI_BuffManager), typeof(BattleGUI_Controller));
-			Make("BattleSystem", typeof(BattleController));
+			// Under "BattleSystem", which BattleController tags "BattleData": its DestroyAll ends them all.
+			var battle = Make("BattleSystem", typeof(BattleController)).transform;
+			var battleCamera = Make("BattleCamera", typeof(Camera));
+			battleCamera.tag = "MainCamera";
+			battleCamera.transform.parent = battle;
+			Make("BattleAudio", typeof(AudioSource), typeof(BattleAudio_BGM_Manager)).transform.parent = battle;
+			Make("SoundEffect", typeof(SoundEffectManager)).transform.parent = battle;
+			Make("BattleGUIController", typeof(galvorixTextureData), typeof(BattleGUI_BuffManager), typeof(BattleGUI_Controller)).transform.parent = battle;
 			break;
 		case "Dialog":
 			// Loaded additively; the caller destroys "Dialog", so its camera is a child.

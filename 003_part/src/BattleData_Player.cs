@@ -165,9 +165,8 @@ public class BattleData_Player: MonoBehaviour
 	
 	public virtual int  GetPlayer_Defense ()
 	{
-        // Armor defence is added to base defence. An empty eq_Armor would need to exist for this
-        // to work, since it is dereferenced directly.
-        return Mathf.RoundToInt(mPlayer.defense + mPlayer.eq_Armor.defense);
+        // defense is Figure.defFull, which already holds the armor's defence.
+        return Mathf.RoundToInt(mPlayer.defense);
 	}
 
 	public virtual int  GetPlayer_Anger ()

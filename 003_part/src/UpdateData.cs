@@ -271,7 +271,7 @@ public partial class UpdateData : MonoBehaviour {
 
 		string updateData="";
 		for(int i=0;i<Player.totalBackpack;++i){
-			if(!GlobalVariable.player.backpack[i].isEmpty() && GlobalVariable.player.backpack[i].getCount() != 0){
+			if(!GlobalVariable.player.backpack[i].isEmpty()){
 				if(updateData == ""){
 					updateData = "user_id=" + GlobalVariable.id + 
 								 "&item_id=" + GlobalVariable.player.backpack[i].nr + 

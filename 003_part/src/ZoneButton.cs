@@ -70,7 +70,7 @@ public class ZoneButton : MonoBehaviour
 									Ray ray = secondCamera.ScreenPointToRay(Input.mousePosition);
 									RaycastHit hit = new RaycastHit();
 										// Presses count only when no other zone button has locked
-										// input and the game is in the adventure state.
+										// input and the game is in the world map state.
 										if (collider.Raycast (ray,out hit, 20.0f) && Input.GetMouseButtonDown(0) && !worldMap.zoneButtonLocked && GlobalVariable.state == condition)
 												hover();
 										if (Input.GetMouseButtonUp(0) && clickCheck == a){

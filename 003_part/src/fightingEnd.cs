@@ -151,6 +151,7 @@ public class fightingEnd : MonoBehaviour
 			// Cleared stage numbers are kept as a comma-joined string, with duplicates avoided by
 			// compareClear.
 			GlobalVariable.mapClear += "," + mapNr;
+			PlayerPrefs.SetInt("Map Clear", mapNr);                             // the world map shows the clear once
 		}
 
 		yield return StartCoroutine(update.mapClear(GlobalVariable.mapClear, GlobalVariable.state));

@@ -788,7 +788,7 @@ public class GameServer
 			throw new InvalidDataException("seed.txt: no 'account new' line");
 	}
 
-	// ---- Picture-book art: a blank 4x4 PNG
+	// ---- Picture-book art: a blank 1200x800 PNG, larger than the 960x640 screen, so the art view can pan
 
 	static byte[] png;
 
@@ -798,10 +798,10 @@ public class GameServer
 			return png;
 		MemoryStream pixels = new MemoryStream();
 		using(ZLibStream zlib = new ZLibStream(pixels, CompressionLevel.Optimal, true))
-			zlib.Write(new byte[4 * (1 + 4 * 4)], 0, 4 * (1 + 4 * 4));
+			zlib.Write(new byte[800 * (1 + 1200 * 4)], 0, 800 * (1 + 1200 * 4));
 		MemoryStream file = new MemoryStream();
 		file.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
-		Chunk(file, "IHDR", new byte[] { 0, 0, 0, 4, 0, 0, 0, 4, 8, 6, 0, 0, 0 });
+		Chunk(file, "IHDR", new byte[] { 0, 0, 4, 176, 0, 0, 3, 32, 8, 6, 0, 0, 0 });
 		Chunk(file, "IDAT", pixels.ToArray());
 		Chunk(file, "IEND", new byte[0]);
 		return png = file.ToArray();

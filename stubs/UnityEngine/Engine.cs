@@ -202,6 +202,11 @@ namespace UnityEngine {
 			Step();
 		}
 
+		// The mouse wheel turns by delta in the next frame only.
+		public static void ScrollWheel(float delta) {
+			Input.wheelNext += delta;
+		}
+
 		// The key is down for the next frame only.
 		public static void PressKey(KeyCode key) {
 			Input.tapped.Add(key);

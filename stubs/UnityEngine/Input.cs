@@ -11,6 +11,7 @@ namespace UnityEngine {
 		internal static Vector2 pointer;
 		internal static GameObject under;
 		internal static GameObject[] behind = new GameObject[0];
+		internal static float wheelNext;
 		internal static bool pressed;
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> tapped = new HashSet<KeyCode>();
@@ -18,6 +19,7 @@ namespace UnityEngine {
 		static bool down, wasDown, wentDown, wentUp;
 		static Vector2 lastPointer;
 		static Vector2 moved;
+		static float wheel;
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		static HashSet<KeyCode> keysWentDown = new HashSet<KeyCode>();
 
@@ -27,6 +29,8 @@ namespace UnityEngine {
 			wentDown = down && !wasDown;
 			wentUp = !down && wasDown;
 			moved = pointer - lastPointer;
+			wheel = wheelNext;
+			wheelNext = 0;
 			lastPointer = pointer;
 			HashSet<KeyCode> before = keys;
 			keys = new HashSet<KeyCode>(held);
@@ -40,6 +44,7 @@ namespace UnityEngine {
 			pointer = lastPointer = moved = new Vector2(0, 0);
 			under = null;
 			behind = new GameObject[0];
+			wheel = wheelNext = 0;
 			pressed = down = wasDown = wentDown = wentUp = false;
 			held.Clear();
 			tapped.Clear();
@@ -111,9 +116,9 @@ namespace UnityEngine {
 			return Enum.TryParse(name, true, out key) && keys.Contains(key);
 		}
 
-		// There is no mouse wheel or stick.
+		// The mouse wheel, as the host turns it (Engine.ScrollWheel); there is no stick.
 		public static float GetAxis(string axisName) {
-			return 0;
+			return axisName == "Mouse ScrollWheel" ? wheel : 0;
 		}
 	}
 

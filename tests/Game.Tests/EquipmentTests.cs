@@ -13,6 +13,7 @@ namespace Game.Tests
 		static GameObject Town()
 		{
 			var loading = World.Login();
+			Engine.LogSink = l => System.IO.File.AppendAllText("/tmp/eq-log.txt", l + "\n");
 			Assert.True(loading.allReady);
 			PlayerPrefs.SetString(GlobalVariable.newsKey, "true");
 			loading.login();
@@ -129,11 +130,32 @@ namespace Game.Tests
 			Assert.Equal("102", GlobalVariable.player.eqElf[2]);
 			Assert.Contains(";;elf_slot3=102;;", ServerRead("user_data.php"));
 			Assert.Equal(cost, GlobalVariable.player.getCost());
+
+			// The armor board sets the selected coat against the equipped one: removed, then
+			// chosen again against nothing.
+			var armor = GlobalVariable.player.getEqArmor();
+			grid = OpenSlot("eq_armor_frame");
+			Assert.Equal(armor.index, grid.currectIndex);
+			Assert.Equal("( 0 )", GameObject.Find("Item Def Value Correction").GetComponent<TextMesh>().text);
+			TapBoard(GameObject.Find("Check"));
+			Assert.True(World.RunUntil(() => !GameObject.Find("Equipment") && GlobalVariable.state == stateType.equD, 200));
+			Assert.Equal("0", GlobalVariable.player.eqArmor);
+			Assert.Contains(";;equip_id=0;;", ServerRead("user_data.php"));
+			grid = OpenSlot("eq_armor_frame");
+			Assert.Equal(-1, grid.currectIndex);
+			TapGrid(Cell(armor.databaseIdentifier));
+			Engine.RunFrames(2);
+			Assert.Equal("( +" + armor.effectValue + " )", GameObject.Find("Item Def Value Correction").GetComponent<TextMesh>().text);
+			TapBoard(GameObject.Find("Check"));
+			Assert.True(World.RunUntil(() => !GameObject.Find("Equipment") && GlobalVariable.state == stateType.equD, 200));
+			Assert.Equal(armor.databaseIdentifier, GlobalVariable.player.eqArmor);
+			Assert.Contains(";;equip_id=" + armor.databaseIdentifier + ";;", ServerRead("user_data.php"));
 		}
 
 		[Fact]
 		public void J18_AFairyInAnotherSlotCannotBeChosen()
 		{
+			// Fairy 102 sits in slot 2: in slot 3's grid its cell is greyed, a tap chooses nothing.
 			CharacterInformation(Town());
 			var grid = OpenSlot("eq_fairy_3_frame");
 			var cell = Cell("102");
@@ -313,10 +335,28 @@ namespace Game.Tests
 				TapBook(200, 300);
 				var art = book.GetComponent<pBookGUI_Info2>();
 				Assert.True(World.RunUntil(() => art.object_Photo.renderer.enabled, 30));
-				Assert.Equal(4, art.wwwTexture.width);
+				Assert.Equal(1200, art.wwwTexture.width);
 				Assert.Equal(fairy.picVersion, PlayerPrefs.GetString("PictorialBookKey_F1"));
 				var file = SaveTextureToFile.GetFilePath() + Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes("PictorialBookKey_F1"));
 				Assert.True(System.IO.File.Exists(file));
+
+				// Zoom with the wheel (1.5 x 120 x 80 units), then drag right: the photo follows.
+				Assert.Equal(120f, art.object_Photo.transform.localScale.x, 3);
+				Assert.Equal(80f, art.object_Photo.transform.localScale.y, 3);
+				Engine.ScrollWheel(0.5f);
+				Engine.RunFrames(3);
+				Assert.Equal(180f, art.object_Photo.transform.localScale.x, 3);
+				Engine.SetPointer(new Vector2(300, 300));
+				Engine.Press();
+				for (int i = 1; i <= 10; i++)
+				{
+					Engine.Step();
+					Engine.SetPointer(new Vector2(300 + 10 * i, 300));
+				}
+				Engine.Release();
+				Engine.RunFrames(10);
+				Assert.True(art.object_Photo.transform.localPosition.x > 5);
+				Assert.True(art.object_Photo.transform.localPosition.x <= (180 - 96) / 2f);
 
 				// Close the art, leave the entry (no longer new), leave the book: the town sends SelfDestroy.
 				TapBook(915, 45);
@@ -334,12 +374,12 @@ namespace Game.Tests
 				art = book.GetComponent<pBookGUI_Info2>();
 				Assert.True(World.RunUntil(() => art.object_Photo.renderer.enabled, 30));
 				Assert.Contains("PictorialBookKey_F1 had KEY, Version(1) check >> load file", log);
-				Assert.Equal(4, art.wwwTexture.width);
+				Assert.Equal(1200, art.wwwTexture.width);
 			}
 			finally
 			{
-				Engine.LogSink = null;
-				foreach (var line in log) Console.WriteLine("LOG " + line);
+				Engine.LogSink = l => System.IO.File.AppendAllText("/tmp/eq-log.txt", l + "\n");
+				foreach (var l in log) System.IO.File.AppendAllText("/tmp/eq-log.txt", l + "\n");
 			}
 		}
 	}

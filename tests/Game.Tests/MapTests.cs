@@ -1,16 +1,11 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
 	// J24-J26: the world map, choosing an area, walking the adventure map.
 	public class MapTests
 	{
-		readonly ITestOutputHelper output;
-		public MapTests(ITestOutputHelper output) { this.output = output; }
-
 		// "Prefab/WorldMap/World Map Zone": a stage button with its clear flag and name text.
 		static void WorldMapPrefabs()
 		{
@@ -98,11 +93,12 @@ namespace Game.Tests
 			Assert.True(World.RunUntil(() => map.nowGrid == next && (map.eventDone || GlobalVariable.isFighting), 600), "no step to grid " + next);
 		}
 
-		// From the town's main gate to the world map and a tap on its stage.
-		static GameObject OpenWorldMap()
+		// From the login through the town's main gate to the world map, with its stage shown.
+		static GameObject OpenWorldMap(System.Action afterLogin = null)
 		{
 			var loading = World.Login();
 			Assert.True(loading.allReady);
+			if (afterLogin != null) afterLogin();
 			WorldMapPrefabs();
 			ZoneSelectionPrefabs();
 			loading.login();
@@ -115,37 +111,68 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J24WorldMapShowsTheOpenStagesAndTakesATap()
+		{
+			var zone = OpenWorldMap();
+			Assert.Equal(stateType.WORLD_MAP, GlobalVariable.state);
+			Assert.Null(GameObject.Find("Zone_NoviceGrassland"));
+			Assert.Null(GameObject.Find("Zone_LaiBaifuWet"));
+			Assert.NotNull(zone.GetComponent<GuideLine>());
+			var area = GlobalVariable.mapDatabase[GlobalVariable.getMapIndex(2)].areas[0];
+			Assert.Equal(2, area.recordIndex);
+			Assert.Equal(3, area.maxStep);
+			Engine.RunFrames(5);
+			Engine.Click(zone);
+			Assert.True(World.RunUntil(() => GameObject.Find("World Map Adventure Cancel") != null, 200));
+			Assert.Equal(2, GlobalVariable.player.adventureMap);
+			Assert.Equal("Kristan Plain", GameObject.Find("Zone Introduction").GetComponent<ZoneIntroduction>().mapName);
+			var cancel = GameObject.Find("World Map Adventure Cancel");
+			Engine.RunFrames(2);
+			Engine.Click(cancel);
+			Assert.True(World.RunUntil(() => GameObject.Find("Zone Introduction") == null, 100));
+			Assert.Equal(-1, GlobalVariable.player.adventureMap);
+		}
+
+		[Fact]
+		public void J24AFirstClearIsCelebratedOnTheWorldMap()
+		{
+			var zone = OpenWorldMap(() => {
+				// As fightingEnd.updateMapClear marks stage 2 cleared for the first time.
+				PlayerPrefs.SetInt("Map Clear", 2);
+				var show = Resources.Prefab("Prefab/WorldMap/Map Clear Show");
+				Resources.PrefabChild(show, "Map Clear Text");
+				Resources.PrefabChild(Resources.PrefabChild(show, "Platinum Coin"), "Coin").AddComponent<MeshRenderer>().material = new Material();
+			});
+			Assert.True(World.RunUntil(() => GameObject.Find("Map Clear Show") != null, 100), "no celebration");
+			Assert.Equal(stateType.SHOW_TIME, GlobalVariable.state);
+			Assert.Equal(zone.transform.position.x, GameObject.Find("Second Camera").transform.position.x, 3);
+			Assert.True(World.RunUntil(() => GameObject.Find("Map Clear Show") == null, 300));
+			Assert.Equal(stateType.WORLD_MAP, GlobalVariable.state);
+			Assert.False(PlayerPrefs.HasKey("Map Clear"));
+		}
+
+		[Fact]
 		public void J25ChoosingAnAreaOpensTheAdventureMap()
 		{
-			var log = new List<string>();
-			Engine.LogSink = log.Add;
-			try
-			{
-				var zone = OpenWorldMap();
-				Engine.RunFrames(5);
-				Engine.Click(zone);
-				Assert.True(World.RunUntil(() => GameObject.Find("World Map Adventure Check") != null, 200));
-				Engine.RunFrames(2);
-				Engine.Click(GameObject.Find("World Map Adventure Check"));
-				Assert.True(World.RunUntil(() => GameObject.Find("Zone_3") != null, 100));
-				var selection = Object.FindObjectOfType(typeof(CreateZoneSelection)) as CreateZoneSelection;
-				Assert.Equal(new Vector2(-22f, -15f) + selection.d_1_3 + selection.d_L, (Vector2)GameObject.Find("Zone_2A").transform.position - selection.terrainOffset);
-				Assert.NotNull(GameObject.Find("Zone_ConnectLine_1_3"));
-				Assert.NotNull(GameObject.Find("Zone_ConnectLine_3_1"));
-				Engine.RunFrames(60);
-				Engine.Click(GameObject.Find("Zone_3"));
-				Engine.RunFrames(2);
-				Assert.Equal("World Map", Application.loadedLevelName);
-				Engine.Click(GameObject.Find("Zone_1"));
-				Assert.True(World.RunUntil(() => Application.loadedLevelName == "Adventure Map", 5));
-				Assert.Equal(0, GlobalVariable.player.nowArea);
-				Assert.Equal(2, GlobalVariable.player.nowGrid);
-			}
-			finally
-			{
-				Engine.LogSink = null;
-				foreach (var l in log) output.WriteLine(l);
-			}
+			var zone = OpenWorldMap();
+			Engine.RunFrames(5);
+			Engine.Click(zone);
+			Assert.True(World.RunUntil(() => GameObject.Find("World Map Adventure Check") != null, 200));
+			Engine.RunFrames(2);
+			Engine.Click(GameObject.Find("World Map Adventure Check"));
+			Assert.True(World.RunUntil(() => GameObject.Find("Zone_3") != null, 100));
+			var selection = Object.FindObjectOfType(typeof(CreateZoneSelection)) as CreateZoneSelection;
+			Assert.Equal(new Vector2(-22f, -15f) + selection.d_1_3 + selection.d_L, (Vector2)GameObject.Find("Zone_2A").transform.position - selection.terrainOffset);
+			Assert.NotNull(GameObject.Find("Zone_ConnectLine_1_3"));
+			Assert.NotNull(GameObject.Find("Zone_ConnectLine_3_1"));
+			Engine.RunFrames(60);
+			Engine.Click(GameObject.Find("Zone_3"));
+			Engine.RunFrames(2);
+			Assert.Equal("World Map", Application.loadedLevelName);
+			Engine.Click(GameObject.Find("Zone_1"));
+			Assert.True(World.RunUntil(() => Application.loadedLevelName == "Adventure Map", 5));
+			Assert.Equal(0, GlobalVariable.player.nowArea);
+			Assert.Equal(2, GlobalVariable.player.nowGrid);
 		}
 
 		[Fact]
@@ -220,11 +247,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J26TheBackpackOpensOnTheMap()
+		public void J26TheRoadMapAndTheBackpackShowOnTheMap()
 		{
 			var map = OpenAdventureMap(0);
-			Engine.Click(GameObject.Find("OpenBackpack"));
+			// RoadMap: the next layer's branch A lies one layer up from the player's point, to the left.
 			Assert.True(Vector3.Distance(new Vector3(23.8f - 6.5f, -1.8f + 8, -5.1f), GameObject.Find("Point_2A").transform.position) < 0.001f);
+			Engine.Click(GameObject.Find("OpenBackpack"));
 			Assert.True(World.RunUntil(() => GameObject.Find("Grid Window") != null, 10), "no backpack");
 			Assert.Equal(SelectionGridType.props, GameObject.Find("Grid Window").GetComponent<Unit_Generator>().selectionType);
 			Assert.False(map.GuiOnOff);
@@ -240,39 +268,6 @@ namespace Game.Tests
 			Engine.Click(back);
 			Assert.True(World.RunUntil(() => Application.loadedLevelName == "Town", 600), "not back in town");
 			Assert.Contains("area=1,block=4,clear=4;", ServerRead("map_step.php"));
-		}
-
-		[Fact]
-		public void J24WorldMapShowsTheOpenStagesAndTakesATap()
-		{
-			var log = new List<string>();
-			Engine.LogSink = log.Add;
-			try
-			{
-				var zone = OpenWorldMap();
-				Assert.Equal(stateType.WORLD_MAP, GlobalVariable.state);
-				Assert.Null(GameObject.Find("Zone_NoviceGrassland"));
-				Assert.Null(GameObject.Find("Zone_LaiBaifuWet"));
-				Assert.NotNull(zone.GetComponent<GuideLine>());
-				var area = GlobalVariable.mapDatabase[GlobalVariable.getMapIndex(2)].areas[0];
-				Assert.Equal(2, area.recordIndex);
-				Assert.Equal(3, area.maxStep);
-				Engine.RunFrames(5);
-				Engine.Click(zone);
-				Assert.True(World.RunUntil(() => GameObject.Find("World Map Adventure Cancel") != null, 200));
-				Assert.Equal(2, GlobalVariable.player.adventureMap);
-				Assert.Equal("Kristan Plain", GameObject.Find("Zone Introduction").GetComponent<ZoneIntroduction>().mapName);
-				var cancel = GameObject.Find("World Map Adventure Cancel");
-				Engine.RunFrames(2);
-				Engine.Click(cancel);
-				Assert.True(World.RunUntil(() => GameObject.Find("Zone Introduction") == null, 100));
-				Assert.Equal(-1, GlobalVariable.player.adventureMap);
-			}
-			finally
-			{
-				Engine.LogSink = null;
-				foreach (var l in log) output.WriteLine(l);
-			}
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace Game.Tests
 		// J11: the buy screen refetches the tables and lists the gold goods; - and + wrap between
 		// 0 and 99 less what is held; checkout adds the goods and takes the gold; the class slider
 		// turns to rings and the currency switch to platinum, paid through UpdateCash; leaving
-		// reloads the player from the server.
+		// reloads the player from the server (what it holds in memory is forgotten first).
 		[Fact]
 		public void BuyingForGoldAndPlatinum()
 		{
@@ -32,6 +32,10 @@ namespace Game.Tests
 				Assert.Equal("5000", Text("Own G"));
 
 				var potion = Unit("Potion");
+				Tap(potion.transform.Find("Unit Information").gameObject);
+				Assert.Equal("Potion", GameObject.Find("Bazaar_Item_Information/Name").GetComponent<TextMesh>().text);
+				Tap(GameObject.Find("Bazaar_Item_Information/Check"));
+				Assert.Null(GameObject.Find("Bazaar_Item_Information"));
 				Tap(potion.transform.Find("Unit Sub").gameObject);
 				Assert.Equal("94", Text(potion, "Unit Count"));
 				Tap(potion.transform.Find("Unit Add").gameObject);
@@ -40,8 +44,8 @@ namespace Game.Tests
 				Assert.Equal("2", Text(potion, "Unit Count"));
 				Assert.Equal("100", Text("Consumption"));
 				Assert.True(Checkout().canPress);
-				Tap(Checkout().gameObject);
-				Assert.True(World.RunUntil(() => GlobalVariable.player.getMoney() == 4900, 120));
+				Pay();
+				Assert.Equal(4900, GlobalVariable.player.getMoney());
 				Assert.True(World.RunUntil(() => Unit("Potion") != null && Text(Unit("Potion"), "Unit Stock") == "7", 30));
 
 				Drag("Slider Change Classification", 500);
@@ -51,14 +55,18 @@ namespace Game.Tests
 				Assert.Equal("20", Text("Own G"));
 				Tap(Unit("Silver Ring").transform.Find("Unit Add").gameObject);
 				Assert.Equal("3", Text("Consumption"));
-				Tap(Checkout().gameObject);
-				Assert.True(World.RunUntil(() => GlobalVariable.player.getCash() == 17, 120));
+				Pay();
+				Assert.Equal(17, GlobalVariable.player.getCash());
 				Assert.Equal(1, GlobalVariable.player.getRingsStock(2));
 
+				GlobalVariable.player.setMoney(0);
+				GlobalVariable.player.setCash(0);
 				Tap(GameObject.Find("Bazaar Leave"));
 				Assert.True(World.RunUntil(() => GameObject.Find("Bazaar") == null && GlobalVariable.state == stateType.town, 300));
-				GlobalVariable.player.setMoney(0);
-				Engine.RunFrames(5);
+				Assert.Equal(4900, GlobalVariable.player.getMoney());
+				Assert.Equal(17, GlobalVariable.player.getCash());
+				Assert.Equal(7, GlobalVariable.player.backpack[GlobalVariable.player.getPropIndex(1)].getCount());
+				Assert.Equal(1, GlobalVariable.player.getRingsStock(2));
 			});
 		}
 
@@ -99,59 +107,56 @@ namespace Game.Tests
 				Assert.True(World.RunUntil(() => Units().Count > 0, 300));
 				Engine.RunFrames(3);
 				Assert.Equal(new[] { "Potion 25 5", "Silver Egg 150 3" }, Listed());
-				Tap(Unit("Potion").transform.Find("Unit Add").gameObject);
-				Assert.Equal("25", Text("Consumption"));
-				Tap(Checkout().gameObject);
-				Assert.True(World.RunUntil(() => GlobalVariable.player.getMoney() == 5025, 120));
-				Assert.Equal(4, GlobalVariable.player.backpack[GlobalVariable.player.getPropIndex(1)].getCount());
+				Tap(Unit("Potion").transform.Find("Unit Sub").gameObject);
+				Assert.Equal("125", Text("Consumption"));
+				Pay();
+				Assert.Equal(5125, GlobalVariable.player.getMoney());
+				Assert.Equal(0, GlobalVariable.player.backpack[GlobalVariable.player.getPropIndex(1)].getCount());
 
 				Drag("Slider Change Classification", -500);
-				Assert.True(World.RunUntil(() => Listed().SequenceEqual(new[] { "Ember 800 3" }), 60));
+				Assert.True(World.RunUntil(() => Listed().SequenceEqual(new[] { "Ember 1550 1" }), 60));
 				Tap(Unit("Ember").transform.Find("Unit Add").gameObject);
-				Tap(Checkout().gameObject);
-				Assert.True(World.RunUntil(() => GlobalVariable.player.getMoney() == 5825, 120));
+				Pay();
+				Assert.Equal(6675, GlobalVariable.player.getMoney());
 
 				Drag("Slider Change Classification", 500);
 				Drag("Slider Change Classification", 500);
 				Assert.True(World.RunUntil(() => Listed().SequenceEqual(new[] { "Copper Ring 150 1" }), 60));
 				Tap(Unit("Copper Ring").transform.Find("Unit Add").gameObject);
-				Tap(Checkout().gameObject);
-				Assert.True(World.RunUntil(() => GlobalVariable.player.getMoney() == 5975, 120));
+				Pay();
+				Assert.Equal(6825, GlobalVariable.player.getMoney());
 
 				Tap(GameObject.Find("Bazaar Leave"));
 				Assert.True(World.RunUntil(() => GameObject.Find("Bazaar") == null && GlobalVariable.state == stateType.town, 300));
-				Assert.Equal(5975, GlobalVariable.player.getMoney());
+				Assert.Equal(6825, GlobalVariable.player.getMoney());
 				Assert.Empty(GlobalVariable.player.rings.Where(r => !r.isEmpty()));
 				Assert.Single(GlobalVariable.player.fairies.Where(f => !f.Equals(Fairies.nullFairy)));
+				Assert.Equal(-1, GlobalVariable.player.getPropIndex(1));
 			});
 		}
 
-		// J13, unpaid: the town's label opens the platinum shop, which reloads the player, fetches
-		// the product list and lays it out; a tap buys through billing, which answers unpaid, and
-		// the shop shows its failure message.
+		// J13, unpaid: the town's label opens the platinum shop, which reloads the player (its
+		// platinum, forgotten in memory, comes back from the server), fetches the product list and
+		// lays it out; a tap buys through billing, which answers unpaid, and the shop shows its
+		// failure message.
 		[Fact]
 		public void PlatinumPurchaseUnpaidFails()
 		{
 			Run(() =>
 			{
-				try
-				{
-					Tap(Town("TownDialog_Label_SavingCash", TownDialogButtonType.purchaseCash));
-					var shop = GameObject.Find("pShopManager").GetComponent<pShopManager_Android>();
-					Assert.True(World.RunUntil(() => shop.CanBuy(), 300));
-					Assert.NotNull(GameObject.Find("PlatinumShopUI/ProductList/fairy.iabv3.platinum_50/buy"));
-					Assert.Equal("20", GameObject.Find("platinum_OwnedCoin").GetComponent<TextMesh>().text);
-					Engine.Click(GameObject.Find("PlatinumShopUI/ProductList/fairy.iabv3.platinum_10/buy"));
-					Assert.True(World.RunUntil(() => GameObject.Find("NowLoading2/wait for finish/message") != null, 30));
-					Assert.Equal("購買發生錯誤，交易已取消。\nPurchased an error, the transaction was canceled.",
-						GameObject.Find("NowLoading2/wait for finish/message").GetComponent<TextMesh>().text);
-					Assert.True(World.RunUntil(() => shop.CanBuy(), 120));
-					Assert.Equal(20, GlobalVariable.player.getCash());
-				}
-				finally
-				{
-					CloseBilling();
-				}
+				var label = Town("TownDialog_Label_SavingCash", TownDialogButtonType.purchaseCash);
+				GlobalVariable.player.setCash(0);
+				Tap(label);
+				var shop = GameObject.Find("pShopManager").GetComponent<pShopManager_Android>();
+				Assert.True(World.RunUntil(() => shop.CanBuy(), 300));
+				Assert.NotNull(GameObject.Find("PlatinumShopUI/ProductList/fairy.iabv3.platinum_50/buy"));
+				Assert.Equal("20", GameObject.Find("platinum_OwnedCoin").GetComponent<TextMesh>().text);
+				Engine.Click(GameObject.Find("PlatinumShopUI/ProductList/fairy.iabv3.platinum_10/buy"));
+				Assert.True(World.RunUntil(() => GameObject.Find("NowLoading2/wait for finish/message") != null, 30));
+				Assert.Equal("購買發生錯誤，交易已取消。\nPurchased an error, the transaction was canceled.",
+					GameObject.Find("NowLoading2/wait for finish/message").GetComponent<TextMesh>().text);
+				Assert.True(World.RunUntil(() => shop.CanBuy(), 120));
+				Assert.Equal(20, GlobalVariable.player.getCash());
 			});
 		}
 
@@ -163,33 +168,28 @@ namespace Game.Tests
 		{
 			Run(() =>
 			{
-				try
-				{
-					Tap(Town("TownDialog_Label_SavingCash", TownDialogButtonType.purchaseCash));
-					var shop = GameObject.Find("pShopManager").GetComponent<pShopManager_Android>();
-					Assert.True(World.RunUntil(() => shop.CanBuy(), 300));
-					GoogleIAB.testPurchaseSucceeds = true;
-					Engine.Click(GameObject.Find("PlatinumShopUI/ProductList/fairy.iabv3.platinum_10/buy"));
-					Assert.True(World.RunUntil(() => GameObject.Find("pShop_returnCamera/error message") != null, 60));
-					Assert.Contains("GPA.0000-0000-0000-", ErrorText());
-					Assert.Equal(20, GlobalVariable.player.getCash());
+				Tap(Town("TownDialog_Label_SavingCash", TownDialogButtonType.purchaseCash));
+				var shop = GameObject.Find("pShopManager").GetComponent<pShopManager_Android>();
+				Assert.True(World.RunUntil(() => shop.CanBuy(), 300));
+				GoogleIAB.testPurchaseSucceeds = true;
+				Engine.Click(GameObject.Find("PlatinumShopUI/ProductList/fairy.iabv3.platinum_10/buy"));
+				Assert.True(World.RunUntil(() => GameObject.Find("pShop_returnCamera/error message") != null, 60));
+				Assert.Contains("GPA.0000-0000-0000-", ErrorText());
+				Assert.Equal(20, GlobalVariable.player.getCash());
 
-					Application.LoadLevel("Town");
-					Assert.True(World.RunUntil(() => GameObject.Find("pShop_returnCamera/error message") != null, 300));
-					Assert.Contains("GPA.0000-0000-0000-", ErrorText());
-					Assert.Equal(20, GlobalVariable.player.getCash());
-				}
-				finally
-				{
-					CloseBilling();
-				}
+				Application.LoadLevel("Town");
+				Engine.Step();
+				Assert.Null(GameObject.Find("pShop_returnCamera/error message"));
+				Assert.True(World.RunUntil(() => GameObject.Find("pShop_returnCamera/error message") != null, 300));
+				Assert.Contains("GPA.0000-0000-0000-", ErrorText());
+				Assert.Equal(20, GlobalVariable.player.getCash());
 			});
 		}
 
 		// ---- the way there: login, the town, a dialog label
 
-		// Logs in as the demo player (back after reading the news), builds the shop's prefabs, enters the town and puts up the
-		// dialog label of that type, as TownDialog does.
+		// Logs in as the demo player (back after reading the news), builds the shops' prefabs,
+		// enters the town and puts up the dialog label of that type, as TownDialog does.
 		static GameObject Town(string labelName, TownDialogButtonType type)
 		{
 			var loading = World.Login();
@@ -301,8 +301,8 @@ namespace Game.Tests
 			return GameObject.Find("pShop_returnCamera/error message/error message text").GetComponent<TextMesh>().text;
 		}
 
-		// The billing plug-in's listeners leave with the manager; what was bought and never
-		// consumed is let go, so the next test's store starts empty.
+		// After each test: the billing plug-in's listeners leave with the manager, and what was
+		// bought and never consumed is let go, so the next test's store starts empty.
 		static void CloseBilling()
 		{
 			GoogleIAB.testPurchaseSucceeds = false;
@@ -325,7 +325,6 @@ namespace Game.Tests
 			}
 			finally
 			{
-				log.Add("LISTED " + string.Join("|", Listed()) + " board " + (GameObject.Find("Bazaar Board") ? GameObject.Find("Bazaar Board").transform.localPosition.x.ToString() : "-"));
 				CloseBilling();
 				Engine.LogSink = null;
 				foreach (var line in log) output.WriteLine(line);
@@ -353,6 +352,13 @@ namespace Game.Tests
 			Engine.Step();
 			Engine.Release();
 			Engine.RunFrames(30);
+		}
+
+		// A tap on checkout; the loading cover stays up until the server has the changes.
+		static void Pay()
+		{
+			Tap(Checkout().gameObject);
+			Assert.True(World.RunUntil(() => GameObject.Find("Little NowLoading") == null, 120));
 		}
 
 		static Button Checkout()
