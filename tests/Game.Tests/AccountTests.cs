@@ -144,13 +144,18 @@ namespace Game.Tests
 		}
 
 		// J5: the serial form, as the new-user button opens it while serials are asked for.
-		[Fact]
-		public void J5_AGoodSerialOpensTheNewPlayerForm()
+		static void VerificationForm()
 		{
 			World.Start();
 			OpeningPrefabs();
 			Open("Prefab/OP/Option Button", "Option Button");
 			Open("Prefab/OP/Verification", "Verification");
+		}
+
+		[Fact]
+		public void J5_AGoodSerialOpensTheNewPlayerForm()
+		{
+			VerificationForm();
 			Assert.True(Type("525,224", "BETA-0001"));
 			Click("Verify");
 			Assert.True(World.RunUntil(() => GameObject.Find("NewUser") != null, 100));
@@ -160,10 +165,7 @@ namespace Game.Tests
 		[Fact]
 		public void J5_AWrongSerialIsRefused()
 		{
-			World.Start();
-			OpeningPrefabs();
-			Open("Prefab/OP/Option Button", "Option Button");
-			Open("Prefab/OP/Verification", "Verification");
+			VerificationForm();
 			Assert.True(Type("525,224", "BETA-9999"));
 			Click("Verify");
 			Assert.True(Message("認證碼錯誤"));
@@ -237,8 +239,7 @@ namespace Game.Tests
 			World.Server.Clock = GlobalVariable.lastLogin.AddHours(1);
 			Assert.True(World.RunUntil(() => Prefabs.Message() == "Down for maintenance", 3000));
 			Assert.InRange(GlobalVariable.localTime, GlobalVariable.lastLogin.AddHours(1), GlobalVariable.lastLogin.AddHours(1).AddSeconds(2));
-			World.RunUntil(() => GameObject.Find("ErrorMessage").GetComponent<errorMessage>().canPress, 60);
-			Click("ErrorMessage");
+			Prefabs.ClickErrorMessage();
 			Assert.True(Engine.Quitting);
 		}
 
@@ -254,8 +255,7 @@ namespace Game.Tests
 			var update = GameObject.Find("Network").GetComponent<UpdateData>();
 			update.StartCoroutine(update.checkMail());
 			Assert.True(Message("Session已變動請重新登入，如有疑問請洽管理人員。"));
-			World.RunUntil(() => GameObject.Find("ErrorMessage").GetComponent<errorMessage>().canPress, 60);
-			Click("ErrorMessage");
+			Prefabs.ClickErrorMessage();
 			Assert.True(Engine.Quitting);
 		}
 
@@ -266,8 +266,7 @@ namespace Game.Tests
 			Assert.True(Type("618,130", "newbie", "618,202", "pass1", "618,347", "Newbie"));
 			Click("Create");
 			Assert.True(Message("欄位不能空白"));
-			World.RunUntil(() => GameObject.Find("ErrorMessage").GetComponent<errorMessage>().canPress, 60);
-			Click("ErrorMessage");
+			Prefabs.ClickErrorMessage();
 			Assert.True(Type("618,274", "pass2"));
 			Click("Create");
 			Assert.True(Message("兩次密碼輸入不同"));

@@ -16,105 +16,14 @@ namespace Game.Tests
 		static readonly Vector2 Pass = new Vector2(80, 640 - 560);
 		static readonly Vector2 Yes = new Vector2(360, 640 - 425);
 
-		// The battle's prefabs, as they hold their scripts.
-		static void BattlePrefabs()
-		{
-			Resources.Prefab("Prefab/Common/Transitions").AddComponent<transitions>();
-			Resources.Prefab("Galvorix/Prefab/Battle_IO").AddComponent<Battle_IO>();
-			var player = Resources.Prefab("galvorix/Prefab/Data_Player");
-			player.AddComponent<BattleData_Player>();
-			player.AddComponent<BattleAttack_Player>();
-			var enemy = Resources.Prefab("galvorix/Prefab/Data_Enemy");
-			enemy.AddComponent<BattleData_Enemy>();
-			enemy.AddComponent<BattleAttack_Enemy>();
-			Resources.Prefab("galvorix/Prefab/gui_TextMesh_Text").AddComponent<TextMesh>();
-			Resources.Prefab("galvorix/Prefab/gui_TextMesh_Num").AddComponent<TextMesh>();
-			var loading = Resources.Prefab("Prefab/Common/NowLoading");
-			loading.AddComponent<NowLoading>();
-			Resources.PrefabChild(loading, "Background").AddComponent<NowLoadingTransitions>();
-			// The map's exp popup (the stage end's dialog event shows it).
-			var exp = Resources.Prefab("Prefab/Events/GetExp");
-			exp.AddComponent<eventGetValue>();
-			Resources.PrefabChild(exp, "Guide").AddComponent<MeshRenderer>().material = new Material();
-			foreach (var text in new[] { "White", "Black" })
-			{
-				var obj = Resources.PrefabChild(exp, text);
-				obj.AddComponent<TextMesh>();
-				obj.AddComponent<MeshRenderer>().material = new Material();
-			}
-		}
-
-		static GameObject Part(GameObject parent, string name, params System.Type[] scripts)
-		{
-			var part = Resources.PrefabChild(parent, name);
-			part.AddComponent<MeshRenderer>();
-			foreach (var script in scripts)
-				part.AddComponent(script);
-			return part;
-		}
-
-		static void Parts(GameObject parent, string names, params System.Type[] scripts)
-		{
-			foreach (var name in names.Split(','))
-				Part(parent, name, scripts);
-		}
-
-		static void Button(GameObject parent, string name, ButtonType type)
-		{
-			Part(parent, name, typeof(ButtonFunction)).GetComponent<ButtonFunction>().buttonType = type;
-		}
-
-		// The bag's prefabs: the grid window, its cells and the item board.
-		static void BagPrefabs()
-		{
-			var equipment = Resources.Prefab("Prefab/Town/Equipment");
-			equipment.tag = "Equipment";
-			equipment.AddComponent<MenuTransitions>();
-			Resources.PrefabChild(equipment, "Grid Window").AddComponent<Unit_Generator>();
-			Part(equipment, "Slider", typeof(Slider));
-			Resources.Prefab("Prefab/Unit Camera").AddComponent<Camera>();
-			var unit = Resources.Prefab("Prefab/Common/Unit");
-			unit.AddComponent<Unit>();
-			Parts(unit, "Attribute,Base_Texture,Cost_Text,Frame,Icon,Lv_Text,Prop Icon");
-			Parts(unit, "Cost_Value,Lv_Value,Prop Count", typeof(TextMesh));
-			Parts(Part(unit, "Rare"), "Rare_0,Rare_1,Rare_2,Rare_3,Rare_4");
-			Part(unit, "Sensing Area", typeof(MeshCollider));
-			var prop = Resources.Prefab("Prefab/Common/Board Prop");
-			prop.AddComponent<Board_Prop>();
-			Parts(prop, "Board Background,Item Effect,Item Inventory,Title,Unit");
-			Parts(prop, "Item Effect Content,Item Inventory Value,Unit Name,Unit Description", typeof(TextMesh));
-			Button(prop, "Check", ButtonType.propsCheckUse);
-			Button(prop, "Cancel", ButtonType.propsCancel);
-			Button(prop, "Sort", ButtonType.open_sort_props);
-			Button(prop, "Unit Description Sensing", ButtonType.information_Equipment);
-		}
-
-		// A press and release with the pointer at (x, y) and obj under it.
-		static void Tap(GameObject obj, float x, float y)
-		{
-			Engine.SetPointer(new Vector2(x, y), obj);
-			Engine.Press();
-			Engine.Step();
-			Engine.Release();
-			Engine.Step();
-		}
-
-		static GameObject PropCell(int nr)
-		{
-			foreach (var unit in Object.FindObjectsOfType(typeof(Unit)))
-			{
-				var obj = ((Unit)unit).gameObject;
-				if (obj.name.Split('_')[2] == nr.ToString())
-					return obj.transform.Find("Sensing Area").gameObject;
-			}
-			return null;
-		}
-
 		// The adventure map's objects that a fight and its end use (the "Adventure Map" scene).
 		static Map AdventureMap()
 		{
 			World.Login();
-			BattlePrefabs();
+			Prefabs.Battle();
+			Prefabs.NowLoading();
+			// The map's exp popup (the stage end's dialog event shows it).
+			Prefabs.EventPopup("GetExp");
 			return OpenMap();
 		}
 
@@ -130,14 +39,6 @@ namespace Game.Tests
 			Assert.True(World.RunUntil(() => map.stage != null && map.stage.areas[map.nowArea].eventValue[4] != null
 				&& GlobalVariable.state == stateType.Map, 300), "the map did not start");
 			return map;
-		}
-
-		// A page's reply for the demo account as the server keeps it.
-		static string ServerRead(string page, string query = "")
-		{
-			using var http = new System.Net.Http.HttpClient();
-			string str = System.Uri.EscapeDataString(Triple_DES.EncodeFunction("user_id=" + GlobalVariable.id + "&token=" + GlobalVariable.token + query));
-			return Triple_DES.DecodeFunction(http.GetStringAsync(GlobalVariable.serverDomainName + page + "?str=" + str).Result);
 		}
 
 		static BattleController Battle()
@@ -172,18 +73,34 @@ namespace Game.Tests
 			return Battle();
 		}
 
-		// Each bout: the first fairy with MP for its skill attacks, else the player passes.
-		static void FightToTheEnd(BattleController battle)
+		// Bout after bout (30 at the most) while a command is asked: a click on the command's
+		// button, then the bout runs until a command is asked again or the battle is at the end given.
+		static void Fight(BattleController battle, System.Func<Vector2> command, battleStep end)
 		{
 			for (int bout = 0; bout < 30 && battle.mainBallteStep == battleStep.waitCommand; bout++)
 			{
-				var data = battle.playerScript;
-				if (data.CheckFairyMpCost_Single(0)) Engine.Click(Fairy1);
-				else if (data.CheckFairyMpCost_Single(1)) Engine.Click(Fairy2);
-				else Engine.Click(Pass);
+				Engine.Click(command());
 				World.RunUntil(() => battle.mainBallteStep != battleStep.waitCommand, 10);
-				World.RunUntil(() => battle.mainBallteStep == battleStep.waitCommand || battle.mainBallteStep == battleStep.finish, 900);
+				World.RunUntil(() => battle.mainBallteStep == battleStep.waitCommand || battle.mainBallteStep == end, 900);
 			}
+		}
+
+		// Each bout: the first fairy with MP for its skill attacks, else the player passes.
+		static void FightToTheEnd(BattleController battle)
+		{
+			Fight(battle, () =>
+			{
+				var data = battle.playerScript;
+				if (data.CheckFairyMpCost_Single(0)) return Fairy1;
+				if (data.CheckFairyMpCost_Single(1)) return Fairy2;
+				return Pass;
+			}, battleStep.finish);
+		}
+
+		// Each bout the player passes.
+		static void PassUntil(BattleController battle, battleStep end)
+		{
+			Fight(battle, () => Pass, end);
 		}
 
 		// The result screen's tap: the battle writes its results back to the map.
@@ -222,12 +139,12 @@ namespace Game.Tests
 			Assert.Equal((int)(fairyExp + gained * battle.playerScript.GetFairy_Data()[0].upgradeExpRate), fairy.getExp());
 			Assert.True(map.GuiOnOff && map.eventDone);
 			// Sent: the money and exp, and the drop (rolled when the fight began) as a mail.
-			string user = ServerRead("user_data.php");
+			string user = World.ServerRead("user_data.php");
 			Assert.Contains(";;money=" + GlobalVariable.player.getMoney() + ";;", user);
 			Assert.Contains(";;exp=" + GlobalVariable.player.getExp() + ";;", user);
-			Assert.Contains("fairy_id=" + fairy.nr + ",lv=" + fairy.getLevel() + ",exp=" + fairy.getExp() + ",", ServerRead("fairy_libary.php"));
+			Assert.Contains("fairy_id=" + fairy.nr + ",lv=" + fairy.getLevel() + ",exp=" + fairy.getExp() + ",", World.ServerRead("fairy_libary.php"));
 			if (drop.StartsWith("i"))
-				Assert.Contains("title=" + GlobalVariable.propsDatabase[int.Parse(drop.Substring(1))].name + ",", ServerRead("mail_box.php"));
+				Assert.Contains("title=" + GlobalVariable.propsDatabase[int.Parse(drop.Substring(1))].name + ",", World.ServerRead("mail_box.php"));
 		}
 
 		// One finger slides from fairy 1 to fairy 2: both are held, the pair (3) is asked.
@@ -324,12 +241,7 @@ namespace Game.Tests
 			var map = AdventureMap();
 			GlobalVariable.player.setHp(1);
 			var battle = StartFight(map);
-			for (int i = 0; i < 30 && battle.mainBallteStep == battleStep.waitCommand; i++)
-			{
-				Engine.Click(Pass);
-				World.RunUntil(() => battle.mainBallteStep != battleStep.waitCommand, 10);
-				World.RunUntil(() => battle.mainBallteStep == battleStep.waitCommand || battle.mainBallteStep == battleStep.finish, 900);
-			}
+			PassUntil(battle, battleStep.finish);
 			Assert.Equal(battleStep.finish, battle.mainBallteStep);
 			Assert.Equal(0, battle.playerScript.GetPlayer_Hp());
 			var start = GlobalVariable.localTime;
@@ -340,7 +252,7 @@ namespace Game.Tests
 			Assert.True(World.RunUntil(() => Application.loadedLevelName == "Town", 900), "no town");
 			Assert.Equal(GlobalVariable.player.hpMaxFull(), GlobalVariable.player.getHp());
 			// The position saved is the grid before the fight's.
-			Assert.Contains("map=2,area=" + map.stage.areas[map.nowArea].phpArea + ",block=2,", ServerRead("map_step.php"));
+			Assert.Contains("map=2,area=" + map.stage.areas[map.nowArea].phpArea + ",block=2,", World.ServerRead("map_step.php"));
 			// Back on the map, the next fight is fought weakened.
 			StartFight(OpenMap());
 			Assert.Equal(0.5f, DeathPenaltyVariables.weak_AtkRate);
@@ -357,12 +269,7 @@ namespace Game.Tests
 			var battle = StartFight(map);
 			int feathers = battle.playerScript.CheckResurrectItem();
 			Assert.True(feathers > 0);
-			for (int i = 0; i < 30 && battle.mainBallteStep == battleStep.waitCommand; i++)
-			{
-				Engine.Click(Pass);
-				World.RunUntil(() => battle.mainBallteStep != battleStep.waitCommand, 10);
-				World.RunUntil(() => battle.mainBallteStep == battleStep.waitCommand || battle.mainBallteStep == battleStep.askResurrect, 900);
-			}
+			PassUntil(battle, battleStep.askResurrect);
 			Assert.Equal(battleStep.askResurrect, battle.mainBallteStep);
 			World.RunUntil(() => GameObject.Find("button_confirm") != null, 60);
 			Engine.Click(Yes);
@@ -414,7 +321,7 @@ namespace Game.Tests
 		public void ItemInBattleHealsInPlaceAndCostsNoTurn()
 		{
 			var map = AdventureMap();
-			BagPrefabs();
+			Prefabs.Bag();
 			GlobalVariable.player.setHp(60);
 			var battle = StartFight(map);
 			var data = battle.playerScript;
@@ -427,8 +334,8 @@ namespace Game.Tests
 			Assert.Same(bag, grid.backpack);
 			Assert.Same(data.GetPlayer(), grid.character);
 			Engine.RunFrames(5);
-			Tap(PropCell(1), 600, 320);
-			Tap(GameObject.Find("Check"), 150, 320);
+			World.Tap(Prefabs.PropCell(1), 600, 320);
+			World.Tap(GameObject.Find("Check"), 150, 320);
 			Assert.True(WaitStep(battleStep.waitCommand, 300), "no command after the item");
 			Assert.True(battle.e_Attack.UnExecuted());
 			Assert.Equal(60 + GlobalVariable.propsDatabase[1].effectValue, data.GetPlayer_Hp());
@@ -464,8 +371,8 @@ namespace Game.Tests
 			TapResults(battle);
 			Assert.True(World.RunUntil(() => Application.loadedLevelName == "World Map", 900), "no world map");
 			Assert.True(GlobalVariable.compareMapClear(map.stage.nr));
-			Assert.Contains(";;map_clear=" + GlobalVariable.mapClear + ";;", ServerRead("user_data.php"));
-			Assert.Contains("map=2,area=" + map.stage.areas[map.nowArea].phpArea + ",block=" + (grid + 1) + ",", ServerRead("map_step.php"));
+			Assert.Contains(";;map_clear=" + GlobalVariable.mapClear + ";;", World.ServerRead("user_data.php"));
+			Assert.Contains("map=2,area=" + map.stage.areas[map.nowArea].phpArea + ",block=" + (grid + 1) + ",", World.ServerRead("map_step.php"));
 		}
 
 		[Fact]
@@ -474,12 +381,7 @@ namespace Game.Tests
 			var map = AdventureMap();
 			GlobalVariable.player.setHp(1);
 			var battle = StartStageEndFight(map);
-			for (int i = 0; i < 30 && battle.mainBallteStep == battleStep.waitCommand; i++)
-			{
-				Engine.Click(Pass);
-				World.RunUntil(() => battle.mainBallteStep != battleStep.waitCommand, 10);
-				World.RunUntil(() => battle.mainBallteStep == battleStep.waitCommand || battle.mainBallteStep == battleStep.finish, 900);
-			}
+			PassUntil(battle, battleStep.finish);
 			Assert.Equal(0, battle.playerScript.GetPlayer_Hp());
 			TapResults(battle);
 			Assert.True(World.RunUntil(() => Application.loadedLevelName == "Town", 900), "no town");

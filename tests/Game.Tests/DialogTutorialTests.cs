@@ -22,25 +22,8 @@ namespace Game.Tests
 		{
 			foreach (var key in new[] { "Tutorial_01", "Tutorial_06" })
 				Resources.Prefab("Prefab/Tutorial/" + key).AddComponent<Tutorial>().tutorialTexture = new Texture[] { new Texture(), new Texture() };
-			var exp = Resources.Prefab("Prefab/Events/GetExp");
-			exp.AddComponent<eventGetValue>();
-			Resources.PrefabChild(exp, "Guide").AddComponent<MeshRenderer>().material = new Material();
-			foreach (var text in new[] { "White", "Black" })
-			{
-				var child = Resources.PrefabChild(exp, text);
-				child.AddComponent<MeshRenderer>().material = new Material();
-				child.AddComponent<TextMesh>();
-			}
-			Resources.Prefab("Prefab/Common/Transitions").AddComponent<transitions>();
-			Resources.Prefab("Galvorix/Prefab/Battle_IO").AddComponent<Battle_IO>();
-			Resources.Prefab("galvorix/Prefab/gui_TextMesh_Text").AddComponent<TextMesh>();
-			Resources.Prefab("galvorix/Prefab/gui_TextMesh_Num").AddComponent<TextMesh>();
-			var player = Resources.Prefab("galvorix/Prefab/Data_Player");
-			player.AddComponent<BattleData_Player>();
-			player.AddComponent<BattleAttack_Player>();
-			var enemy = Resources.Prefab("galvorix/Prefab/Data_Enemy");
-			enemy.AddComponent<BattleData_Enemy>();
-			enemy.AddComponent<BattleAttack_Enemy>();
+			Prefabs.EventPopup("GetExp");
+			Prefabs.Battle();
 		}
 
 		static DialogManager Dialog()
@@ -109,20 +92,6 @@ namespace Game.Tests
 			return Map();
 		}
 
-		List<string> log;
-
-		void Watch()
-		{
-			log = new List<string>();
-			Engine.LogSink = log.Add;
-		}
-
-		void Report()
-		{
-			Engine.LogSink = null;
-			foreach (var line in log) output.WriteLine(line);
-		}
-
 		// J22: the tutorial map's event 13 opens dialog 1 (its caller sets DialogID,
 		// GameObjectName and MethodName and loads "Dialog" additively); each sentence shows its
 		// speaker, a tap counts after the guard time, and the end calls the map's
@@ -130,8 +99,7 @@ namespace Game.Tests
 		[Fact]
 		public void J22DialogShowsEachSpeakerAndCallsItsCallerBack()
 		{
-			Watch();
-			try
+			World.RunLogged(output, () =>
 			{
 				var loading = World.Login();
 				Assert.True(loading.allReady);
@@ -185,8 +153,7 @@ namespace Game.Tests
 				Assert.True(World.RunUntil(() => GlobalVariable.isFighting, 300), "the fight did not start");
 				Assert.Null(GameObject.Find("Dialog"));
 				Assert.Equal("M12", Map().enemyInfo);
-			}
-			finally { Report(); }
+			});
 		}
 
 		// J23: the story scrolls and loads "Tutorial"; the map shows its slides (Tutorial_06),
@@ -196,8 +163,7 @@ namespace Game.Tests
 		[Fact]
 		public void J23TutorialRunsFromTheStoryToTown()
 		{
-			Watch();
-			try
+			World.RunLogged(output, () =>
 			{
 				var loading = World.Login();
 				Assert.True(loading.allReady);
@@ -246,8 +212,7 @@ namespace Game.Tests
 				Assert.Equal(ap - 2, GlobalVariable.player.getAp());
 				Assert.True(World.RunUntil(() => Object.FindObjectOfType(typeof(Tutorial)) != null, 300), "no town slides");
 				Assert.NotNull(((Tutorial)Object.FindObjectOfType(typeof(Tutorial))).callFunction);
-			}
-			finally { Report(); }
+			});
 		}
 	}
 }

@@ -30,24 +30,20 @@ namespace Game.Tests
 			return GameObject.Find("Character Infomation");
 		}
 
-		// A press and release with the pointer at (x, y) and obj under it.
-		internal static void Tap(GameObject obj, float x, float y)
-		{
-			Engine.SetPointer(new Vector2(x, y), obj);
-			Engine.Press();
-			Engine.Step();
-			Engine.Release();
-			Engine.Step();
-		}
-
 		// Board buttons sit left of the grid; grid cells inside Unit_Generator's preview rect.
-		internal static void TapBoard(GameObject obj) { Tap(obj, 150, 320); }
-		internal static void TapGrid(GameObject obj) { Tap(obj, 600, 320); }
+		internal static void TapBoard(GameObject obj) { World.Tap(obj, 150, 320); }
+		internal static void TapGrid(GameObject obj) { World.Tap(obj, 600, 320); }
 
 		// Opens a slot's grid from the character screen and waits until the grid and board are up.
 		static Unit_Generator OpenSlot(string frame)
 		{
 			TapBoard(GameObject.Find(frame));
+			return GridWithBoard();
+		}
+
+		// Waits until the grid, its cells and its board are up.
+		static Unit_Generator GridWithBoard()
+		{
 			Assert.True(World.RunUntil(() => GameObject.Find("Grid Window") && GameObject.Find("Grid Window").GetComponent<Unit_Generator>().getUnitsCount() > 0 && GameObject.Find("Check"), 200));
 			Engine.RunFrames(5);
 			return GameObject.Find("Grid Window").GetComponent<Unit_Generator>();
@@ -64,33 +60,12 @@ namespace Game.Tests
 			return null;
 		}
 
-		// A page's reply for the demo account as the server keeps it (user_data.php, item_pack.php).
-		internal static string ServerRead(string page)
-		{
-			using var http = new System.Net.Http.HttpClient();
-			string str = Uri.EscapeDataString(Triple_DES.EncodeFunction("user_id=" + GlobalVariable.id + "&token=" + GlobalVariable.token));
-			return Triple_DES.DecodeFunction(http.GetStringAsync(GlobalVariable.serverDomainName + page + "?str=" + str).Result);
-		}
-
 		// The town's backpack button: Town_Dialog_Button.openBackpack.
 		static Unit_Generator Backpack(GameObject town)
 		{
 			EquipmentPrefabs.Build();
 			town.GetComponent<Town_Dialog_Button>().openBackpack();
-			Assert.True(World.RunUntil(() => GameObject.Find("Grid Window") && GameObject.Find("Grid Window").GetComponent<Unit_Generator>().getUnitsCount() > 0 && GameObject.Find("Check"), 200));
-			Engine.RunFrames(5);
-			return GameObject.Find("Grid Window").GetComponent<Unit_Generator>();
-		}
-
-		static GameObject PropCell(int nr)
-		{
-			foreach (var unit in UnityEngine.Object.FindObjectsOfType(typeof(Unit)))
-			{
-				var obj = ((Unit)unit).gameObject;
-				if (obj.name.Split('_')[2] == nr.ToString())
-					return obj.transform.Find("Sensing Area").gameObject;
-			}
-			return null;
+			return GridWithBoard();
 		}
 
 		[Fact]
@@ -109,7 +84,7 @@ namespace Game.Tests
 			TapBoard(check);
 			Assert.True(World.RunUntil(() => !GameObject.Find("Equipment") && GlobalVariable.state == stateType.equD, 200));
 			Assert.Equal("0", GlobalVariable.player.eqElf[1]);
-			Assert.Contains(";;elf_slot2=0;;", ServerRead("user_data.php"));
+			Assert.Contains(";;elf_slot2=0;;", World.ServerRead("user_data.php"));
 			Assert.Equal(GlobalVariable.player.getEqFairy(0).getCost(), GlobalVariable.player.getCost());
 
 			// Slot 3 is empty; fairy 102 is free now: select it, the summed cost fits, check.
@@ -127,7 +102,7 @@ namespace Game.Tests
 			TapBoard(check);
 			Assert.True(World.RunUntil(() => !GameObject.Find("Equipment") && GlobalVariable.state == stateType.equD, 200));
 			Assert.Equal("102", GlobalVariable.player.eqElf[2]);
-			Assert.Contains(";;elf_slot3=102;;", ServerRead("user_data.php"));
+			Assert.Contains(";;elf_slot3=102;;", World.ServerRead("user_data.php"));
 			Assert.Equal(cost, GlobalVariable.player.getCost());
 
 			// The armor board sets the selected coat against the equipped one: removed, then
@@ -139,7 +114,7 @@ namespace Game.Tests
 			TapBoard(GameObject.Find("Check"));
 			Assert.True(World.RunUntil(() => !GameObject.Find("Equipment") && GlobalVariable.state == stateType.equD, 200));
 			Assert.Equal("0", GlobalVariable.player.eqArmor);
-			Assert.Contains(";;equip_id=0;;", ServerRead("user_data.php"));
+			Assert.Contains(";;equip_id=0;;", World.ServerRead("user_data.php"));
 			grid = OpenSlot("eq_armor_frame");
 			Assert.Equal(-1, grid.currectIndex);
 			TapGrid(Cell(armor.databaseIdentifier));
@@ -148,7 +123,7 @@ namespace Game.Tests
 			TapBoard(GameObject.Find("Check"));
 			Assert.True(World.RunUntil(() => !GameObject.Find("Equipment") && GlobalVariable.state == stateType.equD, 200));
 			Assert.Equal(armor.databaseIdentifier, GlobalVariable.player.eqArmor);
-			Assert.Contains(";;equip_id=" + armor.databaseIdentifier + ";;", ServerRead("user_data.php"));
+			Assert.Contains(";;equip_id=" + armor.databaseIdentifier + ";;", World.ServerRead("user_data.php"));
 
 			// The ring board shows the equipped ring; cancel leaves it as it was.
 			grid = OpenSlot("eq_ring_frame");
@@ -275,7 +250,7 @@ namespace Game.Tests
 
 			var grid = Backpack(town);
 			Assert.Equal(SelectionGridType.props_view, grid.selectionType);
-			TapGrid(PropCell(1));
+			TapGrid(Prefabs.PropCell(1));
 			var check = GameObject.Find("Check");
 			Assert.True(check.GetComponent<ButtonFunction>().canPress);
 			// Hurt (the town's natural recovery may add a little while this runs).
@@ -284,15 +259,15 @@ namespace Game.Tests
 			Assert.True(World.RunUntil(() => !GameObject.Find("Equipment"), 30));
 			Assert.True(player.getHp() >= player.hpMaxFull() - 10);
 			Assert.Equal(4, player.getPropsStock(1));
-			Assert.Contains("item_id=1,count=4;", ServerRead("item_pack.php"));
-			var user = ServerRead("user_data.php");
+			Assert.Contains("item_id=1,count=4;", World.ServerRead("item_pack.php"));
+			var user = World.ServerRead("user_data.php");
 			int at = user.IndexOf(";;hp=") + 5;
 			Assert.True(int.Parse(user.Substring(at, user.IndexOf(";;", at) - at)) >= player.hpMaxFull() - 10);
 			Assert.Equal(stateType.town, GlobalVariable.state);
 
 			// Ether (effect 2) works on one fairy: the board asks which, slot 2's fairy takes it.
 			Backpack(town);
-			TapGrid(PropCell(3));
+			TapGrid(Prefabs.PropCell(3));
 			TapBoard(GameObject.Find("Check"));
 			Assert.True(World.RunUntil(() => GameObject.Find("Prop Using Object_1"), 30));
 			Assert.False(GameObject.Find("Prop Using Object_2"));
@@ -303,7 +278,7 @@ namespace Game.Tests
 			Assert.True(fairy.getMp() >= Math.Min(20, fairy.getMpInFairy()));
 			Assert.Equal(0, player.getPropsStock(3));
 			Engine.RunFrames(5);
-			Assert.DoesNotContain("item_id=3,", ServerRead("item_pack.php"));
+			Assert.DoesNotContain("item_id=3,", World.ServerRead("item_pack.php"));
 		}
 
 		[Fact]
@@ -311,7 +286,7 @@ namespace Game.Tests
 		{
 			var town = Town();
 			Backpack(town);
-			TapGrid(PropCell(7));
+			TapGrid(Prefabs.PropCell(7));
 			var check = GameObject.Find("Check");
 			Assert.False(check.GetComponent<ButtonFunction>().canPress);
 			TapBoard(check);
@@ -328,8 +303,7 @@ namespace Game.Tests
 			{
 				template.AddComponent<pBookManager>();
 				template.AddComponent<pBookGUIManager>().showType = pBookShowType.fairyBook;
-				var text = Resources.Prefab("galvorix/Prefab/gui_TextMesh_Text");
-				if (!text.GetComponent<TextMesh>()) text.AddComponent<TextMesh>();
+				Prefabs.GuiTextMeshText();
 			}
 			town.GetComponent<Town_Dialog_Button>().openBooksFairy();
 			Assert.True(World.RunUntil(() => GameObject.Find("PictorialBookUI") && GameObject.Find("PictorialBookUI").GetComponent<pBookGUI_List>() && GameObject.Find("pBookList_1"), 30));
@@ -340,7 +314,7 @@ namespace Game.Tests
 		// Taps at a point of the 960 x 640 screen given from its top left, as the book's rects are.
 		static void TapBook(float x, float y, GameObject under = null)
 		{
-			Tap(under, x, 640 - y);
+			World.Tap(under, x, 640 - y);
 			Engine.RunFrames(10);
 		}
 
@@ -433,31 +407,9 @@ namespace Game.Tests
 	// boards, as they hold them.
 	public static class EquipmentPrefabs
 	{
-		static GameObject Part(GameObject parent, string name, params Type[] scripts)
-		{
-			var part = Resources.PrefabChild(parent, name);
-			part.AddComponent<MeshRenderer>();
-			foreach (var script in scripts)
-				part.AddComponent(script);
-			return part;
-		}
-
-		static void Parts(GameObject parent, string names, params Type[] scripts)
-		{
-			foreach (var name in names.Split(','))
-				Part(parent, name, scripts);
-		}
-
-		static GameObject Button(GameObject parent, string name, ButtonType type)
-		{
-			var button = Part(parent, name, typeof(ButtonFunction));
-			button.GetComponent<ButtonFunction>().buttonType = type;
-			return button;
-		}
-
 		static void Display(GameObject parent, string name, DisplayType type, ButtonType? button = null)
 		{
-			var display = button.HasValue ? Button(parent, name, button.Value) : Part(parent, name);
+			var display = button.HasValue ? Prefabs.Button(parent, name, button.Value) : Prefabs.Part(parent, name);
 			display.AddComponent<UI_Display>().displayType = type;
 		}
 
@@ -478,32 +430,20 @@ namespace Game.Tests
 			Display(info, "eq_fairy_3_frame", DisplayType.frame_eq_fairy_3, ButtonType.fairy_3_Equipment);
 			Display(info, "eq_fairy_3", DisplayType.eq_fairy_3);
 
-			var equipment = Resources.Prefab("Prefab/Town/Equipment");
-			equipment.tag = "Equipment";
-			equipment.AddComponent<MenuTransitions>();
-			Resources.PrefabChild(equipment, "Grid Window").AddComponent<Unit_Generator>();
-			Part(equipment, "Slider", typeof(Slider));
-
-			Resources.Prefab("Prefab/Unit Camera").AddComponent<Camera>();
-
-			var unit = Resources.Prefab("Prefab/Common/Unit");
-			unit.AddComponent<Unit>();
-			Parts(unit, "Attribute,Base_Texture,Cost_Text,Frame,Icon,Lv_Text,Prop Icon");
-			Parts(unit, "Cost_Value,Lv_Value,Prop Count", typeof(TextMesh));
-			Parts(Part(unit, "Rare"), "Rare_0,Rare_1,Rare_2,Rare_3,Rare_4");
-			Part(unit, "Sensing Area", typeof(MeshCollider));
+			// The bag's window, cells and item board.
+			Prefabs.Bag();
 
 			var fairy = Resources.Prefab("Prefab/Common/Board Fairy");
 			fairy.AddComponent<Board_Fairy>();
-			Parts(fairy, "Attribute,Board Background,Item Attack,Item Cost,Item Exp,Item Lv,Item Mp,Item Skill Mp,Title,Unit,Unit Info Icon,Board Cost");
-			Parts(fairy, "Item Attack Value,Item Cost Value,Item Exp Value,Item Lv Value,Item Mp Value,Item Skill Mp Value,Item Skill Name,Item Skill Name Black,Item Total Cost Value,Unit Name,Unit Description", typeof(TextMesh));
-			Parts(Part(fairy, "Unit Rare"), "Unit Rare 0,Unit Rare 1,Unit Rare 2,Unit Rare 3,Unit Rare 4");
-			Button(fairy, "Check", ButtonType.checkEquipment);
-			Button(fairy, "Cancel", ButtonType.cancelEquipment);
-			Button(fairy, "Sort", ButtonType.open_sort_fairy);
-			Button(fairy, "Board Skill Little", ButtonType.characterInfo_Skill);
-			Button(fairy, "Unit Info", ButtonType.open_fairy_comboSkill);
-			Button(fairy, "Unit Description Sensing", ButtonType.information_Equipment);
+			Prefabs.Parts(fairy, "Attribute,Board Background,Item Attack,Item Cost,Item Exp,Item Lv,Item Mp,Item Skill Mp,Title,Unit,Unit Info Icon,Board Cost");
+			Prefabs.Parts(fairy, "Item Attack Value,Item Cost Value,Item Exp Value,Item Lv Value,Item Mp Value,Item Skill Mp Value,Item Skill Name,Item Skill Name Black,Item Total Cost Value,Unit Name,Unit Description", typeof(TextMesh));
+			Prefabs.Parts(Prefabs.Part(fairy, "Unit Rare"), "Unit Rare 0,Unit Rare 1,Unit Rare 2,Unit Rare 3,Unit Rare 4");
+			Prefabs.Button(fairy, "Check", ButtonType.checkEquipment);
+			Prefabs.Button(fairy, "Cancel", ButtonType.cancelEquipment);
+			Prefabs.Button(fairy, "Sort", ButtonType.open_sort_fairy);
+			Prefabs.Button(fairy, "Board Skill Little", ButtonType.characterInfo_Skill);
+			Prefabs.Button(fairy, "Unit Info", ButtonType.open_fairy_comboSkill);
+			Prefabs.Button(fairy, "Unit Description Sensing", ButtonType.information_Equipment);
 
 			foreach (var kind in new[] { "Armor", "Ring" })
 			{
@@ -511,62 +451,54 @@ namespace Game.Tests
 				if (kind == "Armor") board.AddComponent<Board_Armor>(); else board.AddComponent<Board_Ring>();
 				var value = kind == "Armor" ? "Item Def" : "Item Atk";
 				var element = kind == "Armor" ? "Item Att Def" : "Item Att Atk";
-				Parts(board, "Attribute,Board Background,Item Lv,Title,Unit," + value + "," + element);
-				Parts(board, "Item Lv Value,Unit Name,Unit Description," + value + " Value," + value + " Value Correction," + element + " Value," + element + " Value Correction", typeof(TextMesh));
-				Button(board, "Check", ButtonType.checkEquipment);
-				Button(board, "Cancel", ButtonType.cancelEquipment);
-				Button(board, "Sort", ButtonType.open_sort_eq);
-				Button(board, "Unit Description Sensing", ButtonType.information_Equipment);
+				Prefabs.Parts(board, "Attribute,Board Background,Item Lv,Title,Unit," + value + "," + element);
+				Prefabs.Parts(board, "Item Lv Value,Unit Name,Unit Description," + value + " Value," + value + " Value Correction," + element + " Value," + element + " Value Correction", typeof(TextMesh));
+				Prefabs.Button(board, "Check", ButtonType.checkEquipment);
+				Prefabs.Button(board, "Cancel", ButtonType.cancelEquipment);
+				Prefabs.Button(board, "Sort", ButtonType.open_sort_eq);
+				Prefabs.Button(board, "Unit Description Sensing", ButtonType.information_Equipment);
 			}
 			var skill = Resources.Prefab("Prefab/Common/Board Skill");
 			skill.AddComponent<Board_Skill_Generator>();
 			Resources.PrefabChild(skill, "Board Camera").AddComponent<Camera>();
 			var row = Resources.Prefab("Prefab/Common/Board Skill Unit");
 			row.AddComponent<Board_Skill>();
-			Parts(row, "Skill Attribute,Skill Classification,Skill Eq Frame,Skill Frame");
-			Parts(row, "Skill Effect,Skill Eq Name Black,Skill Eq Name White,Skill Mp,Skill Name", typeof(TextMesh));
-			Part(row, "Skill Sensing Area", typeof(MeshCollider));
+			Prefabs.Parts(row, "Skill Attribute,Skill Classification,Skill Eq Frame,Skill Frame");
+			Prefabs.Parts(row, "Skill Effect,Skill Eq Name Black,Skill Eq Name White,Skill Mp,Skill Name", typeof(TextMesh));
+			Prefabs.Part(row, "Skill Sensing Area", typeof(MeshCollider));
 
 			var information = Resources.Prefab("Prefab/Common/Board Information");
 			information.AddComponent<Board_Information>();
-			Parts(information, "Attribute,Board Background,Board Information Frame,Noumenon");
-			Parts(information, "Description,Name", typeof(TextMesh));
-			Parts(Part(information, "Rare"), "Rare 0,Rare 1,Rare 2,Rare 3,Rare 4");
+			Prefabs.Parts(information, "Attribute,Board Background,Board Information Frame,Noumenon");
+			Prefabs.Parts(information, "Description,Name", typeof(TextMesh));
+			Prefabs.Parts(Prefabs.Part(information, "Rare"), "Rare 0,Rare 1,Rare 2,Rare 3,Rare 4");
 			Resources.PrefabChild(information, "Board Camera").AddComponent<Camera>();
-			Button(information, "Check", ButtonType.information_confirm);
+			Prefabs.Button(information, "Check", ButtonType.information_confirm);
 
 			var addition = Resources.Prefab("Prefab/Common/Board Addition Info");
 			addition.AddComponent<Board_Addition_Information>();
-			Parts(addition, "Addition Atk,Addition Def,Addition Luk", typeof(TextMesh));
-			Parts(addition, "Board Background,Head Icon");
+			Prefabs.Parts(addition, "Addition Atk,Addition Def,Addition Luk", typeof(TextMesh));
+			Prefabs.Parts(addition, "Board Background,Head Icon");
 			Resources.PrefabChild(addition, "Board Camera").AddComponent<Camera>();
-			Button(addition, "Board Addition Frame", ButtonType.close_fairy_comboSkill);
+			Prefabs.Button(addition, "Board Addition Frame", ButtonType.close_fairy_comboSkill);
 			Resources.Prefab("Prefab/Common/Board Combo Skill Unit").AddComponent<Board_ComboSkill>();
 
 			var sort = Resources.Prefab("Prefab/Common/Sort Fairy");
 			sort.AddComponent<Sort>();
-			Parts(sort, "levelDes,levelAsc,attributeDes,attributeAsc,costDes,costAsc,rareDes,rareAsc,orderDes,orderAsc,Board Background");
+			Prefabs.Parts(sort, "levelDes,levelAsc,attributeDes,attributeAsc,costDes,costAsc,rareDes,rareAsc,orderDes,orderAsc,Board Background");
 			Resources.PrefabChild(sort, "Board Camera").AddComponent<Camera>();
-			Part(sort, "Sort Control", typeof(Sort_Control));
-			Button(sort, "Sort Check", ButtonType.check_sort_fairy);
-			var prop = Resources.Prefab("Prefab/Common/Board Prop");
-			prop.AddComponent<Board_Prop>();
-			Parts(prop, "Board Background,Item Effect,Item Inventory,Title,Unit");
-			Parts(prop, "Item Effect Content,Item Inventory Value,Unit Name,Unit Description", typeof(TextMesh));
-			Button(prop, "Check", ButtonType.propsCheckUse);
-			Button(prop, "Cancel", ButtonType.propsCancel);
-			Button(prop, "Sort", ButtonType.open_sort_props);
-			Button(prop, "Unit Description Sensing", ButtonType.information_Equipment);
+			Prefabs.Part(sort, "Sort Control", typeof(Sort_Control));
+			Prefabs.Button(sort, "Sort Check", ButtonType.check_sort_fairy);
 
 			var used = Resources.Prefab("Prefab/Common/Board Prop Used");
 			used.AddComponent<Board_UseOfProps>();
-			Part(used, "Board Background");
+			Prefabs.Part(used, "Board Background");
 			Resources.PrefabChild(used, "Board Camera").AddComponent<Camera>().transform.localPosition = new Vector3(-72, 0, 0);
-			Part(used, "Cancel", typeof(MeshCollider));
+			Prefabs.Part(used, "Cancel", typeof(MeshCollider));
 			var target = Resources.Prefab("Prefab/Common/Prop Using Object");
-			Parts(target, "Attribute,Base_Texture,Frame,Icon");
-			Part(target, "Mp", typeof(TextMesh));
-			Part(target, "Sensing Area", typeof(MeshCollider));
+			Prefabs.Parts(target, "Attribute,Base_Texture,Frame,Icon");
+			Prefabs.Part(target, "Mp", typeof(TextMesh));
+			Prefabs.Part(target, "Sensing Area", typeof(MeshCollider));
 		}
 	}
 }

@@ -58,8 +58,7 @@ namespace Game.Tests
 		public void TenSilverEggsHatchTheThreeHeldAndMailTheFairies()
 		{
 			Town();
-			EggPrefabs();
-			OpenFromDialog("Town_Shop", "Prefab/Town/Dialog/TownDialog_Bazaar", TownDialogType.bazaar, "TownDialog_Label_TryOne'sLuck", TownDialogButtonType.turnEggs);
+			OpenEggScreen();
 			Assert.True(World.RunUntil(() => Ready("TurnEgg_Label_ChoseEgg") && GlobalVariable.state == stateType.turnEggChose, 300));
 			Assert.Equal("3", Text("TurnEgg_Label_SliverEgg", "Count"));
 			Assert.Equal("1", Text("TurnEgg_Label_GoldenEgg", "Count"));
@@ -89,8 +88,7 @@ namespace Game.Tests
 		public void EggScreenKeepsTheHatchesOffWithoutEggsOrPlatinum()
 		{
 			Town("full", "full1234");
-			EggPrefabs();
-			OpenFromDialog("Town_Shop", "Prefab/Town/Dialog/TownDialog_Bazaar", TownDialogType.bazaar, "TownDialog_Label_TryOne'sLuck", TownDialogButtonType.turnEggs);
+			OpenEggScreen();
 			Assert.True(World.RunUntil(() => Ready("TurnEgg_Label_AdvancedEgg") && GlobalVariable.state == stateType.turnEggChose, 300));
 			Assert.Equal("0", Text("TurnEgg_Label_SliverEgg", "Count"));
 			Assert.False(GameObject.Find("TurnEgg_Label_SliverEgg").GetComponent<Button>().canPress);
@@ -105,8 +103,7 @@ namespace Game.Tests
 		public void MailboxReadsCollectsAndDeletesMails()
 		{
 			Town();
-			MailPrefabs();
-			OpenFromDialog("Town_Home", "Prefab/Town/Dialog/TownDialog_Info", TownDialogType.info, "TownDialog_Label_Mailbox", TownDialogButtonType.mailbox);
+			OpenMailbox();
 			Assert.True(World.RunUntil(() => GameObject.Find("mail_602_2_1") && Text("mail_602_2_1", "Mail Unit Title") != null, 300));
 			Assert.NotNull(GameObject.Find("mail_601_1_0"));
 			Assert.Equal("A gift", Text("mail_602_2_1", "Mail Unit Title"));
@@ -148,10 +145,9 @@ namespace Game.Tests
 		public void MailboxRefusesAFairyWhileTheFairyBoxIsFull()
 		{
 			Town("full", "full1234");
-			MailPrefabs();
 			Prefabs.ErrorMessage();
 			PlayerPrefs.SetInt("Mail_Filter", (int)MailType.fairy);
-			OpenFromDialog("Town_Home", "Prefab/Town/Dialog/TownDialog_Info", TownDialogType.info, "TownDialog_Label_Mailbox", TownDialogButtonType.mailbox);
+			OpenMailbox();
 			Assert.True(World.RunUntil(() => GameObject.Find("mail_704_5_1"), 300));
 			Assert.Null(GameObject.Find("mail_703_1_0"));
 
@@ -207,12 +203,26 @@ namespace Game.Tests
 		static void OpenFromDialog(string building, string dialogPath, TownDialogType dialogType, string label, TownDialogButtonType labelType)
 		{
 			Resources.Prefab(dialogPath).AddComponent<TownDialog>().dialogType = dialogType;
-			Part(Resources.Prefab("Prefab/Town/Dialog/TownDialog_DialogFrame"), "Text", typeof(MeshRenderer), typeof(TextMesh));
+			Prefabs.Part(Resources.Prefab("Prefab/Town/Dialog/TownDialog_DialogFrame"), "Text", typeof(TextMesh));
 			var labelTemplate = Resources.Prefab("Prefab/Town/Dialog/" + label);
 			labelTemplate.AddComponent<Town_Dialog_Button>().type = labelType;
 			Click(GameObject.Find(building));
 			Assert.True(World.RunUntil(() => GameObject.Find(label) && GameObject.Find(label).GetComponent<Button>().callFunction != null && GlobalVariable.state == stateType.Town, 300));
 			Click(GameObject.Find(label));
+		}
+
+		// The shop's egg screen, from the town's bazaar dialog.
+		static void OpenEggScreen()
+		{
+			EggPrefabs();
+			OpenFromDialog("Town_Shop", "Prefab/Town/Dialog/TownDialog_Bazaar", TownDialogType.bazaar, "TownDialog_Label_TryOne'sLuck", TownDialogButtonType.turnEggs);
+		}
+
+		// The mailbox, from the town's info dialog.
+		static void OpenMailbox()
+		{
+			MailPrefabs();
+			OpenFromDialog("Town_Home", "Prefab/Town/Dialog/TownDialog_Info", TownDialogType.info, "TownDialog_Label_Mailbox", TownDialogButtonType.mailbox);
 		}
 
 		// A button of the egg screen that has taken its role (TownButton_Hatcher.init).
@@ -230,7 +240,7 @@ namespace Game.Tests
 			var screen = Resources.Prefab(folder + "TurnEgg");
 			screen.tag = "TurnEggUI";
 			screen.AddComponent<TurnEgg>();
-			Part(Resources.Prefab(folder + "TurnEgg_DialogFrame"), "Text", typeof(MeshRenderer), typeof(TextMesh));
+			Prefabs.Part(Resources.Prefab(folder + "TurnEgg_DialogFrame"), "Text", typeof(TextMesh));
 			Hatcher(folder + "TurnEgg_BackButton", TownHatcherButtonType.backTown, false);
 			Hatcher(folder + "TurnEgg_Label_ChoseEgg", TownHatcherButtonType.choseEgg, false);
 			Hatcher(folder + "TurnEgg_Label_PurchaseEgg", TownHatcherButtonType.purchaseEgg, false);
@@ -241,13 +251,13 @@ namespace Game.Tests
 			Hatcher(folder + "TurnEgg_Label_SliverEggXn", TownHatcherButtonType.advancedSliveHatcher, true);
 			Hatcher(folder + "TurnEgg_Label_AdvancedEgg", TownHatcherButtonType.chargeHatcher, true);
 			Hatcher(folder + "TurnEgg_Confirm", TownHatcherButtonType.confirm, false);
-			Part(Resources.Prefab(folder + "TurnEgg_Label_Cash"), "Count", typeof(MeshRenderer), typeof(TextMesh));
+			Prefabs.Part(Resources.Prefab(folder + "TurnEgg_Label_Cash"), "Count", typeof(TextMesh));
 			var card = Resources.Prefab(folder + "Fairy Card");
-			Part(card, "Attribute", typeof(MeshRenderer));
-			Part(card, "Body", typeof(MeshRenderer));
-			var rare = Part(card, "Rare", typeof(MeshRenderer));
+			Prefabs.Part(card, "Attribute");
+			Prefabs.Part(card, "Body");
+			var rare = Prefabs.Part(card, "Rare");
 			for (int i = 0; i < 5; i++)
-				Part(rare, "Star " + i, typeof(MeshRenderer));
+				Prefabs.Part(rare, "Star " + i);
 		}
 
 		static void Hatcher(string path, TownHatcherButtonType type, bool count)
@@ -255,75 +265,61 @@ namespace Game.Tests
 			var template = Resources.Prefab(path);
 			template.AddComponent<TownButton_Hatcher>().type = type;
 			if (count)
-				Part(template, "Count", typeof(MeshRenderer), typeof(TextMesh));
+				Prefabs.Part(template, "Count", typeof(TextMesh));
 		}
 
 		// "Prefab/Town/Mail Box" (the list, its slider and buttons), "Mail Unit" and "Mail Detail".
 		static void MailPrefabs()
 		{
-			UnitCamera();
+			Prefabs.UnitCamera();
 			var box = Resources.Prefab("Prefab/Town/Mail Box");
 			box.AddComponent<AudioSource>();
 			box.AddComponent<Mail_Box>();
-			Part(box, "MailBox Generator", typeof(Mail_Generator));
-			Part(box, "Slider", typeof(Slider));
-			Part(box, "Filter", typeof(Mail_Button)).GetComponent<Mail_Button>().type = MailButtonType.filterOpen;
-			Part(box, "Select", typeof(Mail_Button)).GetComponent<Mail_Button>().type = MailButtonType.SelectedOpen;
-			Part(box, "BackTown", typeof(Mail_Button)).GetComponent<Mail_Button>().type = MailButtonType.backTown;
+			Prefabs.Child(box, "MailBox Generator", typeof(Mail_Generator));
+			Prefabs.Child(box, "Slider", typeof(Slider));
+			Prefabs.Child(box, "Filter", typeof(Mail_Button)).GetComponent<Mail_Button>().type = MailButtonType.filterOpen;
+			Prefabs.Child(box, "Select", typeof(Mail_Button)).GetComponent<Mail_Button>().type = MailButtonType.SelectedOpen;
+			Prefabs.Child(box, "BackTown", typeof(Mail_Button)).GetComponent<Mail_Button>().type = MailButtonType.backTown;
 
 			var unit = Resources.Prefab("Prefab/Town/Mail Unit");
 			unit.AddComponent<Mail_Unit>();
-			Part(unit, "Mail Unit Frame", typeof(MeshRenderer), typeof(MeshCollider));
-			Part(unit, "Mail Unit Title", typeof(MeshRenderer), typeof(TextMesh));
-			Part(unit, "Mail Unit Selected", typeof(MeshRenderer), typeof(Mail_SelectedTextureControl));
+			Prefabs.Part(unit, "Mail Unit Frame", typeof(MeshCollider));
+			Prefabs.Part(unit, "Mail Unit Title", typeof(TextMesh));
+			Prefabs.Part(unit, "Mail Unit Selected", typeof(Mail_SelectedTextureControl));
 
 			var detail = Resources.Prefab("Prefab/Town/Mail Detail");
 			detail.tag = "MailUI";
 			detail.AddComponent<Mail_Detail>();
-			Part(detail, "Mail Detail Confirm", typeof(Mail_Button));
-			Part(detail, "Mail Detail Confirm Warming", typeof(Mail_Button)).GetComponent<Mail_Button>().type = MailButtonType.warming;
-			Part(detail, "Mail Detail Title", typeof(MeshRenderer), typeof(TextMesh));
-			Part(detail, "Mail Detail Attach", typeof(MeshRenderer), typeof(TextMesh));
-		}
-
-		static GameObject Part(GameObject template, string name, params System.Type[] scripts)
-		{
-			var part = Resources.PrefabChild(template, name);
-			foreach (var script in scripts)
-				part.AddComponent(script);
-			return part;
-		}
-
-		// The list screens' camera: "Prefab/Unit Camera".
-		static void UnitCamera()
-		{
-			Resources.Prefab("Prefab/Unit Camera").AddComponent<Camera>();
+			Prefabs.Child(detail, "Mail Detail Confirm", typeof(Mail_Button));
+			Prefabs.Child(detail, "Mail Detail Confirm Warming", typeof(Mail_Button)).GetComponent<Mail_Button>().type = MailButtonType.warming;
+			Prefabs.Part(detail, "Mail Detail Title", typeof(TextMesh));
+			Prefabs.Part(detail, "Mail Detail Attach", typeof(TextMesh));
 		}
 
 		// "Prefab/Town/Task" (the list, its slider and back button), "Task Unit" and "Task Detail".
 		static void TaskPrefabs()
 		{
-			UnitCamera();
+			Prefabs.UnitCamera();
 			var task = Resources.Prefab("Prefab/Town/Task");
 			task.tag = "TaskUI";
 			task.AddComponent<AudioSource>();
 			task.AddComponent<Task_Init>();
-			Part(task, "Task Generator", typeof(Task_Generator));
-			Part(task, "Slider", typeof(Slider));
-			Part(task, "BackTown", typeof(Task_Button)).GetComponent<Task_Button>().type = TaskButtonType.backTown;
+			Prefabs.Child(task, "Task Generator", typeof(Task_Generator));
+			Prefabs.Child(task, "Slider", typeof(Slider));
+			Prefabs.Child(task, "BackTown", typeof(Task_Button)).GetComponent<Task_Button>().type = TaskButtonType.backTown;
 
 			var unit = Resources.Prefab("Prefab/Town/Task Unit");
 			unit.AddComponent<Task_Unit>();
-			Part(unit, "Task Unit Frame", typeof(MeshRenderer), typeof(MeshCollider));
-			Part(unit, "Task Unit Title", typeof(MeshRenderer), typeof(TextMesh));
+			Prefabs.Part(unit, "Task Unit Frame", typeof(MeshCollider));
+			Prefabs.Part(unit, "Task Unit Title", typeof(TextMesh));
 
 			var detail = Resources.Prefab("Prefab/Town/Task Detail");
 			detail.AddComponent<Task_Detail>();
-			Part(detail, "Board Camera", typeof(Camera));
-			Part(detail, "Task Detail Confirm", typeof(Task_Button)).GetComponent<Task_Button>().type = TaskButtonType.confirm;
-			Part(detail, "Task Detail Back", typeof(Task_Button)).GetComponent<Task_Button>().type = TaskButtonType.backTask;
+			Prefabs.Child(detail, "Board Camera", typeof(Camera));
+			Prefabs.Child(detail, "Task Detail Confirm", typeof(Task_Button)).GetComponent<Task_Button>().type = TaskButtonType.confirm;
+			Prefabs.Child(detail, "Task Detail Back", typeof(Task_Button)).GetComponent<Task_Button>().type = TaskButtonType.backTask;
 			foreach (var text in new[] { "Task Detail Title", "Task Detail Trustor", "Task Detail Content", "Task Detail Demand Item", "Task Detail Reward Item", "Task Detail Reward Exp" })
-				Part(detail, text, typeof(MeshRenderer), typeof(TextMesh));
+				Prefabs.Part(detail, text, typeof(TextMesh));
 		}
 	}
 }

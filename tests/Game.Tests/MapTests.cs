@@ -39,25 +39,14 @@ namespace Game.Tests
 		static void AdventureMapPrefabs()
 		{
 			foreach (var name in new[] { "GetExp", "GetMoney", "GetProp", "RecoverAP", "GetHp", "GetMp", "GetMegaP" })
-			{
-				var popup = Resources.Prefab("Prefab/Events/" + name);
-				popup.AddComponent<eventGetValue>();
-				Resources.PrefabChild(popup, "Guide").AddComponent<MeshRenderer>().material = new Material();
-				foreach (var text in new[] { "White", "Black" })
-				{
-					var obj = Resources.PrefabChild(popup, text);
-					obj.AddComponent<TextMesh>();
-					obj.AddComponent<MeshRenderer>().material = new Material();
-				}
-			}
+				Prefabs.EventPopup(name);
 			var level = Resources.Prefab("Prefab/Events/LevelUP");
 			level.AddComponent<levelUp>();
 			Resources.PrefabChild(level, "Guide").AddComponent<MeshRenderer>().material = new Material();
-			Resources.Prefab("Prefab/Common/NowLoading").AddComponent<NowLoading>();
-			Resources.PrefabChild(Resources.Prefab("Prefab/Common/NowLoading"), "Background").AddComponent<NowLoadingTransitions>();
+			Prefabs.NowLoading();
 			Resources.PrefabChild(Resources.Prefab("Prefab/Town/Equipment"), "Grid Window").AddComponent<Unit_Generator>();
-			Resources.Prefab("Prefab/Common/Transitions").AddComponent<transitions>();
-			Resources.Prefab("Galvorix/Prefab/Battle_IO").AddComponent<Battle_IO>();
+			Prefabs.Transitions();
+			Prefabs.BattleIO();
 		}
 
 		// The adventure map as WorldMap.selectZone opens it: stage 2, at the area and grid given.
@@ -72,14 +61,6 @@ namespace Game.Tests
 			var map = GameObject.Find("Map").GetComponent<Map>();
 			Assert.True(World.RunUntil(() => GlobalVariable.state == stateType.Map && GameObject.Find("Forward").GetComponent<ButtonFunction>().canPress, 300), "the map did not start");
 			return map;
-		}
-
-		// What the server now holds for the demo account: a page's reply to a read, decoded.
-		static string ServerRead(string page)
-		{
-			using var http = new System.Net.Http.HttpClient();
-			string str = System.Uri.EscapeDataString(Triple_DES.EncodeFunction("user_id=" + GlobalVariable.id + "&token=" + GlobalVariable.token));
-			return Triple_DES.DecodeFunction(http.GetStringAsync(GlobalVariable.serverDomainName + page + "?str=" + str).Result);
 		}
 
 		// Presses forward (once it takes presses) and runs until the next grid's event is done
@@ -187,13 +168,13 @@ namespace Game.Tests
 			Assert.Equal(ap - 1, player.getAp());
 			Assert.Equal(exp + 10, player.getExp());
 			Assert.Equal(money + 50, player.getMoney());
-			Assert.Contains(";;ap=" + (ap - 1) + ";;", ServerRead("user_data.php"));
-			Assert.Contains(";;exp=" + (exp + 10) + ";;", ServerRead("user_data.php"));
+			Assert.Contains(";;ap=" + (ap - 1) + ";;", World.ServerRead("user_data.php"));
+			Assert.Contains(";;exp=" + (exp + 10) + ";;", World.ServerRead("user_data.php"));
 			int potions = player.backpack[player.getPropIndex(1)].getCount();
 			player.setExp(player.getNextLevelExp() - 5);
 			Step(map);
 			Assert.Equal(potions + 1, player.backpack[player.getPropIndex(1)].getCount());
-			Assert.Contains("item_id=1,count=" + (potions + 1) + ";", ServerRead("item_pack.php"));
+			Assert.Contains("item_id=1,count=" + (potions + 1) + ";", World.ServerRead("item_pack.php"));
 			Assert.True(World.RunUntil(() => GameObject.Find("LevelUP") != null, 30), "no level-up panel");
 			Assert.Equal(player.getApMax(), player.getAp());
 			Step(map);
@@ -230,8 +211,8 @@ namespace Game.Tests
 			Assert.True(World.RunUntil(() => map.nowArea == 2 && GameObject.Find("NowLoading") == null && map.GuiOnOff, 600), "no move to the next area");
 			Assert.Equal("Slime Marsh", GameObject.Find("ZoneName_White").GetComponent<TextMesh>().text);
 			Assert.Equal(0, GlobalVariable.player.nowGrid);
-			Assert.Contains("area=1,block=5,clear=5;", ServerRead("map_step.php"));
-			Assert.Contains("area=2B,block=0,", ServerRead("map_step.php"));
+			Assert.Contains("area=1,block=5,clear=5;", World.ServerRead("map_step.php"));
+			Assert.Contains("area=2B,block=0,", World.ServerRead("map_step.php"));
 		}
 
 		[Fact]
@@ -267,7 +248,7 @@ namespace Game.Tests
 			Assert.True(World.RunUntil(() => back.GetComponent<ButtonFunction>().canPress, 100));
 			Engine.Click(back);
 			Assert.True(World.RunUntil(() => Application.loadedLevelName == "Town", 600), "not back in town");
-			Assert.Contains("area=1,block=4,clear=4;", ServerRead("map_step.php"));
+			Assert.Contains("area=1,block=4,clear=4;", World.ServerRead("map_step.php"));
 		}
 	}
 }

@@ -214,17 +214,9 @@ namespace Game.Tests
 
 		// ---- the bazaar's prefabs
 
-		static GameObject Child(GameObject parent, string name, params Type[] scripts)
-		{
-			var child = Resources.PrefabChild(parent, name);
-			foreach (var type in scripts)
-				child.AddComponent(type);
-			return child;
-		}
-
 		static void BazaarButton(GameObject parent, string name, BazaarButtonType type)
 		{
-			Child(parent, name, typeof(Bazaar_Button)).GetComponent<Bazaar_Button>().type = type;
+			Prefabs.Child(parent, name, typeof(Bazaar_Button)).GetComponent<Bazaar_Button>().type = type;
 		}
 
 		static void BazaarPrefabs()
@@ -233,24 +225,24 @@ namespace Game.Tests
 			var bazaar = Resources.Prefab("Prefab/Town/Bazaar");
 			bazaar.tag = "BazaarUI";
 			bazaar.AddComponent<Bazaar>();
-			var generator = Child(bazaar, "Bazaar Generator", typeof(Bazaar_Generator)).GetComponent<Bazaar_Generator>();
+			var generator = Prefabs.Child(bazaar, "Bazaar Generator", typeof(Bazaar_Generator)).GetComponent<Bazaar_Generator>();
 			generator.bazaarProps = new props[0];
 			generator.bazaarArmor = new Equipment[0];
 			generator.bazaarRing = new Equipment[0];
 			generator.bazaarFairy = new Fairies[0];
-			Child(bazaar, "Bazaar Board", typeof(MeshRenderer));
-			Child(bazaar, "Bazaar Fairy", typeof(MeshRenderer));
-			Child(bazaar, "Bazaar Board Consumption", typeof(MeshRenderer));
-			Child(bazaar, "Bazaar Title", typeof(MeshRenderer));
-			Child(bazaar, "Bazaar Currency", typeof(MeshRenderer));
-			Child(bazaar, "Bazaar Currency Switch", typeof(Slider_Currency)).transform.localPosition = new Vector3(36.1f, 25.4f, 0);
-			Child(bazaar, "Consumption", typeof(MeshRenderer), typeof(TextMesh));
-			Child(bazaar, "Own G", typeof(MeshRenderer), typeof(TextMesh));
+			Prefabs.Part(bazaar, "Bazaar Board");
+			Prefabs.Part(bazaar, "Bazaar Fairy");
+			Prefabs.Part(bazaar, "Bazaar Board Consumption");
+			Prefabs.Part(bazaar, "Bazaar Title");
+			Prefabs.Part(bazaar, "Bazaar Currency");
+			Prefabs.Child(bazaar, "Bazaar Currency Switch", typeof(Slider_Currency)).transform.localPosition = new Vector3(36.1f, 25.4f, 0);
+			Prefabs.Part(bazaar, "Consumption", typeof(TextMesh));
+			Prefabs.Part(bazaar, "Own G", typeof(TextMesh));
 			foreach (var page in new[] { "Page Armors", "Page Props", "Page Rings", "Page Fairies" })
-				Child(bazaar, page, typeof(MeshRenderer));
-			Child(bazaar, "Slider Change Classification", typeof(Slider_Classification));
-			Child(bazaar, "Slider", typeof(Slider));
-			Child(bazaar, "Board Camera", typeof(Camera));
+				Prefabs.Part(bazaar, page);
+			Prefabs.Child(bazaar, "Slider Change Classification", typeof(Slider_Classification));
+			Prefabs.Child(bazaar, "Slider", typeof(Slider));
+			Prefabs.Child(bazaar, "Board Camera", typeof(Camera));
 			BazaarButton(bazaar, "Bazaar Checkout", BazaarButtonType.checkout);
 			BazaarButton(bazaar, "Bazaar Leave", BazaarButtonType.leave);
 
@@ -258,22 +250,22 @@ namespace Game.Tests
 			var unit = Resources.Prefab("Prefab/Town/Bazaar Unit");
 			unit.AddComponent<Bazaar_Unit>();
 			foreach (var text in new[] { "Unit Count", "Unit Name", "Unit Price", "Unit Stock", "Unit Text G" })
-				Child(unit, text, typeof(MeshRenderer), typeof(TextMesh));
-			Child(unit, "Unit Body", typeof(MeshRenderer));
-			Child(unit, "Unit Icon", typeof(MeshRenderer));
+				Prefabs.Part(unit, text, typeof(TextMesh));
+			Prefabs.Part(unit, "Unit Body");
+			Prefabs.Part(unit, "Unit Icon");
 			BazaarButton(unit, "Unit Add", BazaarButtonType.addCount);
 			BazaarButton(unit, "Unit Sub", BazaarButtonType.subCount);
 			BazaarButton(unit, "Unit Information", BazaarButtonType.openInformation);
 
 			// "Prefab/Unit Camera": the camera the entries are seen and tapped through.
-			Resources.Prefab("Prefab/Unit Camera").AddComponent<Camera>();
+			Prefabs.UnitCamera();
 
 			// "Prefab/Town/Bazaar Item Information": an entry's details, closed by its check button.
 			var info = Resources.Prefab("Prefab/Town/Bazaar Item Information");
 			info.AddComponent<Bazaar_Item_Information>();
 			foreach (var text in new[] { "Name", "Description" })
-				Child(info, text, typeof(MeshRenderer), typeof(TextMesh));
-			Child(info, "Noumenon", typeof(MeshRenderer));
+				Prefabs.Part(info, text, typeof(TextMesh));
+			Prefabs.Part(info, "Noumenon");
 			BazaarButton(info, "Check", BazaarButtonType.closeInformation);
 		}
 
@@ -286,12 +278,12 @@ namespace Game.Tests
 			// "galvorix/Prefab/PlatinumShopUI": the shop's cameras and its sound effects.
 			var ui = Resources.Prefab("galvorix/Prefab/PlatinumShopUI");
 			ui.AddComponent<pShopGUIManager>();
-			Child(ui, "pShop_baseCamera", typeof(Camera));
-			Child(ui, "pShop_ProductCamera", typeof(Camera));
-			Child(ui, "pShop_returnCamera", typeof(Camera));
-			Child(ui, "SoundEffectManage", typeof(SoundEffectManager));
+			Prefabs.Child(ui, "pShop_baseCamera", typeof(Camera));
+			Prefabs.Child(ui, "pShop_ProductCamera", typeof(Camera));
+			Prefabs.Child(ui, "pShop_returnCamera", typeof(Camera));
+			Prefabs.Child(ui, "SoundEffectManage", typeof(SoundEffectManager));
 			// "galvorix/Prefab/gui_TextMesh_Text": the shop's texts.
-			Resources.Prefab("galvorix/Prefab/gui_TextMesh_Text").AddComponent<TextMesh>();
+			Prefabs.GuiTextMeshText();
 		}
 
 		// ---- doing and reading
@@ -317,18 +309,17 @@ namespace Game.Tests
 
 		void Run(Action test)
 		{
-			var log = new List<string>();
-			Engine.LogSink = log.Add;
-			try
+			World.RunLogged(output, () =>
 			{
-				test();
-			}
-			finally
-			{
-				CloseBilling();
-				Engine.LogSink = null;
-				foreach (var line in log) output.WriteLine(line);
-			}
+				try
+				{
+					test();
+				}
+				finally
+				{
+					CloseBilling();
+				}
+			});
 		}
 
 		// A tap with the pointer inside the list's view.

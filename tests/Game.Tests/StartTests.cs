@@ -25,8 +25,7 @@ namespace Game.Tests
 			System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
 			Engine.OpenLevel("Pre OP");
 			Assert.True(World.RunUntil(() => Prefabs.Message() == "連接不上伺服器，請確認網路狀態或伺服器狀態後再試。", 100));
-			World.RunUntil(() => GameObject.Find("ErrorMessage").GetComponent<errorMessage>().canPress, 60);
-			Engine.Click(GameObject.Find("ErrorMessage"));
+			Prefabs.ClickErrorMessage();
 			Assert.True(Engine.Quitting);
 			Assert.Equal("Pre OP", Application.loadedLevelName);
 		}

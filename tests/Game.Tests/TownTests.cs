@@ -111,9 +111,7 @@ namespace Game.Tests
 
 			Click("Cancel");
 			World.RunUntil(() => GlobalVariable.state == stateType.town, 5);
-			Click("Town_Fountain");
-			Assert.True(World.RunUntil(() => GameObject.Find("TownDialog_Label_Staff") != null, 60));
-			Engine.RunFrames(40);
+			OpenDialog("Town_Fountain", "TownDialog_Label_Staff");
 			Click("TownDialog_Label_Staff");
 			Assert.True(World.RunUntil(() => Text("Board Staff/Content") != null, 100));
 			Assert.Equal("Planning: A. Lee  Programming: B. Chen  Art: C. Wang", Text("Board Staff/Content"));
@@ -126,14 +124,8 @@ namespace Game.Tests
 		[Fact]
 		public void DraggingTheMusicMarkSetsTheVolumeAndF9Mutes()
 		{
-			var loading = World.Login();
-			TownPrefabs();
-			PlayerPrefs.SetString(GlobalVariable.newsKey, "true");
-			loading.login();
-			Assert.True(World.RunUntil(() => Pressable("Town_Home"), 200));
-			Click("Town_Fountain");
-			Assert.True(World.RunUntil(() => GameObject.Find("TownDialog_Label_GameSetting") != null, 60));
-			Engine.RunFrames(40);
+			EnterTown();
+			OpenDialog("Town_Fountain", "TownDialog_Label_GameSetting");
 			Click("TownDialog_Label_GameSetting");
 			Assert.True(World.RunUntil(() => GameObject.Find("Board GameSetting") != null, 5));
 			Assert.True(World.RunUntil(() => GameObject.Find("Board GameSetting").transform.position.x == 0 && GlobalVariable.state == stateType.systemOption, 60));
@@ -166,14 +158,8 @@ namespace Game.Tests
 		[Fact]
 		public void PlatinumBuysBoxSpaceAndRemovesTheWeakness()
 		{
-			var loading = World.Login();
-			TownPrefabs();
-			PlayerPrefs.SetString(GlobalVariable.newsKey, "true");
-			loading.login();
-			Assert.True(World.RunUntil(() => Pressable("Town_Home"), 200));
-			Click("Town_Shop");
-			Assert.True(World.RunUntil(() => GameObject.Find("TownDialog_Label_BoxBuy") != null, 60));
-			Engine.RunFrames(40);
+			EnterTown();
+			OpenDialog("Town_Shop", "TownDialog_Label_BoxBuy");
 			var log = new StringWriter();
 			var console = Console.Out;
 			World.Server.Verbose = true;
@@ -213,14 +199,8 @@ namespace Game.Tests
 		[Fact]
 		public void WeaknessRemovalIsRefusedWithoutAWeakness()
 		{
-			var loading = World.Login();
-			TownPrefabs();
-			PlayerPrefs.SetString(GlobalVariable.newsKey, "true");
-			loading.login();
-			Assert.True(World.RunUntil(() => Pressable("Town_Home"), 200));
-			Click("Town_Shop");
-			Assert.True(World.RunUntil(() => GameObject.Find("TownDialog_Label_WeakRemove") != null, 60));
-			Engine.RunFrames(40);
+			EnterTown();
+			OpenDialog("Town_Shop", "TownDialog_Label_WeakRemove");
 			OpenRequest("TownDialog_Label_WeakRemove");
 			Assert.False(GameObject.Find("Request/Request O").GetComponent<Button>().canPress);
 			Click("Request/Request O");
@@ -253,6 +233,24 @@ namespace Game.Tests
 		{
 			Engine.SetPointer(new Vector2(480, 320));
 			Engine.Click(GameObject.Find(name));
+		}
+
+		// The town after the login, its prefabs built and the news already seen; its buttons live.
+		static void EnterTown()
+		{
+			var loading = World.Login();
+			TownPrefabs();
+			PlayerPrefs.SetString(GlobalVariable.newsKey, "true");
+			loading.login();
+			Assert.True(World.RunUntil(() => Pressable("Town_Home"), 200));
+		}
+
+		// A building's dialog, its label slid in.
+		static void OpenDialog(string building, string label)
+		{
+			Click(building);
+			Assert.True(World.RunUntil(() => GameObject.Find(label) != null, 60));
+			Engine.RunFrames(40);
 		}
 
 		static void OpenRequest(string label)

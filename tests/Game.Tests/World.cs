@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit.Abstractions;
 
 namespace Game.Tests
 {
@@ -57,6 +58,41 @@ namespace Game.Tests
 		public static bool RunUntil(Func<bool> condition, int frames = 600)
 		{
 			return Engine.RunUntil(condition, frames);
+		}
+
+		// Runs a test with the engine's log kept, then written to the test's output.
+		public static void RunLogged(ITestOutputHelper output, Action test)
+		{
+			var log = new System.Collections.Generic.List<string>();
+			Engine.LogSink = log.Add;
+			try
+			{
+				test();
+			}
+			finally
+			{
+				Engine.LogSink = null;
+				foreach (var line in log) output.WriteLine(line);
+			}
+		}
+
+		// A press and release with the pointer at (x, y) and obj under it.
+		public static void Tap(GameObject obj, float x, float y)
+		{
+			Engine.SetPointer(new Vector2(x, y), obj);
+			Engine.Press();
+			Engine.Step();
+			Engine.Release();
+			Engine.Step();
+		}
+
+		// A page's reply for the logged-in account as the server keeps it (user_data.php,
+		// item_pack.php...), decoded.
+		public static string ServerRead(string page)
+		{
+			using var http = new System.Net.Http.HttpClient();
+			string str = Uri.EscapeDataString(Triple_DES.EncodeFunction("user_id=" + GlobalVariable.id + "&token=" + GlobalVariable.token));
+			return Triple_DES.DecodeFunction(http.GetStringAsync(GlobalVariable.serverDomainName + page + "?str=" + str).Result);
 		}
 
 		static void Assert(bool ok, string what)
