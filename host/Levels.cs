@@ -11,14 +11,13 @@ public static class Levels {
 			Make("Pre OP", typeof(GlobalVariable), typeof(GetHost));
 			break;
 		case "OP":
-			Camera().AddComponent<AudioListener>();
+			Camera();
 			Make("OP", typeof(MeshRenderer), typeof(OP)).GetComponent<OP>().background = Blank<Texture>(3);
 			Make("Initialization", typeof(StringProcess), typeof(Initialization), typeof(GlobalVariable));
 			Network();
 			break;
 		case "Town":
 			var townCamera = Camera().GetComponent<Camera>();
-			townCamera.gameObject.AddComponent<AudioListener>();
 			townCamera.orthographic = true;
 			townCamera.orthographicSize = 64;
 			Make("Town", typeof(AudioSource), typeof(Town), typeof(TownButtonControl)).tag = "TownUI";
@@ -36,7 +35,7 @@ public static class Levels {
 			Network();
 			break;
 		case "World Map":
-			Camera().AddComponent<AudioListener>();
+			Camera();
 			Make("Second Camera", typeof(Camera)).GetComponent<Camera>().orthographic = true;
 			Make("World Map", typeof(WorldMap));
 			Make("World Map Slider", typeof(Slider), typeof(WorldMapSlider));
@@ -44,7 +43,7 @@ public static class Levels {
 			Network();
 			break;
 		case "Adventure Map":
-			Camera().AddComponent<AudioListener>();
+			Camera();
 			Make("Map", typeof(Map), typeof(AudioSource)).GetComponent<Map>().groundGrid = Ground();
 			Make("OpenBackpack", typeof(ButtonFunction)).GetComponent<ButtonFunction>().buttonType = ButtonType.openBackpack;
 			Make("BackTown", typeof(ButtonFunction)).GetComponent<ButtonFunction>().buttonType = ButtonType.zoneToTown;
@@ -73,7 +72,7 @@ public static class Levels {
 			Make("DialogCamera", typeof(Camera)).transform.parent = Make("Dialog", typeof(DialogManager), typeof(SoundEffectManager)).transform;
 			break;
 		case "Tutorial":
-			Camera().AddComponent<AudioListener>();
+			Camera();
 			Make("Tutorial Map", typeof(Tutorial_Map), typeof(AudioSource)).GetComponent<Tutorial_Map>().groundGrid = Ground();
 			Make("Forward", typeof(Tutorial_Button)).GetComponent<Tutorial_Button>().type = TutorialButtonType.forward;
 			Make("Character", typeof(MeshRenderer), typeof(CharacterGIF)).GetComponent<CharacterGIF>().tutorialFlag = true;
@@ -101,7 +100,7 @@ public static class Levels {
 	}
 
 	static GameObject Camera() {
-		var obj = Make("Main Camera", typeof(Camera), typeof(AudioSource));
+		var obj = Make("Main Camera", typeof(Camera), typeof(AudioSource), typeof(AudioListener));
 		obj.tag = "MainCamera";
 		return obj;
 	}
