@@ -27,11 +27,4 @@ public static class CompilerGenerated
 			return (string meta) => { from(meta); return null; };
 		}
 	}
-
-	/// <summary>
-	/// Lets Query take an ajf as well as the Func of the same shape.
-	/// </summary>
-	public static IEnumerator Query(this UpdateData self_, string webPage, ajf setting){
-		return self_.Query(webPage, new Func<string, IEnumerator>(setting));
-	}
 }

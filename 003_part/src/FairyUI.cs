@@ -32,7 +32,7 @@ public class FairyUI : MonoBehaviour
 	public virtual void createFairyUI(int index)
 	{
 		GameObject o = null;
-		if(!GameObject.Find("Prefab/Common/Fairy UI Set "+index))
+		if(!GameObject.Find("Fairy UI Set "+index))
 		{
 			
 			o = (GameObject)Instantiate(Resources.Load("Prefab/Common/Fairy UI Set "+index, typeof(GameObject)));

@@ -93,7 +93,7 @@ public partial class UpdateData : MonoBehaviour
 				self_.getServerTime ());
 			
 			yield return self_.StartCoroutine_Auto (
-				self_.Query (webPage, setting));
+				self_.Query (webPage, setting.Invoke));
 			
 			break;
 		case "kick":
