@@ -348,7 +348,7 @@ namespace UnityEngine {
 			bool script = from is MonoBehaviour;
 			for (Type type = from.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType) {
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (script && (!field.IsPublic || field.IsNotSerialized || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType)))
+					if (script && (!field.IsPublic || field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType)))
 						continue;
 					object value = field.GetValue(from);
 					Object reference = value as Object;

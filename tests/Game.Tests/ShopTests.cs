@@ -129,8 +129,8 @@ namespace Game.Tests
 				Tap(GameObject.Find("Bazaar Leave"));
 				Assert.True(World.RunUntil(() => GameObject.Find("Bazaar") == null && GlobalVariable.state == stateType.town, 300));
 				Assert.Equal(6825, GlobalVariable.player.getMoney());
-				Assert.Empty(GlobalVariable.player.rings.Where(r => !r.isEmpty()));
-				Assert.Single(GlobalVariable.player.fairies.Where(f => !f.Equals(Fairies.nullFairy)));
+				Assert.DoesNotContain(GlobalVariable.player.rings, r => !r.isEmpty());
+				Assert.Single(GlobalVariable.player.fairies, f => !f.Equals(Fairies.nullFairy));
 				Assert.Equal(-1, GlobalVariable.player.getPropIndex(1));
 			});
 		}
