@@ -1,5 +1,5 @@
 // Stand-in for the game's PHP server, which we don't have: it answers every page the client calls
-// (see ../shared/PROTOCOL.md; the client's code is the reference) from the small data set in data/,
+// (as the client's code in 003_part/src reads them) from the small data set in data/,
 // on 127.0.0.1, keeping each account's state in memory while it runs.
 using System;
 using System.Collections.Generic;
