@@ -229,8 +229,10 @@ public class Loading : MonoBehaviour {
 	public virtual IEnumerator verification(string code)
 	{
 		float selectTime = Time.fixedTime;
-		yield return StartCoroutine(QueryNoDecode(verificationPage, confim, code));
-		while(!verificationReady)
+		string reply = null;
+		yield return StartCoroutine(QueryNoDecode(verificationPage, meta => { reply = meta; confim(meta); }, code));
+		// A refused serial ("A1") has its message already and ends the wait.
+		while(!verificationReady && reply != "A1")
 		{
 			//time out
 			timeOut(selectTime);

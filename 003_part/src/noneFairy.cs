@@ -14,6 +14,7 @@ if (string.IsNullOrEmpty (GlobalVariable.player.eqElf[i]) == false && GlobalVari
 button.canPress = !noFairy;
 }
 	public virtual void  Update (){
-button.canPress = !noFairy;
+// Only keeps a fairy-less gate shut; TownButtonControl opens and shuts it with the other buildings.
+if (noFairy) button.canPress = false;
 }
 	public virtual void  Main (){}}

@@ -163,14 +163,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J5_AWrongSerialIsRefused()
+		public void J5_AWrongSerialIsRefusedAndAGoodOneStillOpensTheForm()
 		{
 			VerificationForm();
 			Assert.True(Type("525,224", "BETA-9999"));
 			Click("Verify");
 			Assert.True(Message("認證碼錯誤"));
-			World.RunUntil(() => false, 30);
+			// The refusal ends the wait: past the 60 s time-out no time-out message comes.
+			World.RunUntil(() => false, 1900);
 			Assert.Null(GameObject.Find("NewUser"));
+			Assert.NotEqual("連線逾時，請確認網路狀態", Prefabs.Message());
+			Prefabs.ClickErrorMessage();
+			Assert.True(Type("525,224", "BETA-0001"));
+			Click("Verify");
+			Assert.True(World.RunUntil(() => GameObject.Find("NewUser") != null, 100));
+			Assert.Equal("OP", Application.loadedLevelName);
 		}
 
 		// J6: the new-player form, as the new-user button opens it.

@@ -11,8 +11,8 @@ namespace Game.Tests
 	public class TownTests
 	{
 		// J8: Town.Start counts the mail, opens the launch's news and enables the buildings; each
-		// dialog building opens its dialog and its back button returns through CallUI; the pub
-		// opens the tasks.
+		// dialog building opens its dialog, which shuts every building (the gate too), and its back
+		// button returns through CallUI; the pub opens the tasks.
 		[Fact]
 		public void TownStartsAndItsBuildingsOpenTheirDialogs()
 		{
@@ -37,8 +37,11 @@ namespace Game.Tests
 				Assert.Equal(type, ((TownDialog)UnityEngine.Object.FindObjectOfType(typeof(TownDialog))).dialogType);
 				Assert.False(Pressable("Town_Home"));
 				Engine.RunFrames(40);
+				Click("Town_MainGate");
+				Engine.RunFrames(2);
+				Assert.Equal("Town", Application.loadedLevelName);
 				Click("TownDialog_Back");
-				Assert.True(World.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(TownDialog)) == null && GlobalVariable.state == stateType.town && Pressable("Town_Home"), 120));
+				Assert.True(World.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(TownDialog)) == null && GlobalVariable.state == stateType.town && Pressable("Town_Home") && Pressable("Town_MainGate"), 120));
 			}
 
 			Click("Town_Pub");
