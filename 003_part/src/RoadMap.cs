@@ -114,8 +114,7 @@ public partial class RoadMap : MonoBehaviour
 		result = nowZone;
 		for (int i = 0; i < 2; i++)
 		{
-			// At zero or below no further step is taken; a three-step jump from 1 or 2 can still
-			// leave the result negative.
+			// At zero no further step is taken.
 			if (result <= 0)
 			{
 				continue;
@@ -128,7 +127,8 @@ public partial class RoadMap : MonoBehaviour
 			}
 			if (length == 2)
 			{
-				result -= 3;
+				// From a middle or right branch ("2B", "2C") the jump stops at the first area.
+				result = Mathf.Max(result - 3, 0);
 			}
 		}
 		return result;

@@ -230,9 +230,11 @@ namespace Game.Tests
 		[Fact]
 		public void J26TheRoadMapAndTheBackpackShowOnTheMap()
 		{
-			var map = OpenAdventureMap(0);
-			// RoadMap: the next layer's branch A lies one layer up from the player's point, to the left.
-			Assert.True(Vector3.Distance(new Vector3(23.8f - 6.5f, -1.8f + 8, -5.1f), GameObject.Find("Point_2A").transform.position) < 0.001f);
+			var map = OpenAdventureMap(0, 2);
+			// RoadMap on "2B": the player's point, "1" one layer down, branch A on the same layer to the left.
+			Assert.True(Vector3.Distance(new Vector3(23.8f, -1.8f, -5.1f), GameObject.Find("Point_2B").transform.position) < 0.001f);
+			Assert.True(Vector3.Distance(new Vector3(23.8f, -1.8f - 8, -5.1f), GameObject.Find("Point_1").transform.position) < 0.001f);
+			Assert.True(Vector3.Distance(new Vector3(23.8f - 6.5f, -1.8f, -5.1f), GameObject.Find("Point_2A").transform.position) < 0.001f);
 			Engine.Click(GameObject.Find("OpenBackpack"));
 			Assert.True(World.RunUntil(() => GameObject.Find("Grid Window") != null, 10), "no backpack");
 			Assert.Equal(SelectionGridType.props, GameObject.Find("Grid Window").GetComponent<Unit_Generator>().selectionType);
