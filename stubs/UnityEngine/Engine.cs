@@ -343,24 +343,40 @@ namespace UnityEngine {
 
 		// Copies the fields the component's own classes declare (of a script, only the public
 		// ones that Unity serializes; the rest start fresh); references to objects of the copied
-		// tree point to their copies, as in Unity.
+		// tree point to their copies, and each copy has its own arrays and lists, as in Unity.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> copies) {
 			bool script = from is MonoBehaviour;
 			for (Type type = from.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType) {
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (script && (!field.IsPublic || field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType)))
 						continue;
-					object value = field.GetValue(from);
-					Object reference = value as Object;
-					Object mapped;
-					if ((object)reference != null && copies.TryGetValue(reference, out mapped))
-						value = mapped;
-					field.SetValue(to, value);
+					field.SetValue(to, CopyValue(field.GetValue(from), copies));
 				}
 			}
 			Behaviour behaviour = from as Behaviour;
 			if (behaviour != null)
 				((Behaviour)to).enabled = behaviour.enabled;
+		}
+
+		static object CopyValue(object value, Dictionary<Object, Object> copies) {
+			Object reference = value as Object;
+			Object mapped;
+			if ((object)reference != null && copies.TryGetValue(reference, out mapped))
+				return mapped;
+			Array array = value as Array;
+			if (array != null && array.Rank == 1) {
+				Array copy = (Array)array.Clone();
+				for (int i = 0; i < copy.Length; i++)
+					copy.SetValue(CopyValue(array.GetValue(i), copies), i);
+				return copy;
+			}
+			if (value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
+				IList list = (IList)Activator.CreateInstance(value.GetType());
+				foreach (object item in (IList)value)
+					list.Add(CopyValue(item, copies));
+				return list;
+			}
+			return value;
 		}
 
 		internal static Object[] FindObjects(Type type) {

@@ -205,27 +205,37 @@ namespace Game.Tests
 
 			// The sort wheel: one choice down from orderAsc is orderDes; fairy 102 comes first.
 			Assert.Equal(SortKind.orderAsc, grid.sortKind);
-			TapBoard(GameObject.Find("Sort"));
-			Engine.RunFrames(3);
-			var control = GameObject.Find("Sort Control");
-			Engine.SetPointer(new Vector2(150, 400), control);
-			Engine.Press();
-			for (int i = 0; i <= 9; i++)
-			{
-				Engine.Step();
-				Engine.SetPointer(new Vector2(150, 390 - 10 * i), control);
-			}
-			Engine.Release();
-			Engine.RunFrames(30);
-			Assert.Equal(SortKind.orderDes, GameObject.Find("Sort Selection").GetComponent<Sort>().sortKind);
-			Engine.PointerBehind = new[] { control };
-			TapBoard(GameObject.Find("Sort Check"));
-			Engine.PointerBehind = null;
-			Engine.RunFrames(2);
+			SortBy(SortKind.orderDes, 100);
 			Assert.False(GameObject.Find("Sort Selection"));
 			Assert.Equal(SortKind.orderDes, grid.sortKind);
 			Assert.Equal((int)SortKind.orderDes, PlayerPrefs.GetInt("Sort_Fairy"));
 			Assert.True(Cell("102").transform.parent.localPosition.x < Cell("101").transform.parent.localPosition.x);
+			// A second wheel has the same ten choices: three down is costAsc, Sprout (cost 100) first.
+			SortBy(SortKind.costAsc, 250);
+			Assert.Equal(SortKind.costAsc, grid.sortKind);
+			Assert.True(Cell("101").transform.parent.localPosition.x < Cell("102").transform.parent.localPosition.x);
+		}
+
+		// Opens the sort wheel, drags it down by the given pixels, checks where it settles and confirms.
+		static void SortBy(SortKind expected, int pixels)
+		{
+			TapBoard(GameObject.Find("Sort"));
+			Engine.RunFrames(3);
+			var control = GameObject.Find("Sort Control");
+			Engine.SetPointer(new Vector2(150, 500), control);
+			Engine.Press();
+			for (int y = 490; y >= 500 - pixels; y -= 10)
+			{
+				Engine.Step();
+				Engine.SetPointer(new Vector2(150, y), control);
+			}
+			Engine.Release();
+			Engine.RunFrames(30);
+			Assert.Equal(expected, GameObject.Find("Sort Selection").GetComponent<Sort>().sortKind);
+			Engine.PointerBehind = new[] { control };
+			TapBoard(GameObject.Find("Sort Check"));
+			Engine.PointerBehind = null;
+			Engine.RunFrames(2);
 		}
 
 		[Fact]
