@@ -383,6 +383,11 @@ namespace Game.Tests
 				TapBook(915, 45);
 				TapBook(825, 567);
 				Assert.Null(GameObject.Find("pBookList_1").transform.Find("NEW"));
+				// Ember's page: its third skill, Gust, has its row.
+				TapBook(480, 320, GameObject.Find("pBookList_2"));
+				Assert.Equal("Gust", GameObject.Find("sk2_name").GetComponent<TextMesh>().text);
+				Assert.Equal("Swift", GameObject.Find("sk2_description").GetComponent<TextMesh>().text);
+				TapBook(825, 567);
 				TapBook(825, 567);
 				Assert.True(World.RunUntil(() => !GameObject.Find("PictorialBookUI"), 90));
 
