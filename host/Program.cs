@@ -1,6 +1,6 @@
 // The start: does the Unity player's part. It opens the first scene, "Pre OP", builds each level
 // that the game loads (Levels.cs), runs frames until the game quits or the frame limit passes,
-// and prints what the game logs.
+// and prints what the game logs, then whether the opening reached its login options.
 // Usage: dotnet run --project host [frame limit, default 3000]
 using System;
 using System.IO;
@@ -18,6 +18,7 @@ public static class Program {
 		Engine.OpenLevel("Pre OP");
 		Engine.RunFrames(frames);
 		Console.WriteLine(Engine.Quitting ? "The game quit." : "Stopped after " + frames + " frames in level \"" + Application.loadedLevelName + "\".");
+		Console.WriteLine(GameObject.Find("OP_Option") ? "The opening reached its login options (OP_Option)." : "The opening has not reached its login options.");
 		return 0;
 	}
 }
