@@ -41,19 +41,19 @@ namespace Game.Tests
 			return map;
 		}
 
-		static BattleController Battle()
+		internal static BattleController Battle()
 		{
 			var obj = GameObject.Find("BattleSystem");
 			return obj ? obj.GetComponent<BattleController>() : null;
 		}
 
-		static bool WaitStep(battleStep step, int frames = 900)
+		internal static bool WaitStep(battleStep step, int frames = 900)
 		{
 			return World.RunUntil(() => Battle() != null && Battle().mainBallteStep == step, frames);
 		}
 
 		// The first battle's tutorial: two pages, each taken by a tap.
-		static void TapThroughTutorial()
+		internal static void TapThroughTutorial()
 		{
 			for (int i = 0; i < 2 && WaitStep(battleStep.tutorial, 600); i++)
 			{
@@ -75,7 +75,7 @@ namespace Game.Tests
 
 		// Bout after bout (30 at the most) while a command is asked: a click on the command's
 		// button, then the bout runs until a command is asked again or the battle is at the end given.
-		static void Fight(BattleController battle, System.Func<Vector2> command, battleStep end)
+		internal static void Fight(BattleController battle, System.Func<Vector2> command, battleStep end)
 		{
 			for (int bout = 0; bout < 30 && battle.mainBallteStep == battleStep.waitCommand; bout++)
 			{
@@ -86,7 +86,7 @@ namespace Game.Tests
 		}
 
 		// Each bout: the first fairy with MP for its skill attacks, else the player passes.
-		static void FightToTheEnd(BattleController battle)
+		internal static void FightToTheEnd(BattleController battle)
 		{
 			Fight(battle, () =>
 			{
@@ -104,7 +104,7 @@ namespace Game.Tests
 		}
 
 		// The result screen's tap: the battle writes its results back to the map.
-		static void TapResults(BattleController battle)
+		internal static void TapResults(BattleController battle)
 		{
 			Assert.True(World.RunUntil(() => battle.battleEndDisplayFinish, 900), "no result screen");
 			Engine.Click(new Vector2(480, 320));

@@ -157,8 +157,8 @@ namespace Game.Tests
 		}
 
 		// J23: the story scrolls and loads "Tutorial"; the map shows its slides (Tutorial_06),
-		// a forward step costs AP and gives exp, event 13's dialog leads to the tutorial battle;
-		// after the battle's result dialog 2 runs, the last step ends the stage: phase "TP1" and
+		// a forward step costs AP and gives exp, event 13's dialog leads to the tutorial battle,
+		// which the fairy's attacks win; then dialog 2 runs, the last step ends the stage: phase "TP1" and
 		// Town, which shows its TP1 slides with their dialog callback.
 		[Fact]
 		public void J23TutorialRunsFromTheStoryToTown()
@@ -197,12 +197,15 @@ namespace Game.Tests
 				Assert.NotNull(battle.GetComponent<Tutorial_FightingEnd>());
 				Assert.False(GameObject.Find("Main Camera").GetComponent<Camera>().enabled);
 
+				// The battle's pages, then the fairy's attacks until the slime falls; then dialog 2
+				// and the last step.
 				var controller = GameObject.Find("BattleSystem").GetComponent<BattleController>();
-				Assert.True(World.RunUntil(() => controller.mainBallteStep == battleStep.tutorial, 900), "the tutorial battle did not start");
-
-				// The battle's end as the battle reports it; then dialog 2 and the last step.
-				battle.UpdatePlayerInfo(battle.player, battle.bag, "");
-				Assert.True(World.RunUntil(() => !GlobalVariable.isFighting, 100));
+				BattleTests.TapThroughTutorial();
+				Assert.True(BattleTests.WaitStep(battleStep.waitCommand), "no command asked");
+				BattleTests.FightToTheEnd(controller);
+				Assert.True(controller.enemyScript.GetEnemy_Hp() <= 0);
+				Assert.True(controller.playerScript.GetPlayer_Hp() > 0);
+				BattleTests.TapResults(controller);
 				Assert.True(GameObject.Find("Main Camera").GetComponent<Camera>().enabled);
 				Assert.True(World.RunUntil(() => Dialog() != null && Dialog().methodName == "cycleDialogEventDone", 100), "no dialog 2");
 				TapThroughDialog();
