@@ -58,7 +58,7 @@ public class Area
 	
 	public virtual bool nextAreaExist()
 	{
-		return nextArea != null;
+		return nextArea != null && nextArea.Length > 0;
 	}
 	
 	/// <summary>
