@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [Serializable]
 public class pMotion
@@ -468,81 +469,81 @@ public class BattleVariables : MonoBehaviour
         if (string.IsNullOrEmpty(_data)) Reset();
         else
         {
-            p_BeHitAngerAdd =           int.Parse(getStringData(_data, "p_BeHitAngerAdd=",          ","));
-            // float.Parse and int.Parse use the current culture. The values are therefore expected
-            // in the form that culture accepts, such as "0.05".
-            p_PoisonDamage =            float.Parse(getStringData(_data, "p_PoisonDamage=",         ","));
-            p_EscapeBase =              float.Parse(getStringData(_data, "p_EscapeBase=",           ","));
-            p_EscapeIncrease =          float.Parse(getStringData(_data, "p_EscapeIncrease=",       ","));
-            p_EscapeLimitLevel =        int.Parse(getStringData(_data, "p_EscapeLimitLevel=",         ","));
-            p_AttackFloating =          float.Parse(getStringData(_data, "p_AttackFloating=",       ","));
-            p_CriticalRate =            float.Parse(getStringData(_data, "p_CriticalRate=",         ","));
-            p_DefBase =                 int.Parse(getStringData(_data, "p_DefBase=",                ","));
-            p_AnomalyTurns =            int.Parse(getStringData(_data, "p_AnomalyTurns=",           ","));
-            p_BlindnessEffect =         float.Parse(getStringData(_data, "p_BlindnessEffect=",      ","));
-            p_ComboAngerCost_Twins =    int.Parse(getStringData(_data, "p_ComboAngerCost_Twins=",   ","));
-            p_ComboAngerCost_Triplets = int.Parse(getStringData(_data, "p_ComboAngerCost_Triplets=",","));
-            f_MpRevert =                int.Parse(getStringData(_data, "f_MpRevert=",               ","));
-            f_MpCost_Twins =            int.Parse(getStringData(_data, "f_MpCost_Twins=",           ","));
-            f_MpCost_Triplets =         int.Parse(getStringData(_data, "f_MpCost_Triplets=",        ","));
+            p_BeHitAngerAdd =           int.Parse(getStringData(_data, "p_BeHitAngerAdd=",          ","), CultureInfo.InvariantCulture);
+            // float.Parse and int.Parse use the invariant culture. The values are therefore expected
+            // with '.' as the decimal separator, such as "0.05".
+            p_PoisonDamage =            float.Parse(getStringData(_data, "p_PoisonDamage=",         ","), CultureInfo.InvariantCulture);
+            p_EscapeBase =              float.Parse(getStringData(_data, "p_EscapeBase=",           ","), CultureInfo.InvariantCulture);
+            p_EscapeIncrease =          float.Parse(getStringData(_data, "p_EscapeIncrease=",       ","), CultureInfo.InvariantCulture);
+            p_EscapeLimitLevel =        int.Parse(getStringData(_data, "p_EscapeLimitLevel=",         ","), CultureInfo.InvariantCulture);
+            p_AttackFloating =          float.Parse(getStringData(_data, "p_AttackFloating=",       ","), CultureInfo.InvariantCulture);
+            p_CriticalRate =            float.Parse(getStringData(_data, "p_CriticalRate=",         ","), CultureInfo.InvariantCulture);
+            p_DefBase =                 int.Parse(getStringData(_data, "p_DefBase=",                ","), CultureInfo.InvariantCulture);
+            p_AnomalyTurns =            int.Parse(getStringData(_data, "p_AnomalyTurns=",           ","), CultureInfo.InvariantCulture);
+            p_BlindnessEffect =         float.Parse(getStringData(_data, "p_BlindnessEffect=",      ","), CultureInfo.InvariantCulture);
+            p_ComboAngerCost_Twins =    int.Parse(getStringData(_data, "p_ComboAngerCost_Twins=",   ","), CultureInfo.InvariantCulture);
+            p_ComboAngerCost_Triplets = int.Parse(getStringData(_data, "p_ComboAngerCost_Triplets=",","), CultureInfo.InvariantCulture);
+            f_MpRevert =                int.Parse(getStringData(_data, "f_MpRevert=",               ","), CultureInfo.InvariantCulture);
+            f_MpCost_Twins =            int.Parse(getStringData(_data, "f_MpCost_Twins=",           ","), CultureInfo.InvariantCulture);
+            f_MpCost_Triplets =         int.Parse(getStringData(_data, "f_MpCost_Triplets=",        ","), CultureInfo.InvariantCulture);
 
-            element_NoAffect =          float.Parse(getStringData(_data, "element_NoAffect=",   ","));
-            element_NoAffect2 =         float.Parse(getStringData(_data, "element_NoAffect2=",  ","));
-            element_Same =              float.Parse(getStringData(_data, "element_Same=",       ","));
-            element_Weak =              float.Parse(getStringData(_data, "element_Weak=",       ","));
-            element_Weak2 =             float.Parse(getStringData(_data, "element_Weak2=",      ","));
-            element_Weak3 =             float.Parse(getStringData(_data, "element_Weak3=",      ","));
-            element_Forced =            float.Parse(getStringData(_data, "element_Forced=",     ","));
-            element_Forced2 =           float.Parse(getStringData(_data, "element_Forced2=",    ","));
-            element_Forced3 =           float.Parse(getStringData(_data, "element_Forced3=",    ","));
+            element_NoAffect =          float.Parse(getStringData(_data, "element_NoAffect=",   ","), CultureInfo.InvariantCulture);
+            element_NoAffect2 =         float.Parse(getStringData(_data, "element_NoAffect2=",  ","), CultureInfo.InvariantCulture);
+            element_Same =              float.Parse(getStringData(_data, "element_Same=",       ","), CultureInfo.InvariantCulture);
+            element_Weak =              float.Parse(getStringData(_data, "element_Weak=",       ","), CultureInfo.InvariantCulture);
+            element_Weak2 =             float.Parse(getStringData(_data, "element_Weak2=",      ","), CultureInfo.InvariantCulture);
+            element_Weak3 =             float.Parse(getStringData(_data, "element_Weak3=",      ","), CultureInfo.InvariantCulture);
+            element_Forced =            float.Parse(getStringData(_data, "element_Forced=",     ","), CultureInfo.InvariantCulture);
+            element_Forced2 =           float.Parse(getStringData(_data, "element_Forced2=",    ","), CultureInfo.InvariantCulture);
+            element_Forced3 =           float.Parse(getStringData(_data, "element_Forced3=",    ","), CultureInfo.InvariantCulture);
 
-            el_Atk_S =                  float.Parse(getStringData(_data, "el_Atk_S=",           ","));
-            el_Atk_M =                  float.Parse(getStringData(_data, "el_Atk_M=",           ","));
-            el_Atk_L =                  float.Parse(getStringData(_data, "el_Atk_L=",           ","));
-            n_Atk_S =                   float.Parse(getStringData(_data, "n_Atk_S=",            ","));
-            n_Atk_M =                   float.Parse(getStringData(_data, "n_Atk_M=",            ","));
+            el_Atk_S =                  float.Parse(getStringData(_data, "el_Atk_S=",           ","), CultureInfo.InvariantCulture);
+            el_Atk_M =                  float.Parse(getStringData(_data, "el_Atk_M=",           ","), CultureInfo.InvariantCulture);
+            el_Atk_L =                  float.Parse(getStringData(_data, "el_Atk_L=",           ","), CultureInfo.InvariantCulture);
+            n_Atk_S =                   float.Parse(getStringData(_data, "n_Atk_S=",            ","), CultureInfo.InvariantCulture);
+            n_Atk_M =                   float.Parse(getStringData(_data, "n_Atk_M=",            ","), CultureInfo.InvariantCulture);
 
-            p_HpRevert_M =              float.Parse(getStringData(_data, "p_HpRevert_M=",       ","));
-            p_HpRevert_L =              float.Parse(getStringData(_data, "p_HpRevert_L=",       ","));
-            p_AtkUp_M =                 float.Parse(getStringData(_data, "p_AtkUp_M=",          ","));
-            p_AtkUp_L =                 float.Parse(getStringData(_data, "p_AtkUp_L=",          ","));
-            p_DefUp_M =                 float.Parse(getStringData(_data, "p_DefUp_M=",          ","));
-            p_DefUp_L =                 float.Parse(getStringData(_data, "p_DefUp_L=",          ","));
+            p_HpRevert_M =              float.Parse(getStringData(_data, "p_HpRevert_M=",       ","), CultureInfo.InvariantCulture);
+            p_HpRevert_L =              float.Parse(getStringData(_data, "p_HpRevert_L=",       ","), CultureInfo.InvariantCulture);
+            p_AtkUp_M =                 float.Parse(getStringData(_data, "p_AtkUp_M=",          ","), CultureInfo.InvariantCulture);
+            p_AtkUp_L =                 float.Parse(getStringData(_data, "p_AtkUp_L=",          ","), CultureInfo.InvariantCulture);
+            p_DefUp_M =                 float.Parse(getStringData(_data, "p_DefUp_M=",          ","), CultureInfo.InvariantCulture);
+            p_DefUp_L =                 float.Parse(getStringData(_data, "p_DefUp_L=",          ","), CultureInfo.InvariantCulture);
 
-            e_AttackFloating =          float.Parse(getStringData(_data, "e_AttackFloating=",    ","));
-            e_CriticalRate =            float.Parse(getStringData(_data, "e_CriticalRate=",      ","));
-            e_DefBase =                 int.Parse  (getStringData(_data, "e_DefBase=",           ","));
+            e_AttackFloating =          float.Parse(getStringData(_data, "e_AttackFloating=",    ","), CultureInfo.InvariantCulture);
+            e_CriticalRate =            float.Parse(getStringData(_data, "e_CriticalRate=",      ","), CultureInfo.InvariantCulture);
+            e_DefBase =                 int.Parse  (getStringData(_data, "e_DefBase=",           ","), CultureInfo.InvariantCulture);
 
-            e_StoneProb_S =             float.Parse(getStringData(_data, "e_StoneProb_S=",      ","));
-            e_StoneProb_M =             float.Parse(getStringData(_data, "e_StoneProb_M=",      ","));
-            e_StoneProb_L =             float.Parse(getStringData(_data, "e_StoneProb_L=",      ","));
-            e_StoneTurn_S =             int.Parse  (getStringData(_data, "e_StoneTurn_S=",      ","));
-            e_StoneTurn_M =             int.Parse  (getStringData(_data, "e_StoneTurn_M=",      ","));
-            e_StoneTurn_L =             int.Parse  (getStringData(_data, "e_StoneTurn_L=",      ","));
-            e_BossStoneRemove =         float.Parse(getStringData(_data, "e_BossStoneRemove=",  ","));
+            e_StoneProb_S =             float.Parse(getStringData(_data, "e_StoneProb_S=",      ","), CultureInfo.InvariantCulture);
+            e_StoneProb_M =             float.Parse(getStringData(_data, "e_StoneProb_M=",      ","), CultureInfo.InvariantCulture);
+            e_StoneProb_L =             float.Parse(getStringData(_data, "e_StoneProb_L=",      ","), CultureInfo.InvariantCulture);
+            e_StoneTurn_S =             int.Parse  (getStringData(_data, "e_StoneTurn_S=",      ","), CultureInfo.InvariantCulture);
+            e_StoneTurn_M =             int.Parse  (getStringData(_data, "e_StoneTurn_M=",      ","), CultureInfo.InvariantCulture);
+            e_StoneTurn_L =             int.Parse  (getStringData(_data, "e_StoneTurn_L=",      ","), CultureInfo.InvariantCulture);
+            e_BossStoneRemove =         float.Parse(getStringData(_data, "e_BossStoneRemove=",  ","), CultureInfo.InvariantCulture);
 
-            e_PoisonProb_S =            float.Parse(getStringData(_data, "e_PoisonProb_S=",     ","));
-            e_PoisonProb_M =            float.Parse(getStringData(_data, "e_PoisonProb_M=",     ","));
-            e_PoisonProb_L =            float.Parse(getStringData(_data, "e_PoisonProb_L=",     ","));
-            e_PoisonTurn_S =            int.Parse  (getStringData(_data, "e_PoisonTurn_S=",     ","));
-            e_PoisonTurn_M =            int.Parse  (getStringData(_data, "e_PoisonTurn_M=",     ","));
-            e_PoisonTurn_L =            int.Parse  (getStringData(_data, "e_PoisonTurn_L=",     ","));
-            e_PoisonDamage_S =          float.Parse(getStringData(_data, "e_PoisonDamage_S=",   ","));
-            e_PoisonDamage_M =          float.Parse(getStringData(_data, "e_PoisonDamage_M=",   ","));
-            e_PoisonDamage_L =          float.Parse(getStringData(_data, "e_PoisonDamage_L=",   ","));
+            e_PoisonProb_S =            float.Parse(getStringData(_data, "e_PoisonProb_S=",     ","), CultureInfo.InvariantCulture);
+            e_PoisonProb_M =            float.Parse(getStringData(_data, "e_PoisonProb_M=",     ","), CultureInfo.InvariantCulture);
+            e_PoisonProb_L =            float.Parse(getStringData(_data, "e_PoisonProb_L=",     ","), CultureInfo.InvariantCulture);
+            e_PoisonTurn_S =            int.Parse  (getStringData(_data, "e_PoisonTurn_S=",     ","), CultureInfo.InvariantCulture);
+            e_PoisonTurn_M =            int.Parse  (getStringData(_data, "e_PoisonTurn_M=",     ","), CultureInfo.InvariantCulture);
+            e_PoisonTurn_L =            int.Parse  (getStringData(_data, "e_PoisonTurn_L=",     ","), CultureInfo.InvariantCulture);
+            e_PoisonDamage_S =          float.Parse(getStringData(_data, "e_PoisonDamage_S=",   ","), CultureInfo.InvariantCulture);
+            e_PoisonDamage_M =          float.Parse(getStringData(_data, "e_PoisonDamage_M=",   ","), CultureInfo.InvariantCulture);
+            e_PoisonDamage_L =          float.Parse(getStringData(_data, "e_PoisonDamage_L=",   ","), CultureInfo.InvariantCulture);
 
-            e_BlindnessProb_S =         float.Parse(getStringData(_data, "e_BlindnessProb_S=",  ","));
-            e_BlindnessProb_M =         float.Parse(getStringData(_data, "e_BlindnessProb_M=",  ","));
-            e_BlindnessProb_L =         float.Parse(getStringData(_data, "e_BlindnessProb_L=",  ","));
-            e_BlindnessTurn_S =         int.Parse  (getStringData(_data, "e_BlindnessTurn_S=",  ","));
-            e_BlindnessTurn_M =         int.Parse  (getStringData(_data, "e_BlindnessTurn_M=",  ","));
-            e_BlindnessTurn_L =         int.Parse  (getStringData(_data, "e_BlindnessTurn_L=",  ","));
-            e_BlindnessEffect =         float.Parse(getStringData(_data, "e_BlindnessEffect=",  ","));
+            e_BlindnessProb_S =         float.Parse(getStringData(_data, "e_BlindnessProb_S=",  ","), CultureInfo.InvariantCulture);
+            e_BlindnessProb_M =         float.Parse(getStringData(_data, "e_BlindnessProb_M=",  ","), CultureInfo.InvariantCulture);
+            e_BlindnessProb_L =         float.Parse(getStringData(_data, "e_BlindnessProb_L=",  ","), CultureInfo.InvariantCulture);
+            e_BlindnessTurn_S =         int.Parse  (getStringData(_data, "e_BlindnessTurn_S=",  ","), CultureInfo.InvariantCulture);
+            e_BlindnessTurn_M =         int.Parse  (getStringData(_data, "e_BlindnessTurn_M=",  ","), CultureInfo.InvariantCulture);
+            e_BlindnessTurn_L =         int.Parse  (getStringData(_data, "e_BlindnessTurn_L=",  ","), CultureInfo.InvariantCulture);
+            e_BlindnessEffect =         float.Parse(getStringData(_data, "e_BlindnessEffect=",  ","), CultureInfo.InvariantCulture);
 
-            e_DeathPercent =            float.Parse(getStringData(_data, "e_DeathPercent=",   ","));
+            e_DeathPercent =            float.Parse(getStringData(_data, "e_DeathPercent=",   ","), CultureInfo.InvariantCulture);
             // This is the only entry read up to ';'. The Reset text ends with
             // "e_DeathDamage=9999;" to match.
-            e_DeathDamage =             int.Parse(getStringData(_data, "e_DeathDamage=",    ";"));
+            e_DeathDamage =             int.Parse(getStringData(_data, "e_DeathDamage=",    ";"), CultureInfo.InvariantCulture);
         }
     }
 
