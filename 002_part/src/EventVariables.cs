@@ -102,7 +102,7 @@ public class EventVariables : MonoBehaviour {
 	/// </summary>
 	private static float transFloat ( string _string ) {
 		float _rtFloat = 1f ;
-		if ( !float.TryParse ( _string, out _rtFloat ) ) return 1f ;
+		if ( !float.TryParse ( _string, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _rtFloat ) ) return 1f ;
 		return _rtFloat ;
 	}
 
