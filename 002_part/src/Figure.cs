@@ -752,6 +752,10 @@ public class Figure {
 		{
 			// Relies on each fairy's index equalling its position in fairies; delete methods
 			// renumber to keep that true.
+			if(Array.IndexOf(fairies,getEqFairy(i))<0)
+			{
+				continue;
+			}
 			indexNo=getEqFairy(i).index;//get fit database index
 			if(fairies[indexNo].getMp()==fairies[indexNo].mpMax)
 			{
