@@ -13,7 +13,7 @@ public class SaveTextureToFile : MonoBehaviour {
 						if( Application.isEditor )
 							_filePath	=	Application.dataPath + "/Resources/Download/";
 						else
-							_filePath	=	Application.dataPath;
+							_filePath	=	Application.persistentDataPath + "/";
 		
 		return	_filePath;
 	}
@@ -35,6 +35,7 @@ public class SaveTextureToFile : MonoBehaviour {
 					
 					
 					try {
+						Directory.CreateDirectory( Path.GetDirectoryName( _filePath ) );
 						FileStream _fIn = File.Open( _filePath, FileMode.Create );
 						
 						BinaryWriter _wOut = new BinaryWriter( _fIn );

@@ -742,6 +742,11 @@ namespace UnityEngine {
 			get { return System.IO.Path.Combine(PlayerPrefs.Folder, "data"); }
 		}
 
+		// The writable folder that holds the PlayerPrefs file.
+		public static string persistentDataPath {
+			get { return PlayerPrefs.Folder; }
+		}
+
 		// The last level loaded by LoadLevel (not LoadLevelAdditive).
 		public static string loadedLevelName {
 			get { return Engine.loadedLevelName; }
