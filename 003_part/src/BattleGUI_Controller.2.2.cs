@@ -268,7 +268,10 @@ public partial class BattleGUI_Controller : MonoBehaviour
 		
 			// 等待
 			if (!showTips)
-				yield return new WaitForSeconds(WaitingTime);
+			{
+				yield return null;
+				WaitingTime -= Time.deltaTime;
+			}
 			
 			
 			// 如果已經超過時間則更新
