@@ -1201,7 +1201,7 @@ public class BattleParticleManager : MonoBehaviour
 
         // Volume is only overridden when the saved-setting key exists. Otherwise the AudioSource
         // keeps its default volume.
-        if (PlayerPrefs.HasKey(GameSetting.getSoundSaveName())) _parentobject.audio.volume = PlayerPrefs.GetFloat(GameSetting.getBgmSaveName());
+        if (PlayerPrefs.HasKey(GameSetting.getSoundSaveName())) _parentobject.audio.volume = PlayerPrefs.GetFloat(GameSetting.getSoundSaveName());
         _parentobject.audio.clip = audioClip_ResourcesLoad(_clipName);
 		// Pitch, loop and PlayDelayed set by callers after this call still affect the source that
 		// is already playing. A looped clip keeps repeating until the Destroy timer removes its
