@@ -186,9 +186,15 @@ public class Bazaar_Button : MonoBehaviour
 			// For a purchase, funds are checked before any item changes, so a player who cannot
 			// pay leaves the checkout with no items added or removed.
 			if (bazaar.filterType == Currency.gold && GlobalVariable.player.getMoney() < gold)
+			{
+				Destroy(nowLoading);
 				yield break;
+			}
 			if (bazaar.filterType == Currency.credit && GlobalVariable.player.getCash() < gold)
+			{
+				Destroy(nowLoading);
 				yield break;
+			}
 		}
 		if (bazaar.bazaarType == BazaarType.fairy)
 		{
@@ -307,7 +313,7 @@ public class Bazaar_Button : MonoBehaviour
 			Debug.Log("No the type : " + bazaar.filterType);
 		}
 		// The view is rebuilt and the loading overlay removed only when every step above finishes;
-		// an early yield break leaves the overlay on screen.
+		// the funds checks before the item changes remove it too, the ones after them do not.
 		bazaar.bazaarRefresh();
 		Destroy(nowLoading);
 	}
