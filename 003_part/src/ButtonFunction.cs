@@ -545,6 +545,9 @@ public class ButtonFunction : MonoBehaviour {
 		if (!GameObject.Find ("World Map Back Button"))		
 			((GameObject)Instantiate (Resources.Load ("Prefab/WorldMap/World Map Back Button", typeof(GameObject)))).name = "World Map Back Button";
 		worldMap.zoneButtonLocked = false;
+		GameObject cancelButton = GameObject.Find ("World Map Adventure Cancel");
+		if (cancelButton)	cancelButton.GetComponent<ButtonFunction> ().canPress = false;
+		canPress = false;
 		yield return StartCoroutine (camerTransitions ());
 		Destroy (GameObject.Find ("Zone Introduction"));
 		Destroy (GameObject.Find ("World Map Adventure Cancel"));
