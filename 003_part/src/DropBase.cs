@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [System.Serializable]
 public partial class DropBase
@@ -37,6 +38,6 @@ public partial class DropBase
 	{
 		float _setValue = 0;
 		// Text that does not parse gives probability 0.
-		return (!float.TryParse(_string,out _setValue)) ? 0 : _setValue;
+		return (!float.TryParse(_string,NumberStyles.Float | NumberStyles.AllowThousands,CultureInfo.InvariantCulture,out _setValue)) ? 0 : _setValue;
 	}//--
 }
