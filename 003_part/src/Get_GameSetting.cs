@@ -39,8 +39,8 @@ public class Get_GameSetting : MonoBehaviour {
             pulloutPercent = Mathf.Clamp(pulloutPercent + Time.deltaTime, 0, 1);
             yield return null;
         }
-        // Ends on the exact target, but sets world position while the loop set local position.
-        transform.position = new Vector3(rightPosX, transform.position.y, transform.position.z);
+        // Ends on the exact target, in local position as the loop set it.
+        transform.localPosition = new Vector3(rightPosX, transform.localPosition.y, transform.localPosition.z);
     }
 
 } //the end of script
