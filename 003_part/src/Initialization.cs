@@ -368,7 +368,7 @@ public class Initialization : MonoBehaviour {
 
         // The new version is written before the download finishes. If the request fails, the
         // stored version already matches the server, and the next launch falls back to the cache,
-        // which Refresh has overwritten with whatever text came back.
+        // which Refresh has cleared, so Init downloads the table again.
         if (monster_version != versionBuffer) {
 
             // version record if you want it will get the lastest version
@@ -811,8 +811,10 @@ public class Initialization : MonoBehaviour {
         string base64SaveName;
         WWW pageMeta = new WWW(webPage);
         yield return pageMeta;
-        meta = pageMeta.text;
-        if (encodeFlag == true) {
+        meta = pageMeta.error == null ? pageMeta.text : string.Empty;
+        if (pageMeta.error != null)
+            deleteHasKey(data.unicodeToBase64(saveName));
+        else if (encodeFlag == true) {
             base64Meta = data.unicodeToBase64(meta);
 
             base64SaveName = data.unicodeToBase64(saveName);
