@@ -87,7 +87,8 @@ public class Slider_Classification : MonoBehaviour
 			else
 			{
 				sliderWindow(mousePos, tempMousePos);
-				tempMousePos = mousePos;
+				if (Mathf.Abs(mousePos.x - tempMousePos.x) > 20)
+					tempMousePos = mousePos;
 			}
 		}
 		else if (Input.GetMouseButtonUp(0))
