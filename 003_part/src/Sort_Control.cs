@@ -38,10 +38,15 @@ public class Sort_Control:MonoBehaviour{
 		//find object
 		while(!controlObj)
 		{
-			controlObj =  GameObject.Find("Sort Selection").GetComponent<Sort>();
+			GameObject sortObj = GameObject.Find("Sort Selection");
+			if(sortObj) controlObj = sortObj.GetComponent<Sort>();
 			yield return null;
 		}
-		while(!sortCamera)sortCamera =  GameObject.Find("Board Camera").GetComponent<Camera>();
+		while(!sortCamera)
+		{
+			sortCamera =  GameObject.Find("Board Camera").GetComponent<Camera>();
+			if(!sortCamera) yield return null;
+		}
 
 		info = GameObject.Find("Grid Window").GetComponent<Unit_Generator>();
 
