@@ -182,6 +182,10 @@ public class StringProcess : MonoBehaviour
 				if(char.ConvertToUtf32(SourceString, i) > 255)
 				{
 					Return += 2; //以外國字體計算，英文是1中文是2
+					if(char.IsSurrogatePair(SourceString, i))
+					{
+						i++;
+					}
 				}
 				else
 				{
