@@ -271,7 +271,7 @@ public class Task_Generator : MonoBehaviour
 
         // Expected format: header fields, "=", then records split by ";" with fields split by ",";
         // a missing "=" makes firstParser[1] throw.
-        firstParser     = meta.Split(new string[1] {"="}, System.StringSplitOptions.RemoveEmptyEntries);
+        firstParser     = meta.Split(new string[1] {"="}, System.StringSplitOptions.None);
         titleParser     = firstParser[0].Split(new string[1] {","}, System.StringSplitOptions.RemoveEmptyEntries);
         contentParser   = firstParser[1].Split(new string[1] {";"}, System.StringSplitOptions.RemoveEmptyEntries);
 
@@ -279,7 +279,7 @@ public class Task_Generator : MonoBehaviour
 
         for (int loop1 = 0; loop1 < contentParser.Length; ++loop1)
         {
-            taskParser = contentParser[loop1].Split(new string[1] {","}, System.StringSplitOptions.RemoveEmptyEntries);
+            taskParser = contentParser[loop1].Split(new string[1] {","}, System.StringSplitOptions.None);
 
             // A record whose field count differs stops parsing and leaves it and later entries
             // null, which taskCreate then passes on.
