@@ -71,11 +71,18 @@ public class TimeCenter : MonoBehaviour {
 		yield return StartCoroutine( update.getServerTime() );
 
 		// Reply is comma-separated: date, version, maintenance time, maintenance message; index 0
-		// is parsed before the length check, and indexes 2 and 3 are read without one.
+		// is parsed before the length check, and missing indexes 2 and 3 are treated as empty.
 		getTime = update.serverMessage.Split(","[0]);
         // Dates are parsed with the zh-TW culture.
-        GlobalVariable.localTime = DateTime.Parse(getTime[0], ci);
-		if(getTime.Length < 2 )Debug.Log("回傳的時間內容錯誤");
+        DateTime serverTime;
+        if(!DateTime.TryParse(getTime[0], ci, DateTimeStyles.None, out serverTime))
+        {
+            Debug.Log("回傳的時間內容錯誤");
+            getTimeDone = true;
+            yield break;
+        }
+        GlobalVariable.localTime = serverTime;
+		if(getTime.Length < 2 ){Debug.Log("回傳的時間內容錯誤"); getTimeDone = true; yield break;}
 		testVer = false;
 		//日期，版本，停機時間，停機資訊
 		if(Application.loadedLevelName != "OP")
@@ -89,14 +96,14 @@ public class TimeCenter : MonoBehaviour {
 				yield break;
 			}
 
-			if(!string.IsNullOrEmpty(getTime[2])){
+			if(getTime.Length > 2 && !string.IsNullOrEmpty(getTime[2])){
 				// A maintenance time later than the last login shows its message, and the dialog
 				// then quits the app.
 				if(DateTime.Compare(GlobalVariable.lastLogin, DateTime.Parse(getTime[2], ci)) < 0)
 				{
 					if(GameObject.Find("ErrorMessage")){disconnect = GameObject.Find("ErrorMessage");}
 					else{disconnect = (GameObject)Instantiate(Resources.Load("Prefab/Common/ErrorMessage", typeof(GameObject)));}
-					disconnect.GetComponent<errorMessage>().message = getTime[3];
+					disconnect.GetComponent<errorMessage>().message = getTime.Length > 3 ? getTime[3] : string.Empty;
 					disconnect.GetComponent<errorMessage>().doSomething = quitApp;
 				}
 				else if(compareVersion(GlobalVariable.version, getTime[1]) < 0)
