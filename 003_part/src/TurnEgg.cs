@@ -91,15 +91,14 @@ public class TurnEgg : UnityEngine.MonoBehaviour
         // The panels must exist before refreshContent writes their text and before any animation
         // moves them.
         yield return this.StartCoroutine_Auto(this.initTurnEgg());
+        // The stored price is read before the first refresh so the screen shows it at once. The
+        // key is the base64 form of the name, as produced by StringProcess, and 5 is the fallback
+        // when no value is stored.
+        this.advencedEggPrice = UnityEngine.PlayerPrefs.GetInt(this.dataProcess.unicodeToBase64("Gachapon"), 5);
         this.refreshContent();
         yield return this.StartCoroutine_Auto(this.alphaZeroToOne(this.background));
         yield return this.StartCoroutine_Auto(this.initApproach());
         yield return this.StartCoroutine_Auto(this.approach());
-        // The stored price is read only after every panel has slid in, so refreshContent during
-        // Start shows the default of 5 and the stored price is not shown until the next state
-        // change triggers another refresh. The key is the base64 form of the name, as produced by
-        // StringProcess, and 5 is the fallback when no value is stored.
-        this.advencedEggPrice = UnityEngine.PlayerPrefs.GetInt(this.dataProcess.unicodeToBase64("Gachapon"), 5);
         yield break;
     }
     
@@ -477,11 +476,10 @@ public class TurnEgg : UnityEngine.MonoBehaviour
             this.goldenEgg.GetComponentInChildren<Button>().canPress = true;
         if (this.goldenEggXn)
         {
-            // The Xn label is destroyed rather than hidden when fewer than two eggs are owned, so
-            // it never returns during this screen's lifetime even if the count rises; later
-            // refreshes only log that it is not ready.
+            // The Xn label is hidden when fewer than two eggs are owned and shown again when the
+            // count rises.
             if (goldenCount < 2)
-                UnityEngine.Object.Destroy(this.goldenEggXn.gameObject);
+                this.goldenEggXn.gameObject.SetActive(false);
             else
             {
                 this.goldenEggXn.gameObject.SetActive(true);
@@ -502,7 +500,7 @@ public class TurnEgg : UnityEngine.MonoBehaviour
         if (this.sliverEggXn)
         {
             if (sliverCount < 2)
-                UnityEngine.Object.Destroy(this.sliverEggXn.gameObject);
+                this.sliverEggXn.gameObject.SetActive(false);
             else
             {
                 this.sliverEggXn.gameObject.SetActive(true);
