@@ -90,7 +90,7 @@ while (!checkDataTownCharacter(temp)) {
 int cn;
 cn = firebase.sendMessage(13, temp);
 while ((MailBox.rMessage == null || MailBox.rMessage.Length < 2 ||
-		 MailBox.rMessage.toStringHex() != cn.toStringHex() ||
+		 MailBox.rMessage[1].toStringHex() != cn.toStringHex() ||
 		 MailBox.sReceived == false)) {
 yield return null;
 }
