@@ -115,6 +115,7 @@ public class Unit_Generator : MonoBehaviour
             //鬆開時
             if(Input.GetMouseButtonUp(0) && clickCheck == true)
             {
+                clickCheck = false;
                 buttonUP();
                 callFunction();
             }
