@@ -167,7 +167,7 @@ public partial class UpdateData : MonoBehaviour {
 					break;
 			
 				default:
-					if(updateData.Length >= 4){
+					if(result.Length >= 2){
 						if(result.Substring(0,2) == "OK" || result.Substring(0,2) == "C1"){
 						}
 						else{
