@@ -23,6 +23,9 @@ public class Xmas_JingleBellsAlpha : MonoBehaviour
 			timer += Time.deltaTime;
 			yield return null;
 		}
+		Color endCol = gameObject.renderer.material.color;
+		endCol.a = orgAlpah;
+		gameObject.renderer.material.color = endCol;
 	}
 
 	/// <summary>
