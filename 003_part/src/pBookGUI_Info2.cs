@@ -176,7 +176,10 @@ public class pBookGUI_Info2 : MonoBehaviour
                     // A double-tap outside the close button resets the zoom to 1x; the pan offset
                     // is re-clamped to the new range.
                     if(inputControl.IsInputUp() && inputControl.GetInputDoubleClick())
-                        photoScaleChange(1f);
+                    {
+                        nowScale = 1f;
+                        photoScaleChange(nowScale);
+                    }
                 }
 
                 // Panning is suspended while the close button is held and while the error
