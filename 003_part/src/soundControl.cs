@@ -20,6 +20,7 @@ public class soundControl : MonoBehaviour
 		} else {
 			sound = gameObject.GetComponent<AudioSource>();
 		}
+		sound.volume = vol;
 		
 	}
 	
