@@ -1,5 +1,6 @@
 using UnityEngine;
 using System ;
+using System.Globalization ;
 
 [Serializable]
 public class DSpeaker{
@@ -72,7 +73,7 @@ public class DSpeaker{
 	/// </summary>
 	public virtual float stringToFloat( string str ) {
 		float n;
-		return float.TryParse(str, out n) ? n : 1;
+		return float.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out n) ? n : 1;
 	}
 
 } //Class End~

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System ;
+using System.Globalization ;
 
 [Serializable]
 public class DeathPenaltyVariables : MonoBehaviour {
@@ -51,7 +52,7 @@ public class DeathPenaltyVariables : MonoBehaviour {
 	public static float transFloat ( string _string ) {
 		float i = 1 ;
 		try {
-			i = float.Parse ( _string ) ;
+			i = float.Parse ( _string, CultureInfo.InvariantCulture ) ;
 		} catch ( Exception e ) {
 			Debug.Log ( "DeathPenaltyVariables trans float error : " +  e ) ;
 		}

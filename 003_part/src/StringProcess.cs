@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Text;
+using System.Globalization;
 
 [System.Serializable]
 public class StringProcess : MonoBehaviour
@@ -113,7 +114,7 @@ public class StringProcess : MonoBehaviour
 	{
 		float value = 0f;
 		
-		if(float.TryParse(str, out value))
+		if(float.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
 		{
 			return value;
 		}
