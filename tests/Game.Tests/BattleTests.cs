@@ -235,6 +235,27 @@ namespace Game.Tests
 			Assert.Equal(battleStep.waitCommand, battle.mainBallteStep);
 		}
 
+		// On a device whose locale writes decimals with a comma, the battle still reads the
+		// server's tunables and the death penalty's rates as they are written, with a point.
+		[Fact]
+		public void ACommaLocaleReadsTheBattlesDecimalsAsWritten()
+		{
+			var culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				var map = AdventureMap();
+				GlobalVariable.player.setDeath();
+				StartFight(map);
+				Assert.Equal(0.05f, BattleVariables.p_PoisonDamage);
+				Assert.Equal(0.5f, DeathPenaltyVariables.weak_AtkRate);
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
+		}
+
 		[Fact]
 		public void LosingGivesTheDeathPenaltyAndGoesToTown()
 		{
