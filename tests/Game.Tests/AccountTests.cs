@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J3-J7: the opening, logging in, the beta serial, a new player and the server clock.
+	// The opening, logging in, the beta serial, a new player and the server clock.
 	public class AccountTests
 	{
 		// The opening's prefabs as they hold their scripts and children (Resources.Load paths
@@ -74,7 +74,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J3_OpeningSkipsTheStoryByATapAndOffersTheLoginOptions()
+		public void OpeningSkipsTheStoryByATapAndOffersTheLoginOptions()
 		{
 			World.Start();
 			OpeningPrefabs();
@@ -90,7 +90,7 @@ namespace Game.Tests
 			Assert.True(World.RunUntil(() => GameObject.Find("Login") != null, 10));
 		}
 
-		// J4: the login form (as the opening's login button opens it) to Town.
+		// The login form (as the opening's login button opens it) to Town.
 		static void LoginForm()
 		{
 			World.Start();
@@ -100,7 +100,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J4_LoginReadsThePlayerAndTheInventoryAndOpensTown()
+		public void LoginReadsThePlayerAndTheInventoryAndOpensTown()
 		{
 			LoginForm();
 			Assert.True(Type("535,224", "demo", "535,296", "demo1234"));
@@ -118,7 +118,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J4_AWrongPasswordShowsTheErrorAndBringsTheFormBack()
+		public void AWrongPasswordShowsTheErrorAndBringsTheFormBack()
 		{
 			LoginForm();
 			Assert.True(Type("535,224", "demo", "535,296", "wrong"));
@@ -129,7 +129,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J4_ASavedAccountLogsInAtTheTapOfTheOpening()
+		public void ASavedAccountLogsInAtTheTapOfTheOpening()
 		{
 			World.Login();
 			Engine.Reset();
@@ -143,7 +143,7 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("Option Button"));
 		}
 
-		// J5: the serial form, as the new-user button opens it while serials are asked for.
+		// The serial form, as the new-user button opens it while serials are asked for.
 		static void VerificationForm()
 		{
 			World.Start();
@@ -153,7 +153,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J5_AGoodSerialOpensTheNewPlayerForm()
+		public void AGoodSerialOpensTheNewPlayerForm()
 		{
 			VerificationForm();
 			Assert.True(Type("525,224", "BETA-0001"));
@@ -163,7 +163,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J5_AWrongSerialIsRefusedAndAGoodOneStillOpensTheForm()
+		public void AWrongSerialIsRefusedAndAGoodOneStillOpensTheForm()
 		{
 			VerificationForm();
 			Assert.True(Type("525,224", "BETA-9999"));
@@ -180,7 +180,7 @@ namespace Game.Tests
 			Assert.Equal("OP", Application.loadedLevelName);
 		}
 
-		// J6: the new-player form, as the new-user button opens it.
+		// The new-player form, as the new-user button opens it.
 		static void NewUserForm()
 		{
 			World.Start();
@@ -190,7 +190,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J6_ANewPlayerRegistersGetsTheStarterFairyAndEntersTown()
+		public void ANewPlayerRegistersGetsTheStarterFairyAndEntersTown()
 		{
 			NewUserForm();
 			Assert.True(Type("618,130", "newbie", "618,202", "pass1", "618,274", "pass1", "618,347", "Newbie"));
@@ -209,7 +209,7 @@ namespace Game.Tests
 			Assert.Equal(starter, GlobalVariable.player.eqElf[0]);
 		}
 
-		// J7: the server clock of the "Network" object, as the Town level holds it.
+		// The server clock of the "Network" object, as the Town level holds it.
 		// The server goes on with its data copied, web/time-an.php's reply set to the line given.
 		static void ServerTime(string line, DateTime clock)
 		{
@@ -228,7 +228,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J7_TheClockResyncsAndAMaintenanceEndsTheSession()
+		public void TheClockResyncsAndAMaintenanceEndsTheSession()
 		{
 			World.Fresh();
 			Prefabs.ErrorMessage();
@@ -251,7 +251,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J7_ALoginElsewhereKicksTheSessionOut()
+		public void ALoginElsewhereKicksTheSessionOut()
 		{
 			var loading = World.Login();
 			Prefabs.ErrorMessage();
@@ -267,7 +267,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J6_EmptyFieldsAndMismatchedPasswordsAreRefused()
+		public void EmptyFieldsAndMismatchedPasswordsAreRefused()
 		{
 			NewUserForm();
 			Assert.True(Type("618,130", "newbie", "618,202", "pass1", "618,347", "Newbie"));

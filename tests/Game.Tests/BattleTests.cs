@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J27-J33: the battle as the adventure map starts it (Map.fightingEnemy and the others:
+	// The battle as the adventure map starts it (Map.fightingEnemy and the others:
 	// Battle_IO loads "BattleSystem" additively), and recovery over game time.
 	public class BattleTests
 	{

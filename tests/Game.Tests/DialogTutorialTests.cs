@@ -6,7 +6,7 @@ using Xunit.Abstractions;
 
 namespace Game.Tests
 {
-	// J22-J23: a story dialog ("Dialog" loaded additively by its caller) and the tutorial: the
+	// A story dialog ("Dialog" loaded additively by its caller) and the tutorial: the
 	// story scroll, the tutorial map with its slides, forward steps, dialogs and the hand-over to
 	// the tutorial battle, and its end in town.
 	public class DialogTutorialTests
@@ -92,12 +92,12 @@ namespace Game.Tests
 			return Map();
 		}
 
-		// J22: the tutorial map's event 13 opens dialog 1 (its caller sets DialogID,
+		// The tutorial map's event 13 opens dialog 1 (its caller sets DialogID,
 		// GameObjectName and MethodName and loads "Dialog" additively); each sentence shows its
 		// speaker, a tap counts after the guard time, and the end calls the map's
 		// cycleDialogEndToFight.
 		[Fact]
-		public void J22DialogShowsEachSpeakerAndCallsItsCallerBack()
+		public void DialogShowsEachSpeakerAndCallsItsCallerBack()
 		{
 			World.RunLogged(output, () =>
 			{
@@ -156,12 +156,12 @@ namespace Game.Tests
 			});
 		}
 
-		// J23: the story scrolls and loads "Tutorial"; the map shows its slides (Tutorial_06),
+		// The story scrolls and loads "Tutorial"; the map shows its slides (Tutorial_06),
 		// a forward step costs AP and gives exp, event 13's dialog leads to the tutorial battle,
 		// which the fairy's attacks win; then dialog 2 runs, the last step ends the stage: phase "TP1" and
 		// Town, which shows its TP1 slides with their dialog callback.
 		[Fact]
-		public void J23TutorialRunsFromTheStoryToTown()
+		public void TutorialRunsFromTheStoryToTown()
 		{
 			World.RunLogged(output, () =>
 			{

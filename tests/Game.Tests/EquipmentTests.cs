@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J18-J21: equipment, fairy skills and boards, using items, the picture book; each from the
+	// Equipment, fairy skills and boards, using items, the picture book; each from the
 	// town the demo account logs into.
 	public class EquipmentTests
 	{
@@ -69,7 +69,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J18_EquipTakesAFairyOutOfSlot2AndPutsItInSlot3()
+		public void EquipTakesAFairyOutOfSlot2AndPutsItInSlot3()
 		{
 			var town = Town();
 			Assert.NotNull(CharacterInformation(town));
@@ -136,7 +136,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J18_AFairyInAnotherSlotOrOverTheCostLimitCannotBeChosen()
+		public void AFairyInAnotherSlotOrOverTheCostLimitCannotBeChosen()
 		{
 			// Fairy 102 sits in slot 2: in slot 3's grid its cell is greyed, a tap chooses nothing.
 			CharacterInformation(Town());
@@ -163,7 +163,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J19_SkillBoardInformationComboAndSort()
+		public void SkillBoardInformationComboAndSort()
 		{
 			var town = Town();
 			var fairy = (Fairies)GlobalVariable.player.query("101", typeof(Fairies));
@@ -239,7 +239,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J19_TheSkillBoardNeedsAChosenFairy()
+		public void TheSkillBoardNeedsAChosenFairy()
 		{
 			CharacterInformation(Town());
 			var grid = OpenSlot("eq_fairy_3_frame");
@@ -251,7 +251,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J20_APotionHealsThePlayerAndAnEtherAsksWhichFairy()
+		public void APotionHealsThePlayerAndAnEtherAsksWhichFairy()
 		{
 			var town = Town();
 			var player = GlobalVariable.player;
@@ -292,7 +292,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J20_AMaterialCannotBeUsedInTown()
+		public void AMaterialCannotBeUsedInTown()
 		{
 			var town = Town();
 			Backpack(town);
@@ -329,7 +329,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J21_FairyBookOpensAnEntryAndKeepsItsArtOnDisk()
+		public void FairyBookOpensAnEntryAndKeepsItsArtOnDisk()
 		{
 			var town = Town();
 			var log = new System.Collections.Generic.List<string>();
@@ -409,7 +409,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J21_AnEntryNotMetYetHasNoPage()
+		public void AnEntryNotMetYetHasNoPage()
 		{
 			var book = FairyBook(Town());
 			TapBook(480, 320, GameObject.Find("pBookList_3"));

@@ -3,11 +3,11 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J14 hatching eggs, J16 the mailbox, J17 tasks: each from the town, as the game opens it,
+	// Hatching eggs, the mailbox and tasks: each from the town, as the game opens it,
 	// with the screens' prefabs built as they hold their objects.
 	public class MailTaskEggTests
 	{
-		// J17: the pub opens the task list from quest.php; a task's detail shows what it asks and
+		// The pub opens the task list from quest.php; a task's detail shows what it asks and
 		// gives, and its confirm (quest_clear.php) takes the materials and gives the reward, whose
 		// exp (300 + 150) reaches level 4: the level-up refills the hp.
 		[Fact]
@@ -38,7 +38,7 @@ namespace Game.Tests
 			Assert.Equal(GlobalVariable.player.getHpMax(), GlobalVariable.player.getHp());
 		}
 
-		// J17 without the materials: the detail shows the task, but its confirm stays off.
+		// A task without the materials: the detail shows the task, but its confirm stays off.
 		[Fact]
 		public void TaskConfirmStaysOffWithoutTheMaterials()
 		{
@@ -51,7 +51,7 @@ namespace Game.Tests
 			Assert.False(GameObject.Find("Task Detail Confirm").GetComponent<Button>().canPress);
 		}
 
-		// J14: the shop's egg screen counts the eggs held; ten silver eggs hatch the three held
+		// The shop's egg screen counts the eggs held; ten silver eggs hatch the three held
 		// (set_gacha.php), the refreshed backpack has none left, three cards are dealt, and
 		// confirming counts the hatched fairies' mail.
 		[Fact]
@@ -83,7 +83,7 @@ namespace Game.Tests
 			Assert.False(GameObject.Find("TurnEgg_Label_SliverEgg").GetComponent<Button>().canPress);
 		}
 
-		// J14 with nothing to pay with: no eggs and no platinum leave every hatch button off.
+		// Hatching with nothing to pay with: no eggs and no platinum leave every hatch button off.
 		[Fact]
 		public void EggScreenKeepsTheHatchesOffWithoutEggsOrPlatinum()
 		{
@@ -96,7 +96,7 @@ namespace Game.Tests
 			Assert.False(GameObject.Find("TurnEgg_Label_AdvancedEgg").GetComponent<Button>().canPress);
 		}
 
-		// J16: the mailbox from the town's info dialog: reading a mail shows it, collect is offered
+		// The mailbox from the town's info dialog: reading a mail shows it, collect is offered
 		// while it is unclaimed, delete many deletes only claimed mails, delete removes one, and
 		// back refreshes the player.
 		[Fact]
@@ -139,7 +139,7 @@ namespace Game.Tests
 			Assert.Equal(8, GlobalVariable.player.getPropsStock(1));
 		}
 
-		// J16, a full fairy box: the list keeps to the saved filter, and a fairy mail's collect is
+		// A full fairy box: the list keeps to the saved filter, and a fairy mail's collect is
 		// refused; its warning says why.
 		[Fact]
 		public void MailboxRefusesAFairyWhileTheFairyBoxIsFull()

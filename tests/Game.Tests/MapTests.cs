@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J24-J26: the world map, choosing an area, walking the adventure map.
+	// The world map, choosing an area, walking the adventure map.
 	public class MapTests
 	{
 		// "Prefab/WorldMap/World Map Zone": a stage button with its clear flag and name text.
@@ -92,7 +92,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J24WorldMapShowsTheOpenStagesAndTakesATap()
+		public void WorldMapShowsTheOpenStagesAndTakesATap()
 		{
 			var zone = OpenWorldMap();
 			Assert.Equal(stateType.WORLD_MAP, GlobalVariable.state);
@@ -115,7 +115,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J24AFirstClearIsCelebratedOnTheWorldMap()
+		public void AFirstClearIsCelebratedOnTheWorldMap()
 		{
 			var zone = OpenWorldMap(() => {
 				// As fightingEnd.updateMapClear marks stage 2 cleared for the first time.
@@ -133,7 +133,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J25ChoosingAnAreaOpensTheAdventureMap()
+		public void ChoosingAnAreaOpensTheAdventureMap()
 		{
 			var zone = OpenWorldMap();
 			Engine.RunFrames(5);
@@ -157,7 +157,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J26AStepSpendsApGivesExpAndRunsTheGridsEvent()
+		public void AStepSpendsApGivesExpAndRunsTheGridsEvent()
 		{
 			var map = OpenAdventureMap(0);
 			var player = GlobalVariable.player;
@@ -185,7 +185,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J26ForwardIsGreyedWhileApIsShort()
+		public void ForwardIsGreyedWhileApIsShort()
 		{
 			var map = OpenAdventureMap(0);
 			GlobalVariable.player.setAp(0);
@@ -198,7 +198,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J26AnAreasEndOffersThePathsAndMovesOn()
+		public void AnAreasEndOffersThePathsAndMovesOn()
 		{
 			var map = OpenAdventureMap(4);
 			var path = Resources.Prefab("Prefab/Adventure Map/Path Selected");
@@ -216,7 +216,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J26TheStagesLastAreaEndsInTheBossFight()
+		public void TheStagesLastAreaEndsInTheBossFight()
 		{
 			var map = OpenAdventureMap(2, 4);
 			Engine.Click(GameObject.Find("Forward"));
@@ -228,7 +228,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J26TheRoadMapAndTheBackpackShowOnTheMap()
+		public void TheRoadMapAndTheBackpackShowOnTheMap()
 		{
 			var map = OpenAdventureMap(0, 2);
 			// RoadMap on "2B": the player's point, "1" one layer down, branch A on the same layer to the left.
@@ -242,7 +242,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J26BackToTownSavesTheMap()
+		public void BackToTownSavesTheMap()
 		{
 			var map = OpenAdventureMap(3);
 			Step(map);

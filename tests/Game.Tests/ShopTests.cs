@@ -7,13 +7,13 @@ using Xunit.Abstractions;
 
 namespace Game.Tests
 {
-	// J11-J13: the bazaar (buy and sell) and the platinum shop, opened from the town's dialog labels.
+	// The bazaar (buy and sell) and the platinum shop, opened from the town's dialog labels.
 	public class ShopTests
 	{
 		readonly ITestOutputHelper output;
 		public ShopTests(ITestOutputHelper output) { this.output = output; }
 
-		// J11: the buy screen refetches the tables and lists the gold goods; - and + wrap between
+		// The buy screen refetches the tables and lists the gold goods; - and + wrap between
 		// 0 and 99 less what is held; checkout adds the goods and takes the gold; the class slider
 		// turns to rings and the currency switch to platinum, paid through UpdateCash; leaving
 		// reloads the player from the server (what it holds in memory is forgotten first).
@@ -70,7 +70,7 @@ namespace Game.Tests
 			});
 		}
 
-		// J11, not enough platinum: - wraps an entry to its limit, the total passes what the player
+		// Not enough platinum: - wraps an entry to its limit, the total passes what the player
 		// has, so checkout is off and a tap on it buys nothing.
 		[Fact]
 		public void BuyingBeyondThePlatinumHeldIsRefused()
@@ -92,7 +92,7 @@ namespace Game.Tests
 			});
 		}
 
-		// J12: the sell screen lists the backpack at half price and the equipment and fairies not
+		// The sell screen lists the backpack at half price and the equipment and fairies not
 		// worn (the player has taken off the ring and the fairy Ember) at price/2 x level and
 		// drop money x 10; checkout deletes what was sold and pays the gold.
 		[Fact]
@@ -135,7 +135,7 @@ namespace Game.Tests
 			});
 		}
 
-		// J13, unpaid: the town's label opens the platinum shop, which reloads the player (its
+		// Unpaid: the town's label opens the platinum shop, which reloads the player (its
 		// platinum, forgotten in memory, comes back from the server), fetches the product list and
 		// lays it out; a tap buys through billing, which answers unpaid, and the shop shows its
 		// failure message.
@@ -160,7 +160,7 @@ namespace Game.Tests
 			});
 		}
 
-		// J13, paid by the test's own call: the receipt goes to verify_an.php, which refuses it, and
+		// Paid by the test's own call: the receipt goes to verify_an.php, which refuses it, and
 		// the shop shows the order; the purchase stays unconsumed, so when the town's manager
 		// starts again it is replayed (verify_an2.php, refused too).
 		[Fact]

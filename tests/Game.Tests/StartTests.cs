@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J1-J2: the start as the host runs it, and the engine running the game's scripts.
+	// The start as the host runs it, and the engine running the game's scripts.
 	public class StartTests
 	{
 		[Fact]

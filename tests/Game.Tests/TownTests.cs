@@ -6,11 +6,11 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J8-J10, J15: the town hub, the news and staff boards, the sound settings and the shop's
+	// The town hub, the news and staff boards, the sound settings and the shop's
 	// requests (fairy-box space, weakness removal), from the login into "Town".
 	public class TownTests
 	{
-		// J8: Town.Start counts the mail, opens the launch's news and enables the buildings; each
+		// Town.Start counts the mail, opens the launch's news and enables the buildings; each
 		// dialog building opens its dialog, which shuts every building (the gate too), and its back
 		// button returns through CallUI; the pub opens the tasks.
 		[Fact]
@@ -52,7 +52,7 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("Town"));
 		}
 
-		// J8, a level-1 player with no fairy equipped: the town heals him, the main gate stays
+		// A level-1 player with no fairy equipped: the town heals him, the main gate stays
 		// shut; holding space five seconds clears the auto-login and returns to "OP".
 		[Fact]
 		public void GateStaysShutWithoutAFairyAndAHeldSpaceLogsOut()
@@ -83,7 +83,7 @@ namespace Game.Tests
 			Assert.False(PlayerPrefs.HasKey(GlobalVariable.account_Password_save_name));
 		}
 
-		// J9: the launch's news board and the fountain's staff board show the server's text, cut
+		// The launch's news board and the fountain's staff board show the server's text, cut
 		// into lines of 64, with the slider's bounds set by the number of lines.
 		[Fact]
 		public void NewsAndStaffBoardsShowTheServersText()
@@ -122,7 +122,7 @@ namespace Game.Tests
 			Assert.Equal(stateType.inquiry, GlobalVariable.state);
 		}
 
-		// J10: the fountain's game setting; dragging the music mark to three quarters saves and
+		// The fountain's game setting; dragging the music mark to three quarters saves and
 		// applies a music volume of 0.75; F9 and a pause mute every source.
 		[Fact]
 		public void DraggingTheMusicMarkSetsTheVolumeAndF9Mutes()
@@ -156,7 +156,7 @@ namespace Game.Tests
 			Assert.True(GameObject.Find("Town").audio.mute && GameObject.Find("Main Camera").audio.mute);
 		}
 
-		// J15: at the shop, one platinum buys five fairy-box places, then one removes the
+		// At the shop, one platinum buys five fairy-box places, then one removes the
 		// weakness; each is saved (save.php, set_coin.php with its message).
 		[Fact]
 		public void PlatinumBuysBoxSpaceAndRemovesTheWeakness()
@@ -198,7 +198,7 @@ namespace Game.Tests
 			Assert.Contains(requests, line => line.Contains("/save.php") && line.Contains("box_buy=5"));
 		}
 
-		// J15, no weakness to remove: the request's confirm button stays shut and nothing is spent.
+		// No weakness to remove: the request's confirm button stays shut and nothing is spent.
 		[Fact]
 		public void WeaknessRemovalIsRefusedWithoutAWeakness()
 		{
