@@ -173,7 +173,7 @@ public partial class Map : MonoBehaviour
 		else if (doOnce)
 		{
 			doOnce = false;
-			int num = ((System.Array)stage.areas[nowArea].nextArea).Length;
+			int num = stage.areas[nowArea].nextArea.Length;
 			if (num == 0)
 			{
 				costAp = stage.areas[nowArea].costAp;
@@ -279,7 +279,7 @@ public partial class Map : MonoBehaviour
 	public virtual void moveShow()
 	{
 		GameObject val = null;
-		for (int i = 0; i < ((System.Array)groundGrid).Length; i++)
+		for (int i = 0; i < groundGrid.Length; i++)
 		{
 			val = groundGrid[i];
 			float num = val.transform.localPosition.x - 25f * Time.deltaTime;
@@ -298,7 +298,7 @@ public partial class Map : MonoBehaviour
 				val.renderer.material.color = color;
 			}
 		}
-		for (int j = 0; j < ((System.Array)groundGrid).Length; j++)
+		for (int j = 0; j < groundGrid.Length; j++)
 		{
 			val = groundGrid[j];
 			if (!(val.transform.localPosition.x > (float)mapInterval.x * -3f))
@@ -306,7 +306,7 @@ public partial class Map : MonoBehaviour
 				isShowTime = false;
 				int i2 = 0;
 				GameObject[] array = groundGrid;
-				for (int length = ((System.Array)array).Length; i2 < length; i2++)
+				for (int length = array.Length; i2 < length; i2++)
 				{
 					float z = array[i2].transform.localPosition.z;
 					if (z == -0.4f)
@@ -412,7 +412,7 @@ public partial class Map : MonoBehaviour
 	{
 		int i = 0;
 		GameObject[] array = groundGrid;
-		for (int length = ((System.Array)array).Length; i < length; i++)
+		for (int length = array.Length; i < length; i++)
 		{
 			array[i].renderer.enabled = true;
 			float z = array[i].transform.localPosition.z;
@@ -609,7 +609,7 @@ public partial class Map : MonoBehaviour
 		eventS = @event.Split(new char[1] { ',' });
 		eventPar = strProcess.getStringData(message, "event_para:", ";");
 		eventParS = eventPar.Split(new char[1] { ',' });
-		if (((System.Array)eventS).Length != stage.areas[areaId].length)
+		if (eventS.Length != stage.areas[areaId].length)
 		{
 			Debug.LogWarning("The amount of event is error.");
 		}
@@ -1128,7 +1128,7 @@ public partial class Map : MonoBehaviour
 
 	public virtual void selectPath(string path)
 	{
-		int num = ((System.Array)stage.areas[nowArea].nextArea).Length;
+		int num = stage.areas[nowArea].nextArea.Length;
 		if (num == 1)
 		{
 			string text = path;
@@ -1185,7 +1185,7 @@ public partial class Map : MonoBehaviour
 
 	public virtual void setFinalTerrainTexture()
 	{
-		if (((System.Array)stage.areas[nowArea].nextArea).Length == 0)
+		if (stage.areas[nowArea].nextArea.Length == 0)
 		{
 			finalTerrainTexture = (Texture)Resources.Load("Texture/TerrainMaterial/00", typeof(Texture));
 		}
@@ -1315,7 +1315,7 @@ public partial class Map : MonoBehaviour
 		{
 			array = stage.areas[nowArea].eventValue[nowGrid].Split(new char[1] { '@' });
 		}
-		if (((System.Array)array).Length > 2)
+		if (array.Length > 2)
 		{
 			dialogID = array[2];
 		}
@@ -1385,7 +1385,7 @@ public partial class Map : MonoBehaviour
 		GuiOnOff = false;
 		eventDone = false;
 		array = stage.areas[nowArea].eventValue[nowGrid].Split(new char[1] { '@' });
-		if (((System.Array)array).Length > 2)
+		if (array.Length > 2)
 		{
 			dialogID = array[2];
 		}
@@ -1474,7 +1474,7 @@ public partial class Map : MonoBehaviour
 		int i = default(int);
 		updateEqFairyDone = false;
 		eqFairyIndex = 0;
-		for (i = 0; i < ((System.Array)GlobalVariable.player.eqElf).Length; i++)
+		for (i = 0; i < GlobalVariable.player.eqElf.Length; i++)
 		{
 			if (string.IsNullOrEmpty(GlobalVariable.player.eqElf[i]) || !(GlobalVariable.player.eqElf[i] != "0"))
 			{
@@ -1506,7 +1506,7 @@ public partial class Map : MonoBehaviour
 	public virtual bool compareClear(int nr)
 	{
 		string[] array = GlobalVariable.mapClear.Split(new char[1] { ',' });
-		for (int i = 0; i < ((System.Array)array).Length; i++)
+		for (int i = 0; i < array.Length; i++)
 		{
 			if (!(array[i] != nr.ToString()))
 			{
