@@ -11,7 +11,7 @@ public class BattleTouchControl : MonoBehaviour {
 	/// Indexes must match rect_TouchButton and funName; touchButton is sized 6, so no touch rect
 	/// array may be longer.
 	/// </summary>
-	public bool[] touchButton = new bool[6]; // up,right,left,potion,escape,switch
+	public bool[] touchButton = new bool[6]; // up,right,left,escape,bag,pass
 	//----------------------------
 	public byte commandType = 0;
 	public bool getInput = false;
@@ -73,7 +73,7 @@ public class BattleTouchControl : MonoBehaviour {
 			}
 			if(fingerCount == 0)
 			{
-				// Switch beats escape, which beats potion, which beats the three fairy buttons.
+				// Pass beats bag, which beats escape, which beats the three fairy buttons.
 				if(touchButton[5])
 				{
 					commandType = (byte)16;
@@ -92,8 +92,8 @@ public class BattleTouchControl : MonoBehaviour {
 				else if(touchButton[0] ||touchButton[1]||touchButton[2])
 				{
 					// Fairy buttons combine as bits 1, 2 and 4 (the sets never overlap, so XOR
-					// acts as OR), e.g. up plus left gives 5; 8, 16 and 32 stay for potion, escape
-					// and switch.
+					// acts as OR), e.g. up plus left gives 5; 8, 16 and 32 stay for escape, pass
+					// and bag.
 					commandType = (byte)((touchButton[0]?1:0)^(touchButton[1]?2:0)^(touchButton[2]?4:0));
 					getInput = true;
 				}
@@ -158,7 +158,7 @@ public class BattleTouchControl : MonoBehaviour {
 	}//--
 	public IEnumerator b3()
 	{
-		// The potion, escape and switch buttons reset in half the time of the fairy buttons.
+		// The escape, bag and pass buttons reset in half the time of the fairy buttons.
 		yield return new WaitForSeconds(bottonOffWaitTime*0.5f);
 		touchButton[3] = false;
 	}//--
@@ -203,8 +203,8 @@ public class BattleTouchControl : MonoBehaviour {
 			case 1: if(_fairyActiveMask[1] <= 0) _active = false; break;
 			case 2: if(_fairyActiveMask[2] <= 0) _active = false; break;
 			case 3:
-				// Case 3 is the potion slot, yet it is turned off by the escape check; escape and
-				// switch never turn off.
+				// Case 3 is the escape slot, turned off by the escape check; bag and pass never
+				// turn off.
 				if(mBattleContorl.EscapeButtonCheck()) _active = false;
 				break;
 		}
