@@ -10,20 +10,20 @@ public static class CompilerGenerated
 	/// <summary>
 	/// A reply handler that only stores what it parses (backpackSetting, fairySetting, ...).
 	/// </summary>
-	public delegate void ajj(string meta);
+	public delegate void MetaSetting(string meta);
 
 	/// <summary>
 	/// A reply handler that Query runs inside its own coroutine.
 	/// </summary>
-	public delegate IEnumerator ajf(string meta);
+	public delegate IEnumerator MetaRoutine(string meta);
 
-	public sealed class ajk
+	public sealed class SettingAdapter
 	{
 		/// <summary>
 		/// Turns a void handler into the kind Query takes: it runs the handler and gives null, so
 		/// Query yields one frame after it.
 		/// </summary>
-		public static Func<string, IEnumerator> Adapt(ajj from){
+		public static Func<string, IEnumerator> Adapt(MetaSetting from){
 			return (string meta) => { from(meta); return null; };
 		}
 	}

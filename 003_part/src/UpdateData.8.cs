@@ -7,34 +7,34 @@ public partial class UpdateData : MonoBehaviour
 	System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> QueryPropsRoutine (UpdateData self_)
 	{
 		yield return self_.StartCoroutine_Auto (
-			self_.Query (self_.propsPage, CompilerGenerated.ajk.Adapt (new CompilerGenerated.ajj (self_.backpackSetting))));
+			self_.Query (self_.propsPage, CompilerGenerated.SettingAdapter.Adapt (new CompilerGenerated.MetaSetting (self_.backpackSetting))));
 	}
 	
 	System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> QueryFairyRoutine (UpdateData self_)
 	{
 		yield return self_.StartCoroutine_Auto (
-			self_.Query (self_.fairyPage, CompilerGenerated.ajk.Adapt (new CompilerGenerated.ajj (self_.fairySetting))));
+			self_.Query (self_.fairyPage, CompilerGenerated.SettingAdapter.Adapt (new CompilerGenerated.MetaSetting (self_.fairySetting))));
 	}
 	
 	System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> QueryArmorRoutine (UpdateData self_)
 	{
 		yield return self_.StartCoroutine_Auto (
-			self_.Query (self_.armorPage, CompilerGenerated.ajk.Adapt (new CompilerGenerated.ajj (self_.armorSetting))));
+			self_.Query (self_.armorPage, CompilerGenerated.SettingAdapter.Adapt (new CompilerGenerated.MetaSetting (self_.armorSetting))));
 	}
 	
 	System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> QueryRingRoutine (UpdateData self_)
 	{
 		yield return self_.StartCoroutine_Auto (
-			self_.Query (self_.ringPage, CompilerGenerated.ajk.Adapt (new CompilerGenerated.ajj (self_.ringSetting))));
+			self_.Query (self_.ringPage, CompilerGenerated.SettingAdapter.Adapt (new CompilerGenerated.MetaSetting (self_.ringSetting))));
 	}
 	
 	System.Collections.Generic.IEnumerator<UnityEngine.Coroutine> QueryDialogRecordRoutine (UpdateData self_)
 	{
 		yield return self_.StartCoroutine_Auto (
-			self_.Query (self_.dialogRecordPage, CompilerGenerated.ajk.Adapt (new CompilerGenerated.ajj (self_.recordSetting))));
+			self_.Query (self_.dialogRecordPage, CompilerGenerated.SettingAdapter.Adapt (new CompilerGenerated.MetaSetting (self_.recordSetting))));
 	}
 	
-	System.Collections.Generic.IEnumerator<object> QueryStart (string webPage, CompilerGenerated.ajf setting, UpdateData self_)
+	System.Collections.Generic.IEnumerator<object> QueryStart (string webPage, CompilerGenerated.MetaRoutine setting, UpdateData self_)
 	{
 		string engStr = null;
 		
