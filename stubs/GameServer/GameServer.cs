@@ -474,7 +474,7 @@ public class GameServer
 		return string.Join(",", RecordKeys[kind].Split(',').Select(k => k + "=" + (record.ContainsKey(k) ? record[k] : "")));
 	}
 
-	/// <summary>';'-terminated records, the layout updateData.3's setters read.</summary>
+	/// <summary>';'-terminated records, the layout UpdateData.Query's setters read.</summary>
 	static string List(Account a, string kind)
 	{
 		return string.Concat(a.Lists[kind].Select(r => Format(kind, r) + ";"));
@@ -485,7 +485,7 @@ public class GameServer
 		return Triple_DES.EncodeFunction(List(a, kind));
 	}
 
-	/// <summary>The login's reads (UpdateData.2 get*Data): not encoded; "A1" when there is none.</summary>
+	/// <summary>The login's reads (UpdateData.ServerCalls get*Data): not encoded; "A1" when there is none.</summary>
 	static string InventoryRead(Account a, string read)
 	{
 		string text = read == "script" ? string.Join(",", a.Scripts)

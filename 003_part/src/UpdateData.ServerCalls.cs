@@ -710,7 +710,7 @@ public partial class UpdateData : MonoBehaviour {
 		GlobalVariable.timeSetting( tempAPTime );
 	}
 
-	// The inventory replies are parsed by the Query setters (updateData.3), which fill the lists
+	// The inventory replies are parsed by the Query setters (UpdateData.Query), which fill the lists
 	// the game reads; a reply starting with 'A' means none, and leaves the list empty.
 	// Get Backpack Data by using php
 	public virtual IEnumerator getBackpackData()
