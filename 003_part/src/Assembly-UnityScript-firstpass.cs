@@ -113,9 +113,10 @@ public class CharacterGIF : MonoBehaviour
 			if (frameCount > intervalFrame)
 			{
 				index++;
-				// The footstep sound plays once per walk cycle, on the first walking frame. It
-				// needs an effectSound clip and an AudioSource on the listener's object.
-				if (playSoundFlag == on && index == 1)
+				// The footstep sound plays once per walk cycle, on the first walking frame, also when
+				// the index wraps back to it below. It needs an effectSound clip and an AudioSource on
+				// the listener's object.
+				if (playSoundFlag == on && (index == 1 || index >= textureCount))
 				{
 					playEffectSound();
 				}
