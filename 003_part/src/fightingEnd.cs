@@ -79,16 +79,15 @@ public class fightingEnd : MonoBehaviour
 		openMapUI();                                                                // 開啟地圖場景GUI
 
 		// At stage end, the two save coroutines run in parallel and the object is destroyed only
-		// after both flags are set; with HP at 0 they are never started and the flags keep their
-		// last values.
+		// after both flags are set; with HP at 0 they are never started, and Map saves the stage.
 		if (map.isStageEnd() == true) {                                             // 地圖中斷
 			if (GlobalVariable.player.getHp() > 0) {
 				StartCoroutine(updateMap());                                        // 執行更新地圖
 				StartCoroutine(updateMapClear());                                   // 執行更新地圖是否破關
 				yield return StartCoroutine(map.fightEndToDialog());
-			}
-			while (updateMapDone != true || updateMapClearDone != true) {
-				yield return null;
+				while (updateMapDone != true || updateMapClearDone != true) {
+					yield return null;
+				}
 			}
 			GameObject.Destroy(gameObject);
 		}

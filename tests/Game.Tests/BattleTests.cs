@@ -405,6 +405,9 @@ namespace Game.Tests
 			PassUntil(battle, battleStep.finish);
 			Assert.Equal(0, battle.playerScript.GetPlayer_Hp());
 			TapResults(battle);
+			// The battle's end is done, its loader gone, before the map's save opens Town.
+			Assert.True(World.RunUntil(() => GameObject.Find("Little NowLoading") == null, 900));
+			Assert.Equal("Adventure Map", Application.loadedLevelName);
 			Assert.True(World.RunUntil(() => Application.loadedLevelName == "Town", 900), "no town");
 			Assert.True(GlobalVariable.player.getDeathFlag());
 		}
